@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// 道具攻击行为控制器.
+/// </summary>
+public class CollectController : MonoBehaviour {
+}
