@@ -541,7 +541,7 @@ public class AudioController : MonoBehaviour
     /// </summary>
     /// <param name="_clip"></param>
     /// <param name="isLoop"></param>
-    public void PlayBearSound(AudioClip _clip, bool isLoop)
+    public void PlayBearSound(AudioClip _clip, bool isLoop = false)
     {
         // Only bear sounds check m_isSound, so they are also muted while the app is out of focus.
         if (!this.m_isSound)

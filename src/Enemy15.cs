@@ -497,7 +497,7 @@ public class Enemy15 : MyEnemy
 				return;
 			}
 		}
-		this.hp -= (float)bearAtk;
+		this.hp -= bearAtk;
 		// Each hit also heals the player by getBlood of the damage dealt.
 		this.gameCache.Aspirine(this.m_playerController.getBlood(bearAtk));
 		MyEffect.myEffect.show_Beiji(base.transform.position + Vector3.up * 0.5f, 2f);
@@ -538,7 +538,7 @@ public class Enemy15 : MyEnemy
 			num = (int)(this.hpMax * 0.25f);
 			break;
 		}
-		this.hp -= (float)num;
+		this.hp -= num;
 		this.showAttNum(num);
 		this.sliderHp.value = this.hp / this.hpMax;
 		if (this.hp <= 0f)
@@ -555,7 +555,7 @@ public class Enemy15 : MyEnemy
 		}
 		// Unlike other hits, this one always interrupts, even mid-attack.
 		this.setState(Enemy15.StateName.UnderAttack);
-		this.hp -= (float)damage;
+		this.hp -= damage;
 		this.showAttNum(damage);
 		this.sliderHp.value = this.hp / this.hpMax;
 		if (this.hp <= 0f)
@@ -700,7 +700,7 @@ public class Enemy15 : MyEnemy
 		{
 			return;
 		}
-		this.hp -= (float)att;
+		this.hp -= att;
 		MyEffect.myEffect.show_Beiji(base.transform.position + Vector3.up * 0.5f, 2f);
 		this.sliderHp.value = this.hp / this.hpMax;
 		if (this.hp <= 0f)

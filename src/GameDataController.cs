@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MyBear;
 /// <summary>
 /// Holds the loaded data tables and the local save, hands out rewards, and advances achievement and
 /// daily mission progress. Other classes reach it through s_gameDataController, which is set only

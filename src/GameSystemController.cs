@@ -1,6 +1,4 @@
 using UnityEngine;
-using Handler;
-using MyBear;
 
 /// <summary> 逻辑控制总管理器</summary>
 public class GameSystemController : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MyBear;
 
 /// <summary>
 /// A plain class rather than a MonoBehaviour, so its coroutines run on m_mainController. It caches

@@ -1,5 +1,6 @@
 using DG.Tweening;
 using System.Collections.Generic;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 

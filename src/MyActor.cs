@@ -55,7 +55,7 @@ public class MyActor : MonoBehaviour
     /// Raises the shared attack event to all subscribed actors; each listener decides for itself
     /// whether the distance puts it in range.
     /// </summary>
-    public void addAtcEvent(int atcDamage, float attackdis, Vector2 attPower, bool isDir)
+    public void addAtcEvent(int atcDamage, float attackdis, Vector2 attPower, bool isDir = true)
     {
         if (atcEvent != null)
         {

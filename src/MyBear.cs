@@ -9,6 +9,7 @@ public class MyBear : MyActor
     public enum PlayerType
     {
         TYPE_Player = 0,    // 角色
+        TYPE_HUMAN = TYPE_Player,
         TYPE_AI             // AI
     }
     public PlayerType PLAYER_TYPE = PlayerType.TYPE_Player;

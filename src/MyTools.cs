@@ -11,6 +11,18 @@ public class MyTools : MonoBehaviour
 {
     public static MyTools Instance;
 
+    /// <summary>
+    /// 标签名 (same tags as TagLayerManager), used as tagType.X.ToString()
+    /// </summary>
+    public enum tagType
+    {
+        Player,
+        Enemy,
+        Map,
+        Box1,
+        Box2,
+    }
+
     public MyTools()
     {
         Instance = this;

@@ -1,4 +1,3 @@
-using CommandSystem;
 using UnityEngine;
 
 public class PlayerFTGInfoController

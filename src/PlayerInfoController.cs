@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using CommandSystem;
 using MiniJSON;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Game.Asset.AssetUnity;
 using UnityEngine;
 using UnityEngine.UI;
 public class PromptItem : MonoBehaviour

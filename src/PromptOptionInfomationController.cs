@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Asset.AssetUnity;
 using UnityEngine.UI;
 
 public class PromptOptionInfomationController : MonoBehaviour

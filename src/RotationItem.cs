@@ -1,4 +1,3 @@
-using Assets.Scripts.PublicTools;
 
 public class RotationItem : UnityEngine.MonoBehaviour
 {

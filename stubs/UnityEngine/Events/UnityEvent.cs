@@ -1,0 +1,102 @@
+// Stand-in for Unity's UnityEngine.Events (UnityEventBase, UnityEvent, UnityEvent<T0>, UnityAction)
+// (the engine is not available here). Invoke really calls the listeners: first the persistent ones
+// (those an editor-made prefab wires, added by the prefab loader through AddPersistentListener;
+// called by reflection, a method with no parameter, or for UnityEvent<T0> one taking the argument;
+// skipped when the target is destroyed), then the runtime ones in the order added.
+// RemoveAllListeners removes the runtime listeners only, as in Unity.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    internal class PersistentCall
+    {
+        public UnityEngine.Object target;
+        public string methodName;
+    }
+
+    public abstract class UnityEventBase
+    {
+        internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
+
+        /// <summary>For the prefab loader: wires target.methodName as an editor-made listener.</summary>
+        public void AddPersistentListener(UnityEngine.Object target, string methodName)
+        {
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        public abstract void RemoveAllListeners();
+
+        internal void InvokePersistent(object[] args)
+        {
+            foreach (PersistentCall call in persistentCalls.ToArray())
+            {
+                if (call.target == null || string.IsNullOrEmpty(call.methodName)) continue;
+                MethodInfo m = FindMethod(call.target.GetType(), call.methodName, args);
+                if (m == null) continue;
+                try
+                {
+                    m.Invoke(call.target, m.GetParameters().Length == 0 ? null : args);
+                }
+                catch (TargetInvocationException e) when (e.InnerException != null)
+                {
+                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+            }
+        }
+
+        private static MethodInfo FindMethod(Type type, string name, object[] args)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            MethodInfo noArg = null;
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(flags))
+                {
+                    if (m.Name != name) continue;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (ps.Length == 0 && noArg == null) noArg = m;
+                    else if (ps.Length == 1 && args.Length == 1 &&
+                             (args[0] == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(args[0])))
+                        return m;
+                }
+            }
+            return noArg;
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        private readonly List<UnityAction> calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.Remove(call); }
+        public override void RemoveAllListeners() { calls.Clear(); }
+
+        public void Invoke()
+        {
+            InvokePersistent(new object[0]);
+            foreach (UnityAction call in calls.ToArray()) call();
+        }
+    }
+
+    public abstract class UnityEvent<T0> : UnityEventBase
+    {
+        private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+        public override void RemoveAllListeners() { calls.Clear(); }
+
+        public void Invoke(T0 arg0)
+        {
+            InvokePersistent(new object[] { arg0 });
+            foreach (UnityAction<T0> call in calls.ToArray()) call(arg0);
+        }
+    }
+}

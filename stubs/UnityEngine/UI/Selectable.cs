@@ -1,0 +1,49 @@
+// Stand-in for Unity's UnityEngine.UI.Selectable, Button, Slider, Toggle and InputField (the engine
+// is not available here). Value holders; Button.onClick is a real UnityEvent (a test or the example
+// "clicks" by calling onClick.Invoke()).
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    }
+
+    public class Slider : Selectable
+    {
+        private float min;
+        private float max = 1f;
+        private float val;
+
+        public float minValue { get { return min; } set { min = value; this.value = val; } }
+        public float maxValue { get { return max; } set { max = value; this.value = val; } }
+
+        /// <summary>Clamped to [minValue, maxValue], as in Unity.</summary>
+        public float value
+        {
+            get { return val; }
+            set { val = Mathf.Clamp(value, min, max); }
+        }
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn { get; set; }
+    }
+
+    public class InputField : Selectable
+    {
+        public string text { get; set; } = "";
+    }
+}
