@@ -8,14 +8,17 @@ using Xunit;
 public class LobbyTests : GameTest
 {
     /// <summary>
-    /// A new process starts with the game's statics at their defaults; the two "first entry" flags
+    /// A new process starts with the game's statics at their defaults. The two "first entry" flags
     /// (set to 1 once loading ends) would otherwise carry over from the previous test and the
-    /// loading screen would wait for the lobby map's first-entry step forever.
+    /// loading screen would wait for the lobby map's first-entry step forever; the chosen bear
+    /// and pet are not in a fresh save, so they would carry over too.
     /// </summary>
     public LobbyTests()
     {
         BearMainController.isFirstInGame = 0;
         menuMapController.isFirstInGame = 0;
+        GameBean.player_selectPlayerID = 0;
+        GameBean.player_selectPetID = 0;
     }
 
     static LobbyUIController UI { get { return LobbyUIController.s_lobbyUIController; } }
@@ -43,19 +46,23 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void J5_TheCoverWakesTheBearToTheMenuAndTheBearTurnsAndSpeaksThere()
+    public void J5_TheCoverWakesTheBearToTheMenu_TheBearTurnsAndSpeaksOnlyOnceItStands()
     {
         StartGame();
         RunToLobby();
         Assert.True(UI.coverUI.activeSelf);
-        Quaternion onCover = Map.playerList.transform.rotation;
 
-        Map.anglePlayer(30f); // a drag on the cover is ignored
-        Assert.Equal(onCover, Map.playerList.transform.rotation);
-
-        OpenBearTab();
-        Assert.Equal(ProcessController.UiState.Lobby, ProcessController.curUiState);
+        Map.camMoveStart();
+        Assert.True(EngineLoop.RunUntil(() => UI.menuUI.activeSelf, 500), "the menu did not show");
         Assert.False(UI.coverUI.activeSelf);
+        Assert.Equal(ProcessController.UiState.Lobby, ProcessController.curUiState);
+
+        UI.OpenChoosePlayer();
+        Quaternion running = Map.playerList.transform.rotation;
+        Map.anglePlayer(30f); // a drag while the bear runs to the tab is ignored
+        Assert.Equal(running, Map.playerList.transform.rotation);
+        Assert.True(EngineLoop.RunUntil(() => !UI.chooseToggleMask.activeSelf, 200), "the bear tab did not open");
+
         float y = Map.playerList.transform.rotation.eulerAngles.y;
         Map.anglePlayer(30f);
         Assert.Equal((y + 30f) % 360f, Map.playerList.transform.rotation.eulerAngles.y, 2);
