@@ -40,6 +40,9 @@ public static class Program
             {
                 EngineLoop.Run(50);
                 Console.WriteLine("[engine] lobby reached after " + frame + " frames (" + Time.time + " s of game time)");
+                // The player closes the game: Unity destroys every object (OnDestroy runs; the game saves there).
+                Console.WriteLine("[player] closes the game");
+                EngineLoop.Reset();
                 return 0;
             }
         }
