@@ -16,6 +16,7 @@ public static class Program
     public static int Main(string[] args)
     {
         int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 20000;
+        GameServer.Start(new Uri(Contant.serverUrl).Port); // the game's server stand-in, where the game's setting points
         CreateFirstScene();
         byte state = 0;
         bool skipped = false;

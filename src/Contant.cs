@@ -2,7 +2,8 @@ using System;
 
 /// <summary>
 /// Server settings. The address is a setting, read from the environment variable
-/// BEAR_SERVER_URL; without it the game talks to a server on this machine.
+/// BEAR_SERVER_URL when the game starts (MainController.Start calls setURL(null)); without it the
+/// game talks to a server on this machine.
 /// Requests go to serverUrl + "/" + gameName + "/&lt;path&gt;" (see FHttp).
 /// </summary>
 public static class Contant

@@ -61,10 +61,12 @@ public abstract class MainController : MonoBehaviour
     #region 初始化
 
     /// <summary>
-    /// Unity's start message starts the whole game.
+    /// Unity's start message starts the whole game. The server address setting is read here, at
+    /// the start of each run (Contant.setURL with no address).
     /// </summary>
     void Start()
     {
+        Contant.setURL(null);
         this.Initialization();
     }
 
