@@ -272,6 +272,7 @@ public class Shop : MonoBehaviour
     public void BuyGold2(int index)
     {
         AudioController.Instance.PlayUiClickSound(AudioController.Instance.m_ui_clickClip);
+        selectID = index;
         MarketingController.Instance.unlock(7 + index);
     }
 
