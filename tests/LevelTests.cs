@@ -1,0 +1,81 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J32-J37: starting a level and playing in it.</summary>
+public class LevelTests : GameTest
+{
+    /// <summary>
+    /// From the lobby: the level's button on the chapter map, then the start button of its info panel;
+    /// runs frames until the level's process (gameing) is up and its (empty) scene has loaded.
+    /// </summary>
+    private static void EnterLevel(int zhang, int guan)
+    {
+        // A new run of the program starts with the game's statics fresh: the first lobby entry.
+        BearMainController.isFirstInGame = 0;
+        menuMapController.isFirstInGame = 0;
+        StartGame();
+        RunToLobby();
+        SelectLevelController.instince.SelectLevelItem("Map_" + zhang + "_" + guan, guan);
+        SelectLevelController.instince.StartLevel();
+        Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing
+            && Application.loadedLevelName != "", 500), "the level did not start");
+    }
+
+    /// <summary>The level scene's root object with its birth point (the scene itself is not written).</summary>
+    private static ItemSceneController CreateLevelScene(Vector3 birth)
+    {
+        GameObject scene = EngineLoop.CreateSceneObject("LevelScene", typeof(ItemSceneController));
+        ItemSceneController item = scene.GetComponent<ItemSceneController>();
+        item.birthOfPlace.transform.position = birth;
+        item.birthOfPlace_lts = null; // only the arena level has the rival's birth point
+        return item;
+    }
+
+    private static MyBear Bear
+    {
+        get { return GameingController.Instance.PlayerControllerMemory; }
+    }
+
+    private static GameingCacheController.GameDataCacheStruct LevelData
+    {
+        get { return GameingCacheController.Instance.gameDataMemory; }
+    }
+
+    [Fact]
+    public void J32_StartingALevelLoadsItsSceneAndSpawnsTheBearPetAndCamera()
+    {
+        EnterLevel(0, 0);
+
+        Assert.Equal("Level_0_0", Application.loadedLevelName);
+        // zhang1 row 0: targets 0,1,3 with 0,20,5; bear 1 at level 0: hp 100, att 10.
+        Assert.Equal(1, LevelData.NeedPassLevel);
+        Assert.Equal(20, LevelData.NeedScore);
+        Assert.Equal(5, LevelData.NeedKillEnemyNum);
+        Assert.Equal(100f, LevelData.bearMaxHP);
+        Assert.Equal(100f, LevelData.bearCurHP);
+        Assert.Equal("Bear1(Clone)", Bear.gameObject.name);
+        Assert.Equal(10, Bear.getDamage());
+        Assert.IsType<Pet1Controller>(GameingController.Instance.PenguinControllerMemory);
+        Assert.Equal("Bear3dcamera", GameingController.Instance.camera3dObjectMemory.name);
+
+        // The scene's root object appears: the bear is put on its birth point.
+        CreateLevelScene(new Vector3(5, 2, 0));
+        EngineLoop.Step();
+        Assert.Equal(new Vector3(5, 2, 0), Bear.transform.position);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J32_ASceneWithoutABirthPointLeavesTheBearWhereItWasSpawned()
+    {
+        EnterLevel(0, 0);
+        Vector3 spawned = Bear.transform.position;
+
+        ItemSceneController scene = CreateLevelScene(new Vector3(5, 2, 0));
+        scene.birthOfPlace = null;
+        EngineLoop.Run(5);
+
+        Assert.Equal(spawned, Bear.transform.position);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}
