@@ -8,13 +8,19 @@ public class LevelTests : GameTest
     /// From the lobby: the level's button on the chapter map, then the start button of its info panel;
     /// runs frames until the level's process (gameing) is up and its (empty) scene has loaded.
     /// </summary>
-    private static void EnterLevel(int zhang, int guan)
+    private static void EnterLevel(int zhang, int guan, int bear = 0)
     {
         // A new run of the program starts with the game's statics fresh: the first lobby entry.
         BearMainController.isFirstInGame = 0;
         menuMapController.isFirstInGame = 0;
         StartGame();
         RunToLobby();
+        if (bear != 0)
+        {
+            // The player owns that bear and has chosen it in the lobby.
+            GameBean.player_Lv[bear] = 0;
+            GameBean.player_selectPlayerID = bear;
+        }
         SelectLevelController.instince.SelectLevelItem("Map_" + zhang + "_" + guan, guan);
         SelectLevelController.instince.StartLevel();
         Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing
@@ -29,6 +35,20 @@ public class LevelTests : GameTest
         item.birthOfPlace.transform.position = birth;
         item.birthOfPlace_lts = null; // only the arena level has the rival's birth point
         return item;
+    }
+
+    /// <summary>One enemy of the scene, from its pool prefab, under the scene's enemy parent.</summary>
+    private static T CreateEnemy<T>(string poolName, Vector3 position) where T : MyActor
+    {
+        GameObject enemy = BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.SpawnGameObjectByName(poolName);
+        enemy.transform.parent = ItemSceneController.Instance.enemyParent;
+        enemy.transform.position = position;
+        return enemy.GetComponentInChildren<T>();
+    }
+
+    private static TouchController Touch
+    {
+        get { return GameingUIController.Instance.TouchControllerMemory; }
     }
 
     private static MyBear Bear
@@ -76,6 +96,59 @@ public class LevelTests : GameTest
         EngineLoop.Run(5);
 
         Assert.Equal(spawned, Bear.transform.position);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J33_TheBearRunsJumpsAndItsBlowHitsAnEnemyInReach()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        // The opening animation (CG) ends, then the bear stands ready.
+        Assert.True(EngineLoop.RunUntil(() => Bear.state == MyBear.ActionState.Idle, 200));
+
+        Touch.RightButtonDown();
+        EngineLoop.Run(10);
+        Touch.MoveButtonUp();
+        EngineLoop.Step();
+        float x = Bear.transform.position.x;
+        Assert.True(x > 0.5f, "the bear did not run right: x = " + x);
+
+        float y = Bear.transform.position.y;
+        Touch.JumpButtonDown();
+        EngineLoop.Run(5);
+        Touch.JumpButtonUp();
+        Assert.True(Bear.transform.position.y > y + 0.5f);
+
+        Assert.True(EngineLoop.RunUntil(() => Bear.state == MyBear.ActionState.Idle, 200));
+        Enemy1 enemy = CreateEnemy<Enemy1>("Enemy1", Bear.transform.position + new Vector3(2, 0, 0));
+        EngineLoop.Step();
+        Touch.AttackButtonDown();
+        EngineLoop.Step();
+        Touch.AttackButtonUp();
+        ((Player2Controller)Bear).attack1(); // the attack clip's event at the blow
+        Assert.Equal(30 - 10, enemy.hp);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J33_ABlowDoesNotHitAnEnemyBehindTheBearOrOutOfReach()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        Assert.True(EngineLoop.RunUntil(() => Bear.state == MyBear.ActionState.Idle, 200));
+        Enemy1 behind = CreateEnemy<Enemy1>("Enemy1", Bear.transform.position + new Vector3(-2, 0, 0));
+        Enemy1 far = CreateEnemy<Enemy1>("Enemy1", Bear.transform.position + new Vector3(8, 0, 0));
+        EngineLoop.Step();
+
+        Touch.AttackButtonDown();
+        EngineLoop.Step();
+        Touch.AttackButtonUp();
+        ((Player2Controller)Bear).attack1();
+
+        Assert.Equal(1, Bear.dir);
+        Assert.Equal(30, behind.hp);
+        Assert.Equal(30, far.hp);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }
