@@ -46,6 +46,17 @@ public class LevelTests : GameTest
         return enemy.GetComponentInChildren<T>();
     }
 
+    /// <summary>A pickup of the scene: a trigger named "name_score" with the pickups' tag.</summary>
+    private static Collider CreatePickup(string name, Vector3 position)
+    {
+        GameObject item = EngineLoop.CreateSceneObject(name, typeof(SphereCollider));
+        item.tag = "Scene_AddScore";
+        item.transform.parent = ItemSceneController.Instance.transform;
+        item.transform.position = position;
+        ItemSceneController.Instance.SceneNearitemList.Add(item);
+        return item.GetComponent<Collider>();
+    }
+
     private static TouchController Touch
     {
         get { return GameingUIController.Instance.TouchControllerMemory; }
@@ -149,6 +160,67 @@ public class LevelTests : GameTest
         Assert.Equal(1, Bear.dir);
         Assert.Equal(30, behind.hp);
         Assert.Equal(30, far.hp);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J34_TouchingGoldAndAGemCountsThemAndTheGoldFliesIntoTheScore()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        EngineLoop.Step();
+        Player2Controller bear = (Player2Controller)Bear;
+        Collider gold = CreatePickup("gold_20", new Vector3(1, 1, 0));
+        Collider gem = CreatePickup("gem_500", new Vector3(2, 1, 0));
+
+        // There is no physics world: the bear's trigger message comes as the engine would send it.
+        bear.OnTriggerEnter(gold);
+        bear.OnTriggerEnter(gem);
+        EngineLoop.Step();
+
+        Assert.Equal(1, LevelData.GoldNum);
+        Assert.Equal(1, LevelData.CurGem);
+        Assert.True(gold == null && gem == null, "the pickups stay in the scene");
+        Assert.Empty(ItemSceneController.Instance.SceneNearitemList);
+        Assert.True(EngineLoop.RunUntil(() => LevelData.CurScore == 1, 1000), "the gold did not reach the score");
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J35_ABossDropsGoldAndTheBearPicksItUpBackIntoThePool()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        EngineLoop.Step();
+
+        // DropItem1, type 3 (boss): 5 to 10 gold, always.
+        GameingController.Instance.dropItem("Enemy", new Vector3(4, 0, 0), MyActor.enemyType.Boss);
+        System.Collections.Generic.List<GameObject> drops = GameingController.Instance.GoldPooList;
+        Assert.InRange(drops.Count, 5, 10);
+        Assert.All(drops, d => Assert.Equal("zuanshi_20", d.name));
+
+        GameObject gold = drops[0];
+        ((Player2Controller)Bear).OnTriggerEnter(gold.GetComponent<Collider>());
+        Assert.Equal(1, LevelData.GoldNum);
+        Assert.DoesNotContain(gold, drops);
+        Assert.False(gold.activeSelf); // back in the pool, not destroyed
+        Assert.True(gold != null);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J35_ABearLowOnHealthGetsNoGoldFromADrop()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        EngineLoop.Step();
+        LevelData.bearCurHP = 10; // below BloodVial.DropValue 30 % of 100
+
+        GameingController.Instance.dropItem("Enemy", new Vector3(4, 0, 0), MyActor.enemyType.Boss);
+
+        // At most the blood vial (30 %), never the boss's gold.
+        Assert.InRange(GameingController.Instance.GoldPooList.Count, 0, 1);
+        Assert.All(GameingController.Instance.GoldPooList, d => Assert.Equal("Scene_AddHP", d.tag));
         Assert.Empty(EngineLoop.Exceptions);
     }
 }
