@@ -223,4 +223,45 @@ public class LevelTests : GameTest
         Assert.All(GameingController.Instance.GoldPooList, d => Assert.Equal("Scene_AddHP", d.tag));
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void J36_ScenePowerUpsDoubleTheAttackForTheirTimeAndAddLevelTime()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        EngineLoop.Step();
+        float time = GameingController.Instance.passlevelTime;
+
+        // The scene's power-up items hand their id to the bear (SceneProp: 35 attack x2 for 10 s,
+        // 36 +50 HP for 10 s, 37 +30 s of level time).
+        Bear.SetSceneProp(35);
+        Bear.SetSceneProp(36);
+        Bear.SetSceneProp(37);
+        Assert.Equal(20, Bear.getDamage());
+        Assert.Equal(150f, LevelData.bearMaxHP);
+        Assert.Equal(150f, LevelData.bearCurHP);
+        Assert.Equal(time + 30, GameingController.Instance.passlevelTime);
+
+        EngineLoop.Run(520); // 10.4 s
+        Assert.Equal(10, Bear.getDamage());
+        Assert.Equal(100f, LevelData.bearMaxHP);
+        Assert.Equal(100f, LevelData.bearCurHP);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J36_ASecondDoubleAttackWhileOneLastsDoesNotDoubleAgain()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        EngineLoop.Step();
+
+        Bear.SetSceneProp(35);
+        EngineLoop.Run(250); // 5 s
+        Bear.SetSceneProp(35);
+        Assert.Equal(20, Bear.getDamage());
+        EngineLoop.Run(400); // 8 s more: the second one started the 10 s again
+        Assert.Equal(20, Bear.getDamage());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
