@@ -184,6 +184,19 @@ public class GameingUIController : MonoBehaviour
         t_cengNum.text = zbs_scores + "";
         p_jinbileitai.SetActive(UIActivity.isPlayLeiTaiSai);
         m_touchController.SetOptionButtonState(false);
+
+        // The prop bar's buttons, in shopItem order (grow, invincible, heal).
+        CombatShop combatShop = GetComponentInChildren<CombatShop>(true);
+        if (combatShop != null)
+        {
+            for (int i = 0; i < combatShop.propBtn.Length; i++)
+            {
+                PropButton propButton = combatShop.propBtn[i].GetComponent<PropButton>();
+                propButton.shopItem = GameData.DATA_ShopItem[i];
+                propButton.InitUI();
+            }
+            CombatShop.UpdatePropNum();
+        }
     }
 
     /// <summary>
@@ -209,6 +222,8 @@ public class GameingUIController : MonoBehaviour
     public void UpdateHp()
     {
         hpUiContr.SetHpUI((int)GameingCacheController.Instance.gameDataMemory.bearCurHP);
+        // The heal button can be used only below full HP.
+        CombatShop.UpdatePropNum();
     }
 
     public void UpdateIconInfo()

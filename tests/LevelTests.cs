@@ -15,12 +15,13 @@ public class LevelTests : GameTest
         menuMapController.isFirstInGame = 0;
         StartGame();
         RunToLobby();
-        if (bear != 0)
+        // The player owns that bear and has chosen it in the lobby, and has the power for a level.
+        if (GameBean.player_Lv[bear] < 0)
         {
-            // The player owns that bear and has chosen it in the lobby.
             GameBean.player_Lv[bear] = 0;
-            GameBean.player_selectPlayerID = bear;
         }
+        GameBean.player_selectPlayerID = bear;
+        GameBean.player_power = GameBean.player_powerMax;
         SelectLevelController.instince.SelectLevelItem("Map_" + zhang + "_" + guan, guan);
         SelectLevelController.instince.StartLevel();
         Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing
@@ -55,6 +56,12 @@ public class LevelTests : GameTest
         item.transform.position = position;
         ItemSceneController.Instance.SceneNearitemList.Add(item);
         return item.GetComponent<Collider>();
+    }
+
+    /// <summary>The prop bar's button of a shop item: 0 grow, 1 invincible, 2 heal.</summary>
+    private static PropButton PropButtonOf(int id)
+    {
+        return CombatShop.Instance.propBtn[id].GetComponent<PropButton>();
     }
 
     private static TouchController Touch
@@ -262,6 +269,54 @@ public class LevelTests : GameTest
         Assert.Equal(20, Bear.getDamage());
         EngineLoop.Run(400); // 8 s more: the second one started the 10 s again
         Assert.Equal(20, Bear.getDamage());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J37_HealAndInvincibleFromThePropBar()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        EngineLoop.Step();
+        GameBean.player_propNum[1] = 1;
+        GameBean.player_propNum[2] = 1;
+        Bear.UnderAttack(90);
+        Assert.Equal(10f, LevelData.bearCurHP);
+
+        PropButtonOf(2).StartShoutDown();
+        // shopItem 2: addValue 5 x gameBase hpBase 10.
+        Assert.Equal(60f, LevelData.bearCurHP);
+        Assert.Equal(0, GameBean.player_propNum[2]);
+
+        PropButtonOf(1).StartShoutDown();
+        Assert.Equal(0, GameBean.player_propNum[1]);
+        Assert.True(Bear.isSupperProp2);
+        EngineLoop.Run(60); // the hit's own short invulnerability (1 s) is over
+        Bear.UnderAttack(30);
+        Assert.Equal(60f, LevelData.bearCurHP);
+        EngineLoop.Run(420); // shopItem 1: 8 s
+        Assert.False(Bear.isSupperProp2);
+
+        Assert.Equal(2, LevelData.usePorpNum);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J37_NoHealAtFullHealthAndNoPropWithNoneLeft()
+    {
+        EnterLevel(0, 0, 1);
+        CreateLevelScene(Vector3.zero);
+        EngineLoop.Step();
+        GameBean.player_propNum[0] = 0;
+        GameBean.player_propNum[2] = 1;
+
+        PropButtonOf(2).StartShoutDown();
+        PropButtonOf(0).StartShoutDown();
+
+        Assert.Equal(1, GameBean.player_propNum[2]);
+        Assert.Equal(0, GameBean.player_propNum[0]);
+        Assert.False(Bear.isSupperProp);
+        Assert.Equal(0, LevelData.usePorpNum);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }
