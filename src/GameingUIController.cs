@@ -158,6 +158,12 @@ public class GameingUIController : MonoBehaviour
         Instance = this;
         m_hitCollectItemShowUIController.Initlization(this);
         m_tiaozhanTipPanel.Initlization(this);
+        // The pet button's cooldown is the chosen pet's row at its level.
+        PetButton petButton = GetComponentInChildren<PetButton>(true);
+        if (petButton != null)
+        {
+            petButton.m_petSkill = GameData.DATA_PetBase[GameBean.player_selectPetID].dataPetLv[GameBean.player_petLv[GameBean.player_selectPetID]];
+        }
 
         isHitPassLevelPoint = false;
         LuckPanelIsOpen = false;

@@ -1,0 +1,37 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J38 pet skill, J39 enemies, J40 traps, J41 losing, J42 story, J43 clear, J31 arena, J49 developer keys.</summary>
+public class LevelTests2 : Level2Test
+{
+    [Fact]
+    public void J38_PetSkillThrowsALootBoxThatDropsTheTableAmountAndThenCoolsDown()
+    {
+        MyBear bear = EnterLevel(0, 0); // pet 0 (the penguin) at level 0
+        PetButton button = PetButton.Instance;
+
+        button.StartShoutDown();
+        Assert.Equal(GameData.DATA_PetBase[0].dataPetLv[0].cdTime, button.timer);
+        Assert.True(GameingUIController.Instance.m_screenMasks[1].gameObject.activeSelf);
+
+        Pet1Controller pet = (Pet1Controller)GameingController.Instance.PenguinControllerMemory;
+        pet.Pet1ThrowBox(); // the skill animation's event
+        Pet1BoxControl box = ItemSceneController.Instance.GetComponentInChildren<Pet1BoxControl>();
+        bear.dir = 1; // facing the box (bear 1 has no controller class that turns it)
+        box.transform.position = bear.transform.position + Vector3.right;
+        Transform parent = BearMainController.s_bearMainController.InitObjParent.transform;
+        int before = parent.childCount;
+        bear.addAtcEvent(bear.getDamage(), 999, Vector2.zero, false); // the bear hits the box
+        Assert.Equal(before + GameData.Data_Pet1Drop[0].dropNum, parent.childCount);
+
+        // Mistake: tapping again while the skill cools down does nothing.
+        pet.Pet1SkillReleseEnd();
+        EngineLoop.Run(10);
+        float left = button.timer;
+        button.StartShoutDown();
+        Assert.Equal(left, button.timer);
+        Assert.NotEqual(MyPet.StateName.SkillAnim, pet.state);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}
