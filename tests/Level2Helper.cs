@@ -7,6 +7,15 @@ using Xunit;
 /// </summary>
 public abstract class Level2Test : GameTest
 {
+    /// <summary>
+    /// A restart is a new process: the static that the loading screen sets once the game has
+    /// loaded (and that decides the first lobby entry) starts at its default again.
+    /// </summary>
+    protected Level2Test()
+    {
+        BearMainController.isFirstInGame = 0;
+    }
+
     /// <summary>Lobby -> gameStart(4) -> gameing(5) for level (zhang, guan); returns the bear.</summary>
     protected static MyBear EnterLevel(int zhang, int guan)
     {
@@ -31,5 +40,16 @@ public abstract class Level2Test : GameTest
     protected static GameingCacheController.GameDataCacheStruct Data
     {
         get { return GameingCacheController.Instance.gameDataMemory; }
+    }
+
+    /// <summary>An enemy of the level's scene (its pool prefab, which holds the enemy on the child "Enemy"), at pos.</summary>
+    protected static T PlaceEnemy<T>(string prefab, Vector3 pos) where T : MyActor
+    {
+        GameObject root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pool/" + prefab));
+        root.transform.parent = ItemSceneController.Instance.transform;
+        T enemy = root.GetComponentInChildren<T>();
+        enemy.transform.position = pos;
+        EngineLoop.Step(); // its first Update finds the bear
+        return enemy;
     }
 }

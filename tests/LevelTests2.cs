@@ -34,4 +34,29 @@ public class LevelTests2 : Level2Test
         Assert.NotEqual(MyPet.StateName.SkillAnim, pet.state);
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void J39_AnEnemyTakesItsTableStatsAndItsDeathIsCountedAndDropsGold()
+    {
+        MyBear bear = EnterLevel(0, 0);
+        Enemy1 enemy = PlaceEnemy<Enemy1>("Enemy1", bear.transform.position + Vector3.right * 2);
+        DataEnemy row = GameData.getEnemyData("En1_0_0");
+        Assert.Equal(row.hp, enemy.hpMax);
+        Assert.Equal((int)(row.att * GameData.DATA_Gamebase.hpBase), enemy.att);
+
+        // Mistake: a swing that does not reach the enemy leaves it whole.
+        bear.addAtcEvent(bear.getDamage(), 1f, Vector2.zero, false);
+        Assert.Equal(row.hp, enemy.hp);
+
+        int chengjiu = GameBean.beanChengjiu[0].progress; // table row 0 counts kills
+        while (enemy.hp > 0)
+        {
+            bear.addAtcEvent(bear.getDamage(), 5f, Vector2.zero, false);
+        }
+        Assert.Equal(1, Data.CurKillEnemyNum);
+        Assert.Equal(chengjiu + 1, GameBean.beanChengjiu[0].progress);
+        int gold = GameingController.Instance.GoldPooList.Count; // DropItem1: ordinary enemies drop 2-4 gold
+        Assert.InRange(gold, 2, 4);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
