@@ -16,11 +16,16 @@ public abstract class Level2Test : GameTest
         BearMainController.isFirstInGame = 0;
     }
 
-    /// <summary>Lobby -> gameStart(4) -> gameing(5) for level (zhang, guan); returns the bear.</summary>
-    protected static MyBear EnterLevel(int zhang, int guan)
+    /// <summary>Lobby -> gameStart(4) -> gameing(5) for level (zhang, guan) with an owned bear; returns the bear.</summary>
+    protected static MyBear EnterLevel(int zhang, int guan, int bear = 0)
     {
         StartGame();
         RunToLobby();
+        if (bear != 0)
+        {
+            GameBean.player_Lv[bear] = 0; // owned
+            GameBean.player_selectPlayerID = bear;
+        }
         SelectLevelController.instince.SelectLevelItem("Map_" + zhang + "_" + guan, guan);
         SelectLevelController.instince.StartLevel();
         return EnterScene();

@@ -59,4 +59,32 @@ public class LevelTests2 : Level2Test
         Assert.InRange(gold, 2, 4);
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void J40_ATrapDealsItsTableDamageUnlessTheBearIsInvincibleAndACheckpointIsStored()
+    {
+        MyBear bear = EnterLevel(0, 1, 1); // bear 2: its controller runs the prop timers
+        ThornControl thorn = EngineLoop.CreateSceneObject("Ci", typeof(BoxCollider), typeof(ThornControl)).GetComponent<ThornControl>();
+        thorn.transform.parent = ItemSceneController.Instance.transform;
+        Collider bearCollider = bear.GetComponent<CharacterController>();
+        float hp = Data.bearCurHP;
+
+        // Mistake: touching a trap while invincible (scene prop 34) does nothing.
+        bear.SetSceneProp(34);
+        thorn.OnTriggerEnter(bearCollider);
+        Assert.Equal(hp, Data.bearCurHP);
+
+        Assert.True(EngineLoop.RunUntil(() => !bear.isSupperProp2, 2000)); // the invincibility runs out
+        thorn.OnTriggerEnter(bearCollider);
+        Assert.Equal(hp - GameData.getOrganData("ci_0_1").att * GameData.DATA_Gamebase.hpBase, Data.bearCurHP);
+
+        GameObject point = new GameObject("CheckPoint");
+        GameObject spot = new GameObject("Spot");
+        spot.transform.parent = point.transform;
+        spot.transform.position = new Vector3(30, 2, 0);
+        point.AddComponent<BoxCollider>();
+        point.AddComponent<CheckPointControl>().OnTriggerEnter(bearCollider);
+        Assert.Equal(new Vector3(30, 2, 0), GameingCacheController.checkpoint);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
