@@ -87,4 +87,35 @@ public class LevelTests2 : Level2Test
         Assert.Equal(new Vector3(30, 2, 0), GameingCacheController.checkpoint);
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void J41_RunningOutOfTimeOrDyingOpensTheGameOverPanel()
+    {
+        EnterLevel(0, 0, 1);
+        GameingUIController ui = GameingUIController.Instance;
+        ui.initCollectTips(); // the bear's opening animation has ended: the countdown starts
+        Assert.True(GameingController.Instance.isShoutDown);
+        Assert.True(EngineLoop.RunUntil(() => ui.p_gameOver.activeSelf, 7000));
+        Assert.True(ui.gameOverReasons[1].activeSelf); // time is up
+        Assert.False(GameingController.Instance.isShoutDown);
+
+        ui.OnClickRetry();
+        MyBear bear = EnterScene();
+        ui = GameingUIController.Instance;
+        Assert.False(ui.p_gameOver.activeSelf);
+
+        // Mistake: a hit that leaves HP is no death.
+        bear.UnderAttack(10);
+        EngineLoop.Run(150);
+        Assert.False(ui.p_gameOver.activeSelf);
+
+        Assert.True(EngineLoop.RunUntil(() => !bear.isSuper, 500)); // the grace after a hit ends
+        bear.UnderAttack(9999);
+        Assert.Equal(MyBear.ActionState.Die, bear.state);
+        EngineLoop.Run(90);
+        Assert.False(ui.p_gameOver.activeSelf); // the panel waits 2 s for the death animation
+        Assert.True(EngineLoop.RunUntil(() => ui.p_gameOver.activeSelf, 30));
+        Assert.True(ui.gameOverReasons[0].activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }

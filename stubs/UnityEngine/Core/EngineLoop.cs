@@ -62,6 +62,11 @@ namespace UnityEngine
             Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
 
+            // A Destroy called between frames (by the example or a test, as after Unity's updates)
+            // is done before this frame runs, as Unity does it before the frame ends.
+            RunDestroys();
+            if (s_anyDestroyed) Compact();
+
             TickLevelLoads();
             RunStarts();
             RunFixedUpdates();
