@@ -16,11 +16,17 @@ public abstract class Level2Test : GameTest
         BearMainController.isFirstInGame = 0;
     }
 
-    /// <summary>Lobby -> gameStart(4) -> gameing(5) for level (zhang, guan) with an owned bear; returns the bear.</summary>
+    /// <summary>Starts the game and enters level (zhang, guan) from the lobby with an owned bear; returns the bear.</summary>
     protected static MyBear EnterLevel(int zhang, int guan, int bear = 0)
     {
         StartGame();
         RunToLobby();
+        return EnterLevelFromLobby(zhang, guan, bear);
+    }
+
+    /// <summary>Lobby -> gameStart(4) -> gameing(5): the level's button, then its start button.</summary>
+    protected static MyBear EnterLevelFromLobby(int zhang, int guan, int bear = 0)
+    {
         if (bear != 0)
         {
             GameBean.player_Lv[bear] = 0; // owned
@@ -56,5 +62,25 @@ public abstract class Level2Test : GameTest
         enemy.transform.position = pos;
         EngineLoop.Step(); // its first Update finds the bear
         return enemy;
+    }
+
+    /// <summary>A trigger object of the level's scene (tag, name) with a collider, at pos.</summary>
+    protected static Collider PlaceTrigger(string name, string tag, Vector3 pos, params System.Type[] components)
+    {
+        System.Type[] all = new System.Type[components.Length + 1];
+        all[0] = typeof(BoxCollider);
+        components.CopyTo(all, 1);
+        GameObject go = EngineLoop.CreateSceneObject(name, all);
+        go.tag = tag;
+        go.transform.parent = ItemSceneController.Instance.transform;
+        go.transform.position = pos;
+        return go.GetComponent<Collider>();
+    }
+
+    /// <summary>The engine reports that a and b touch: OnTriggerEnter on both.</summary>
+    protected static void Touch(Component a, Collider b)
+    {
+        a.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+        b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -118,4 +118,39 @@ public class LevelTests2 : Level2Test
         Assert.True(ui.gameOverReasons[0].activeSelf);
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void J43_ClearingALevelPaysItsResultsSavesThemAndGoesBackToTheLobby()
+    {
+        StartGame();
+        RunToLobby();
+        GameBean.player_petLv[0] = 1; // pet 0 at level 1: 20 % gold bonus
+        int gold = GameBean.player_gold;
+        int adventurer = GameBean.beanChengjiu[3].progress; // achievement type 3: power spent
+        MyBear bear = EnterLevelFromLobby(0, 0, 1);
+
+        for (int i = 0; i < 5; i++)
+        {
+            Touch(bear, PlaceTrigger("gold_20", "Scene_AddScore", bear.transform.position));
+        }
+        Touch(bear, PlaceTrigger("Flower", "Untagged", bear.transform.position, typeof(CollectItem))); // collect id 0
+        Assert.True(EngineLoop.RunUntil(() => Data.CurScore == 5, 500)); // the gold has flown to the counter
+
+        Touch(bear, PlaceTrigger("End", "Scene_PassLevel", bear.transform.position));
+        GameingUIController ui = GameingUIController.Instance;
+        Assert.True(EngineLoop.RunUntil(() => ui.p_succeed.activeSelf, 200));
+
+        BeanGuan guan = GameBean.beanZhang[0].guan[0];
+        Assert.Equal(new[] { 1, 5, 0 }, guan.tiaozhanProgress); // challenges: pass, score 20, 5 kills
+        Assert.True(GameingCacheController.Instance.isReched[0]);
+        Assert.False(GameingCacheController.Instance.isReched[1]); // mistake: 5 gold is short of 20
+        Assert.Equal(gold + 6, GameBean.player_gold); // 5 gold + 20 %
+        Assert.Equal(adventurer + GameData.DATA_Zhang[0][0].needPower, GameBean.beanChengjiu[3].progress);
+        Assert.Equal(1, GameBean.beanCollect[0].process[0]);
+        Assert.Contains("\"player_gold\":\"" + GameBean.player_gold + "\"", PlayerPrefs.GetString("localbean"));
+
+        ui.OnClickBackLobby();
+        Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.lobby, 200));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
