@@ -9,11 +9,14 @@ public abstract class Level2Test : GameTest
 {
     /// <summary>
     /// A restart is a new process: the static that the loading screen sets once the game has
-    /// loaded (and that decides the first lobby entry) starts at its default again.
+    /// loaded (and that decides the first lobby entry), and the arena's switch and rival, start at
+    /// their defaults again.
     /// </summary>
     protected Level2Test()
     {
         BearMainController.isFirstInGame = 0;
+        UIActivity.isPlayLeiTaiSai = false;
+        GameData.LTS_AI_ID = 0;
     }
 
     /// <summary>Starts the game and enters level (zhang, guan) from the lobby with an owned bear; returns the bear.</summary>
@@ -37,12 +40,15 @@ public abstract class Level2Test : GameTest
         return EnterScene();
     }
 
-    /// <summary>Runs to the gameing state, then places the level's scene root (the scene is not written).</summary>
-    protected static MyBear EnterScene()
+    /// <summary>Runs to the gameing state, then places the level's scene root (the scene is not written) with any other components it holds.</summary>
+    protected static MyBear EnterScene(params System.Type[] sceneComponents)
     {
         Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing
             && GameingController.Instance != null, 2000), "the level was not reached");
-        GameObject scene = EngineLoop.CreateSceneObject("Level_" + GameBean.zhangIndex + "_" + GameBean.guanIndex, typeof(ItemSceneController));
+        System.Type[] components = new System.Type[sceneComponents.Length + 1];
+        components[0] = typeof(ItemSceneController);
+        sceneComponents.CopyTo(components, 1);
+        EngineLoop.CreateSceneObject("Level_" + GameBean.zhangIndex + "_" + GameBean.guanIndex, components);
         ItemSceneController.Instance.birthOfPlace.transform.position = new Vector3(0, 0, 0);
         EngineLoop.Run(5);
         return GameingController.Instance.PlayerControllerMemory;

@@ -153,4 +153,34 @@ public class LevelTests2 : Level2Test
         Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.lobby, 200));
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void J31_TheArenaEndsWhenTheAIBearHasNoHPLeft()
+    {
+        StartGame();
+        RunToLobby();
+        SelectLevelController.instince.SelectLevelItem("Map_0_0", 0);
+        SelectLevelController.instince.StartLevel();
+        UIActivity.isPlayLeiTaiSai = true; // the arena's switch and its rival (their entry is not in the code)
+        GameData.LTS_AI_ID = 1;
+        EnterScene(typeof(LTS_AllControl)); // the arena scene's control
+        MyBear foe = GameingController.Instance.PlayerControllerMemory_lts;
+        GameingUIController ui = GameingUIController.Instance;
+        Assert.Equal(MyBear.PlayerType.TYPE_AI, foe.PLAYER_TYPE);
+        Assert.True(ui.p_jinbileitai.activeSelf);
+        Assert.False(GameingController.Instance.PenguinControllerMemory.gameObject.activeSelf);
+
+        // Mistake: a hit the foe survives ends nothing; its bar shows what is left.
+        float max = Data.bearMaxHP_LTS;
+        foe.UnderAttack(10);
+        Assert.Equal(max - 10, Data.bearCurHP_LTS);
+        Assert.Equal((max - 10) / max, ui.m_jinbileitaiFoeHp.fillAmount, 3);
+        Assert.False(ui.p_jinbileitaiEnd.activeSelf);
+
+        Assert.True(EngineLoop.RunUntil(() => !foe.isSuper, 500)); // its grace after a hit ends
+        foe.UnderAttack(1000);
+        Assert.True(ui.p_jinbileitaiEnd.activeSelf);
+        Assert.True(ui.jinbileitaiEndResults[0].activeSelf); // the opponent lost
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
