@@ -183,4 +183,36 @@ public class LevelTests2 : Level2Test
         Assert.True(ui.jinbileitaiEndResults[0].activeSelf); // the opponent lost
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    /// <summary>A story zone of a level's scene: script row 0 of talkscript, its bubble and skip button.</summary>
+    const string TalkZone = @"{ ""name"": ""TalkZone"",
+      ""components"": [ ""BoxCollider"", { ""type"": ""TalkControl"", ""fields"": {
+          ""ID"": 0, ""talkCanvas"": ""Canvas"", ""talkmsgs"": ""Canvas/Bubble/Text"", ""skip"": ""Skip"",
+          ""en_toushangcao"": null, ""en_baoshiyu"": null, ""myBoss1"": null, ""myBoss2"": null, ""myBoss3"": null, ""myBoss4"": null } } ],
+      ""children"": [
+        { ""name"": ""Canvas"", ""children"": [ { ""name"": ""Bubble"", ""children"": [ { ""name"": ""Text"", ""components"": [ ""Text"" ] } ] } ] },
+        { ""name"": ""Skip"", ""active"": false, ""components"": [ { ""type"": ""TalkSkipControl"", ""fields"": { ""c_talk"": """" } } ] } ] }";
+
+    [Fact]
+    public void J42_AStoryZoneTakesTheBearTalksAndGivesItBack()
+    {
+        MyBear bear = EnterLevel(0, 0, 1);
+        string file = System.IO.Path.Combine(DataPath, "TalkZone.json");
+        System.IO.File.WriteAllText(file, TalkZone);
+        TalkControl talk = EngineLoop.LoadScene(file).GetComponent<TalkControl>();
+
+        talk.OnTriggerEnter(bear.GetComponent<Collider>());
+        Assert.True(bear.isScriptControl);
+        Assert.True(EngineLoop.RunUntil(() => talk.talkmsgs.text == GameData.Data_Talk[0], 300)); // the line types out
+        Assert.True(EngineLoop.RunUntil(() => talk == null, 300)); // the bubble closes, the zone is gone
+        Assert.False(bear.isScriptControl);
+
+        // Mistake: the zone of a level already cleared is removed at once and plays nothing.
+        GameBean.beanZhang[0].guan[0].state = 1;
+        talk = EngineLoop.LoadScene(file).GetComponent<TalkControl>();
+        EngineLoop.Step();
+        Assert.True(talk == null);
+        Assert.False(bear.isScriptControl);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }

@@ -13,7 +13,8 @@
 // fills an array/List; an integer for an array/List makes that many elements (placeholders for
 // Objects, default values otherwise);
 // "Type.Method" for a UnityEvent adds a persistent listener calling Method on the first Type
-// component in the prefab. "tag" and "layer" are optional.
+// component in the prefab; null leaves a reference None (as an editor allows: no placeholder).
+// "tag" and "layer" are optional.
 //
 // Placeholder rule (also used by EngineLoop.CreateSceneObject): for each component of a game type
 // (not a stand-in type), every public or [SerializeField] instance field still null gets
@@ -94,6 +95,12 @@ namespace UnityEngine
                 if (m == null) throw new InvalidDataException(file + ": " + c.GetType().Name + " has no field '" + p.Name + "'");
                 JsonElement v = p.Value;
                 Type elem;
+                if (v.ValueKind == JsonValueKind.Null)
+                {
+                    m.Set(c, null);
+                    s_none.GetOrCreateValue(c).Add(p.Name);
+                    continue;
+                }
                 if (typeof(UnityEventBase).IsAssignableFrom(m.Type) && v.ValueKind == JsonValueKind.String)
                 {
                     string s = v.GetString();
@@ -234,11 +241,17 @@ namespace UnityEngine
             return t.Assembly != typeof(Object).Assembly;
         }
 
+        /// Fields a prefab file set to null (None): they get no placeholder.
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, HashSet<string>> s_none
+            = new System.Runtime.CompilerServices.ConditionalWeakTable<object, HashSet<string>>();
+
         static void FillObject(object target, GameObject owner, GameObject root, int depth)
         {
+            HashSet<string> none;
+            s_none.TryGetValue(target, out none);
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
-                if (f.GetValue(target) != null) continue;
+                if (f.GetValue(target) != null || (none != null && none.Contains(f.Name))) continue;
                 object v = MakeValue(f.FieldType, f.Name, owner, root, depth, f.IsDefined(typeof(HideInInspector), true), true);
                 if (v != null) f.SetValue(target, v);
             }
