@@ -215,4 +215,33 @@ public class LevelTests2 : Level2Test
         Assert.False(bear.isScriptControl);
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void J49_DeveloperKeysToggleTheCountdownAndReleaseTheGrowProp()
+    {
+        MyBear bear = EnterLevel(0, 0, 1);
+        GameingUIController.Instance.initCollectTips(); // the countdown starts
+        GameingController level = GameingController.Instance;
+
+        Input.SetKey(KeyCode.T, true);
+        EngineLoop.Step();
+        Assert.False(level.isShoutDown);
+        float left = level.passlevelTime;
+        // Mistake: holding the key is no new press; the countdown stays stopped.
+        EngineLoop.Run(20);
+        Assert.False(level.isShoutDown);
+        Assert.Equal(left, level.passlevelTime);
+        Input.SetKey(KeyCode.T, false);
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.T, true);
+        EngineLoop.Step();
+        Assert.True(level.isShoutDown);
+        Input.SetKey(KeyCode.T, false);
+
+        Input.SetKey(KeyCode.G, true); // the grow prop
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.G, false);
+        Assert.True(bear.isSupperProp);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 }
