@@ -1,0 +1,246 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J38 pet skill, J39 enemies, J40 traps, J41 losing, J42 story, J43 clear, J31 arena, J49 developer keys.</summary>
+public class LevelTests2 : Level2Test
+{
+    [Fact]
+    public void J38_PetSkillThrowsALootBoxThatDropsTheTableAmountAndThenCoolsDown()
+    {
+        MyBear bear = EnterLevel(0, 0); // pet 0 (the penguin) at level 0
+        PetButton button = PetButton.Instance;
+
+        button.StartShoutDown();
+        Assert.Equal(GameData.DATA_PetBase[0].dataPetLv[0].cdTime, button.timer);
+        Assert.True(GameingUIController.Instance.m_screenMasks[1].gameObject.activeSelf);
+
+        Pet1Controller pet = (Pet1Controller)GameingController.Instance.PenguinControllerMemory;
+        pet.Pet1ThrowBox(); // the skill animation's event
+        Pet1BoxControl box = ItemSceneController.Instance.GetComponentInChildren<Pet1BoxControl>();
+        bear.dir = 1; // facing the box (bear 1 has no controller class that turns it)
+        box.transform.position = bear.transform.position + Vector3.right;
+        Transform parent = BearMainController.s_bearMainController.InitObjParent.transform;
+        int before = parent.childCount;
+        bear.addAtcEvent(bear.getDamage(), 999, Vector2.zero, false); // the bear hits the box
+        Assert.Equal(before + GameData.Data_Pet1Drop[0].dropNum, parent.childCount);
+
+        // Mistake: tapping again while the skill cools down does nothing.
+        pet.Pet1SkillReleseEnd();
+        EngineLoop.Run(10);
+        float left = button.timer;
+        button.StartShoutDown();
+        Assert.Equal(left, button.timer);
+        Assert.NotEqual(MyPet.StateName.SkillAnim, pet.state);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J39_AnEnemyTakesItsTableStatsAndItsDeathIsCountedAndDropsGold()
+    {
+        MyBear bear = EnterLevel(0, 0);
+        Enemy1 enemy = PlaceEnemy<Enemy1>("Enemy1", bear.transform.position + Vector3.right * 2);
+        DataEnemy row = GameData.getEnemyData("En1_0_0");
+        Assert.Equal(row.hp, enemy.hpMax);
+        Assert.Equal((int)(row.att * GameData.DATA_Gamebase.hpBase), enemy.att);
+
+        // Mistake: a swing that does not reach the enemy leaves it whole.
+        bear.addAtcEvent(bear.getDamage(), 1f, Vector2.zero, false);
+        Assert.Equal(row.hp, enemy.hp);
+
+        int chengjiu = GameBean.beanChengjiu[0].progress; // table row 0 counts kills
+        while (enemy.hp > 0)
+        {
+            bear.addAtcEvent(bear.getDamage(), 5f, Vector2.zero, false);
+        }
+        Assert.Equal(1, Data.CurKillEnemyNum);
+        Assert.Equal(chengjiu + 1, GameBean.beanChengjiu[0].progress);
+        int gold = GameingController.Instance.GoldPooList.Count; // DropItem1: ordinary enemies drop 2-4 gold
+        Assert.InRange(gold, 2, 4);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J40_ATrapDealsItsTableDamageUnlessTheBearIsInvincibleAndACheckpointIsStored()
+    {
+        MyBear bear = EnterLevel(0, 1, 1); // bear 2: its controller runs the prop timers
+        ThornControl thorn = EngineLoop.CreateSceneObject("Ci", typeof(BoxCollider), typeof(ThornControl)).GetComponent<ThornControl>();
+        thorn.transform.parent = ItemSceneController.Instance.transform;
+        Collider bearCollider = bear.GetComponent<CharacterController>();
+        float hp = Data.bearCurHP;
+
+        // Mistake: touching a trap while invincible (scene prop 34) does nothing.
+        bear.SetSceneProp(34);
+        thorn.OnTriggerEnter(bearCollider);
+        Assert.Equal(hp, Data.bearCurHP);
+
+        Assert.True(EngineLoop.RunUntil(() => !bear.isSupperProp2, 2000)); // the invincibility runs out
+        thorn.OnTriggerEnter(bearCollider);
+        Assert.Equal(hp - GameData.getOrganData("ci_0_1").att * GameData.DATA_Gamebase.hpBase, Data.bearCurHP);
+
+        GameObject point = new GameObject("CheckPoint");
+        GameObject spot = new GameObject("Spot");
+        spot.transform.parent = point.transform;
+        spot.transform.position = new Vector3(30, 2, 0);
+        point.AddComponent<BoxCollider>();
+        point.AddComponent<CheckPointControl>().OnTriggerEnter(bearCollider);
+        Assert.Equal(new Vector3(30, 2, 0), GameingCacheController.checkpoint);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J41_RunningOutOfTimeOrDyingOpensTheGameOverPanel()
+    {
+        EnterLevel(0, 0, 1);
+        GameingUIController ui = GameingUIController.Instance;
+        ui.initCollectTips(); // the bear's opening animation has ended: the countdown starts
+        Assert.True(GameingController.Instance.isShoutDown);
+        Assert.True(EngineLoop.RunUntil(() => ui.p_gameOver.activeSelf, 7000));
+        Assert.True(ui.gameOverReasons[1].activeSelf); // time is up
+        Assert.False(GameingController.Instance.isShoutDown);
+
+        ui.OnClickRetry();
+        MyBear bear = EnterScene();
+        ui = GameingUIController.Instance;
+        Assert.False(ui.p_gameOver.activeSelf);
+
+        // Mistake: a hit that leaves HP is no death.
+        bear.UnderAttack(10);
+        EngineLoop.Run(150);
+        Assert.False(ui.p_gameOver.activeSelf);
+
+        Assert.True(EngineLoop.RunUntil(() => !bear.isSuper, 500)); // the grace after a hit ends
+        bear.UnderAttack(9999);
+        Assert.Equal(MyBear.ActionState.Die, bear.state);
+        EngineLoop.Run(90);
+        Assert.False(ui.p_gameOver.activeSelf); // the panel waits 2 s for the death animation
+        Assert.True(EngineLoop.RunUntil(() => ui.p_gameOver.activeSelf, 30));
+        Assert.True(ui.gameOverReasons[0].activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J43_ClearingALevelPaysItsResultsSavesThemAndGoesBackToTheLobby()
+    {
+        StartGame();
+        RunToLobby();
+        GameBean.player_petLv[0] = 1; // pet 0 at level 1: 20 % gold bonus
+        int gold = GameBean.player_gold;
+        int adventurer = GameBean.beanChengjiu[3].progress; // achievement type 3: power spent
+        MyBear bear = EnterLevelFromLobby(0, 0, 1);
+
+        for (int i = 0; i < 5; i++)
+        {
+            Touch(bear, PlaceTrigger("gold_20", "Scene_AddScore", bear.transform.position));
+        }
+        Touch(bear, PlaceTrigger("Flower", "Untagged", bear.transform.position, typeof(CollectItem))); // collect id 0
+        Assert.True(EngineLoop.RunUntil(() => Data.CurScore == 5, 500)); // the gold has flown to the counter
+
+        Touch(bear, PlaceTrigger("End", "Scene_PassLevel", bear.transform.position));
+        GameingUIController ui = GameingUIController.Instance;
+        Assert.True(EngineLoop.RunUntil(() => ui.p_succeed.activeSelf, 200));
+
+        BeanGuan guan = GameBean.beanZhang[0].guan[0];
+        Assert.Equal(new[] { 1, 5, 0 }, guan.tiaozhanProgress); // challenges: pass, score 20, 5 kills
+        Assert.True(GameingCacheController.Instance.isReched[0]);
+        Assert.False(GameingCacheController.Instance.isReched[1]); // mistake: 5 gold is short of 20
+        Assert.Equal(gold + 6, GameBean.player_gold); // 5 gold + 20 %
+        Assert.Equal(adventurer + GameData.DATA_Zhang[0][0].needPower, GameBean.beanChengjiu[3].progress);
+        Assert.Equal(1, GameBean.beanCollect[0].process[0]);
+        Assert.Contains("\"player_gold\":\"" + GameBean.player_gold + "\"", PlayerPrefs.GetString("localbean"));
+
+        ui.OnClickBackLobby();
+        Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.lobby, 200));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J31_TheArenaEndsWhenTheAIBearHasNoHPLeft()
+    {
+        StartGame();
+        RunToLobby();
+        SelectLevelController.instince.SelectLevelItem("Map_0_0", 0);
+        SelectLevelController.instince.StartLevel();
+        UIActivity.isPlayLeiTaiSai = true; // the arena's switch and its rival (their entry is not in the code)
+        GameData.LTS_AI_ID = 1;
+        EnterScene(typeof(LTS_AllControl)); // the arena scene's control
+        MyBear foe = GameingController.Instance.PlayerControllerMemory_lts;
+        GameingUIController ui = GameingUIController.Instance;
+        Assert.Equal(MyBear.PlayerType.TYPE_AI, foe.PLAYER_TYPE);
+        Assert.True(ui.p_jinbileitai.activeSelf);
+        Assert.False(GameingController.Instance.PenguinControllerMemory.gameObject.activeSelf);
+
+        // Mistake: a hit the foe survives ends nothing; its bar shows what is left.
+        float max = Data.bearMaxHP_LTS;
+        foe.UnderAttack(10);
+        Assert.Equal(max - 10, Data.bearCurHP_LTS);
+        Assert.Equal((max - 10) / max, ui.m_jinbileitaiFoeHp.fillAmount, 3);
+        Assert.False(ui.p_jinbileitaiEnd.activeSelf);
+
+        Assert.True(EngineLoop.RunUntil(() => !foe.isSuper, 500)); // its grace after a hit ends
+        foe.UnderAttack(1000);
+        Assert.True(ui.p_jinbileitaiEnd.activeSelf);
+        Assert.True(ui.jinbileitaiEndResults[0].activeSelf); // the opponent lost
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    /// <summary>A story zone of a level's scene: script row 0 of talkscript, its bubble and skip button.</summary>
+    const string TalkZone = @"{ ""name"": ""TalkZone"",
+      ""components"": [ ""BoxCollider"", { ""type"": ""TalkControl"", ""fields"": {
+          ""ID"": 0, ""talkCanvas"": ""Canvas"", ""talkmsgs"": ""Canvas/Bubble/Text"", ""skip"": ""Skip"",
+          ""en_toushangcao"": null, ""en_baoshiyu"": null, ""myBoss1"": null, ""myBoss2"": null, ""myBoss3"": null, ""myBoss4"": null } } ],
+      ""children"": [
+        { ""name"": ""Canvas"", ""children"": [ { ""name"": ""Bubble"", ""children"": [ { ""name"": ""Text"", ""components"": [ ""Text"" ] } ] } ] },
+        { ""name"": ""Skip"", ""active"": false, ""components"": [ { ""type"": ""TalkSkipControl"", ""fields"": { ""c_talk"": """" } } ] } ] }";
+
+    [Fact]
+    public void J42_AStoryZoneTakesTheBearTalksAndGivesItBack()
+    {
+        MyBear bear = EnterLevel(0, 0, 1);
+        string file = System.IO.Path.Combine(DataPath, "TalkZone.json");
+        System.IO.File.WriteAllText(file, TalkZone);
+        TalkControl talk = EngineLoop.LoadScene(file).GetComponent<TalkControl>();
+
+        talk.OnTriggerEnter(bear.GetComponent<Collider>());
+        Assert.True(bear.isScriptControl);
+        Assert.True(EngineLoop.RunUntil(() => talk.talkmsgs.text == GameData.Data_Talk[0], 300)); // the line types out
+        Assert.True(EngineLoop.RunUntil(() => talk == null, 300)); // the bubble closes, the zone is gone
+        Assert.False(bear.isScriptControl);
+
+        // Mistake: the zone of a level already cleared is removed at once and plays nothing.
+        GameBean.beanZhang[0].guan[0].state = 1;
+        talk = EngineLoop.LoadScene(file).GetComponent<TalkControl>();
+        EngineLoop.Step();
+        Assert.True(talk == null);
+        Assert.False(bear.isScriptControl);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J49_DeveloperKeysToggleTheCountdownAndReleaseTheGrowProp()
+    {
+        MyBear bear = EnterLevel(0, 0, 1);
+        GameingUIController.Instance.initCollectTips(); // the countdown starts
+        GameingController level = GameingController.Instance;
+
+        Input.SetKey(KeyCode.T, true);
+        EngineLoop.Step();
+        Assert.False(level.isShoutDown);
+        float left = level.passlevelTime;
+        // Mistake: holding the key is no new press; the countdown stays stopped.
+        EngineLoop.Run(20);
+        Assert.False(level.isShoutDown);
+        Assert.Equal(left, level.passlevelTime);
+        Input.SetKey(KeyCode.T, false);
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.T, true);
+        EngineLoop.Step();
+        Assert.True(level.isShoutDown);
+        Input.SetKey(KeyCode.T, false);
+
+        Input.SetKey(KeyCode.G, true); // the grow prop
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.G, false);
+        Assert.True(bear.isSupperProp);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}
