@@ -370,8 +370,7 @@ public class GuideController : MonoBehaviour
     private int talkIndex;
     /// <summary>
     /// Per frame: msgIndex grows by one, and the text shows the first msgIndex characters. For a
-    /// 5-char line the frames show 1,2,3,4 chars; at 5 the else branch stops the timer and the full
-    /// text is left from SetTalkPanel.
+    /// 5-char line the frames show 1,2,3,4,5 chars; then the else branch stops the timer.
     /// </summary>
     void run()
     {
@@ -397,7 +396,7 @@ public class GuideController : MonoBehaviour
             }
             if (talkIndex < data.talks.Length)
             {
-                if (msgIndex < data.talks[talkIndex].Length)
+                if (msgIndex <= data.talks[talkIndex].Length)
                 {
                     talkDescription.text = data.talks[talkIndex].Substring(0, msgIndex);
                 }

@@ -126,6 +126,211 @@ public class LobbyTests2 : GameTest
         Assert.Empty(EngineLoop.Exceptions);
     }
 
+    // ---- J25 ----
+
+    [Fact]
+    public void J25_AchievementIsEarnedAtItsTargetAndClaimed()
+    {
+        StartGame();
+        RunToLobby();
+        DataChengjiu achievement = GameData.DATA_Chengjiu[0];
+        GameDataController.s_gameDataController.AddChengjiu(achievement.type, achievement.num - 1);
+        Assert.Equal(0, GameBean.beanChengjiu[0].state); // one short of the target: not earned
+        GameDataController.s_gameDataController.AddChengjiu(achievement.type, 1);
+        Assert.Equal(1, GameBean.beanChengjiu[0].state);
+        Assert.Equal(achievement.name, AchievementTaskPrompt.Instance.t_desc.text);
+
+        OpenTasksAndAchievements();
+        int diamond = GameBean.player_diamond;
+        AchievementRow(achievement).GetReward();
+
+        Assert.Equal(2, GameBean.beanChengjiu[0].state);
+        Assert.Equal(diamond + achievement.awardNum, GameBean.player_diamond); // awardType 1: diamonds
+        Assert.Contains("\"player_diamond\":\"" + GameBean.player_diamond + "\"", Save());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    // ---- J26 ----
+
+    [Fact]
+    public void J26_MailAttachmentIsClaimedOnceAndAPlainMailIsOnlyMarkedRead()
+    {
+        StartGame();
+        RunToLobby();
+        Email plain = new Email { ID = 6, Title = "notice" };
+        Email gift = new Email { ID = 7, Title = "gift" };
+        gift.FujieList.Add(new EmailFujian(0, 50));
+        GameBean.player_emailList.Add(plain); // the mailbox as the server fills it
+        GameBean.player_emailList.Add(gift);
+        EmailListItem plainRow = MailRow(plain);
+        EmailListItem giftRow = MailRow(gift);
+        EmailShowPanel panel = About.s_about.m_emailShowPanel;
+        int gold = GameBean.player_gold;
+
+        plainRow.OpenEmailDescription();
+        Assert.Equal("notice", panel.m_title.text);
+        panel.Rward();
+        Assert.Contains(6, GameBean.alreadyRead);
+        Assert.Contains(plain, GameBean.player_emailList);
+        Assert.Equal(gold, GameBean.player_gold);
+
+        giftRow.OpenEmailDescription();
+        Assert.True(panel.m_rwardType[0].gameObject.activeSelf);
+        panel.Rward();
+
+        Assert.Equal(gold + 100, GameBean.player_gold); // RwardWithTypeID and Rward's own add: 50 twice
+        Assert.DoesNotContain(gift, GameBean.player_emailList);
+        Assert.Contains(7, GameBean.alreadyRewardEmailList);
+        Assert.Equal("7", PlayerPrefs.GetString("alreadyEmail"));
+        Assert.False(About.s_about.m_emailDescriptionPanel.activeSelf);
+        Assert.False(giftRow.gameObject.activeSelf); // back in the pool
+        Assert.True(plainRow.gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    // ---- J28 ----
+
+    [Fact]
+    public void J28_NicknameIsChangedAndEmptyOrSensitiveNamesAreRefused()
+    {
+        StartGame();
+        RunToLobby();
+        UIActivity activity = UIActivity.Instance;
+        activity.openPaihang();
+        string name = GameBean.nickName;
+
+        activity.t_mName.text = "";
+        activity.changeName();
+        Assert.Contains("名字不能为空！", Prompts());
+        activity.t_mName.text = "x" + GameData.dataMinGanCi[0] + "x";
+        activity.changeName();
+        Assert.Contains("存在敏感字不能使用，请修改！", Prompts());
+        Assert.Equal(name, GameBean.nickName);
+
+        activity.t_mName.text = "Tom";
+        activity.changeName();
+
+        Assert.Equal("Tom", GameBean.nickName);
+        Assert.Contains("\"nickName\":\"Tom\"", Save());
+        Assert.Contains("昵称修改成功！", Prompts());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    // ---- J44 ----
+
+    [Fact]
+    public void J44_LuckyDrawPaysTheFirstCardOnlyAfterALevel()
+    {
+        StartGame();
+        RunToLobby();
+        EnterLevel(0, 0); // (0*12+0) % 3 == 0: a draw level
+        LuckyDrawUiController draw = LuckyDrawUiController.Instance;
+        draw.Open();
+        Assert.True(draw.luckDrawPanel.activeSelf);
+        int before = GameBean.player_gold + GameBean.player_diamond; // row 0 pays gold or diamonds
+
+        draw.AwardBtn(0);
+        EngineLoop.Run(120);
+        int paid = int.Parse(draw.rewardNums[0].text.Substring(1));
+        Assert.Equal(before + paid, GameBean.player_gold + GameBean.player_diamond);
+        Assert.True(draw.awardBtn.activeSelf); // the other cards are shown with the "get all" offer
+
+        draw.AwardBtn(1); // a second card in the same draw pays nothing
+        EngineLoop.Run(120);
+        Assert.Equal(before + paid, GameBean.player_gold + GameBean.player_diamond);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    // ---- J45 ----
+
+    [Fact]
+    public void J45_RecommendedBearIsOfferedUntilOwned()
+    {
+        StartGame();
+        RunToLobby();
+        EnterLevel(0, 0);
+        int[] tuijian = GameData.DATA_Zhang[0][0].tuijian;
+        TuiJieController recommend = TuiJieController.Instance;
+
+        recommend.Init(true);
+        Assert.True(recommend.TuijianPanel.activeSelf);
+        Assert.Equal(recommend.bearDesc[tuijian[0] - 1], recommend.desc[0].text);
+        Assert.Equal(recommend.petDesc[tuijian[1] - 1], recommend.desc[1].text);
+        Assert.True(recommend.b_click[0].gameObject.activeSelf);
+
+        SDKControl._Instance.successCallBack(tuijian[0] == 3 ? 1 : 0); // the test's own paid bear
+        recommend.Init(true);
+        Assert.False(recommend.b_click[0].gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    // ---- J46 ----
+
+    [Fact]
+    public void J46_AwardBoxOpensTheStarterPackOffer()
+    {
+        StartGame();
+        RunToLobby();
+        EnterLevel(0, 0);
+        MarketingController.Instance.isOn[26] = 1; // the server's switch for the box
+        AwardBoxItem box = AwardBox();
+
+        box.OnTriggerEnter(Bear());
+        EngineLoop.Run(80); // the 1 s opening clip, then the offer
+
+        Assert.False(box.GetComponent<BoxCollider>().enabled);
+        Assert.True(MarketingController.Instance.p_awardView.activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J46_AwardBoxIsGoneOnceTheStarterPackIsBought()
+    {
+        StartGame();
+        RunToLobby();
+        SDKControl._Instance.successCallBack(11); // the test's own paid starter pack
+        EnterLevel(0, 0);
+        MarketingController.Instance.isOn[26] = 1;
+        AwardBoxItem box = AwardBox();
+        EngineLoop.Step();
+
+        Assert.True(box == null);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    // ---- J47 ----
+
+    [Fact]
+    public void J47_BeginnerGuideTalksThenMovesToTheNextGuide()
+    {
+        StartGame();
+        RunToLobby();
+        GuideController guide = GuideController.Instance;
+        guide.isGuide = true; // the guide switch of the lobby's guide object
+        string[] talks = GameData.Data_GuideTalk[0].talks;
+
+        guide.OpenGuide(1); // not the player's current guide: nothing opens
+        Assert.False(guide.guidePanel.activeSelf);
+        Assert.Equal(0, GameBean.curGuideId);
+
+        guide.OpenGuide(0);
+        EngineLoop.Run(60);
+        Assert.True(guide.guidePanel.activeSelf);
+        Assert.Equal(talks[0], guide.talkDescription.text);
+        for (int i = 1; i < talks.Length; i++)
+        {
+            guide.NextStep();
+            EngineLoop.Run(60);
+            Assert.Equal(talks[i], guide.talkDescription.text);
+        }
+        guide.NextStep();
+
+        Assert.Equal(1, GameBean.curGuideId);
+        Assert.False(guide.guidePanel.activeSelf);
+        Assert.Contains("\"curGuideId\":\"1\"", Save());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
     // ---- helpers ----
 
     /// <summary>
@@ -217,5 +422,53 @@ public class LobbyTests2 : GameTest
             }
         }
         throw new Xunit.Sdk.XunitException("no row for " + mission.infor);
+    }
+
+    static ItemChengjiuControl AchievementRow(DataChengjiu achievement)
+    {
+        foreach (ItemChengjiuControl row in LobbyUIController.s_lobbyUIController.chengjiuContent.GetComponentsInChildren<ItemChengjiuControl>())
+        {
+            if (row.t_name.text == achievement.name)
+            {
+                return row;
+            }
+        }
+        throw new Xunit.Sdk.XunitException("no row for " + achievement.name);
+    }
+
+    /// <summary>A mailbox row from the pool (EmailListItem.DesMe gives it back), as the mailbox lists a mail.</summary>
+    static EmailListItem MailRow(Email mail)
+    {
+        GameObject row = BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.SpawnGameObjectByName("EmailListItem");
+        row.transform.SetParent(About.s_about.m_emailListParent);
+        EmailListItem item = row.GetComponent<EmailListItem>();
+        item.m_email = mail;
+        item.Init();
+        return item;
+    }
+
+    /// <summary>The level map's level button and the info panel's start button, then frames until the level runs.</summary>
+    static void EnterLevel(int zhang, int guan)
+    {
+        SelectLevelController.instince.SelectLevelItem("Map_" + zhang + "_" + guan, guan);
+        SelectLevelController.instince.StartLevel();
+        Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing
+            && GameingUIController.Instance != null, 2000), "the level was not reached");
+        EngineLoop.Run(10);
+    }
+
+    /// <summary>The award box as a level scene holds it.</summary>
+    static AwardBoxItem AwardBox()
+    {
+        GameObject box = EngineLoop.CreateSceneObject("AwardBox", typeof(BoxCollider), typeof(Animation), typeof(AwardBoxItem));
+        EngineLoop.Step();
+        return box.GetComponent<AwardBoxItem>();
+    }
+
+    static Collider Bear()
+    {
+        GameObject bear = EngineLoop.CreateSceneObject("BearTouch", typeof(BoxCollider));
+        bear.tag = "Player";
+        return bear.GetComponent<BoxCollider>();
     }
 }
