@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -21,7 +20,6 @@ public class LobbyTests2 : GameTest
     {
         StartGame();
         RunToLobby();
-        SDKControl._Instance.successCallBack(12); // the test's own paid monthly card
         int gold = GameBean.player_gold, diamond = GameBean.player_diamond;
         int prop0 = GameBean.player_propNum[0], prop2 = GameBean.player_propNum[2];
         GameBean.baoyueLingqu = 0; // a new day (LoginControl.loginDay)
@@ -393,10 +391,10 @@ public class LobbyTests2 : GameTest
         return texts;
     }
 
-    /// <summary>The menu's task/achievement button, then frames until the screen is up.</summary>
+    /// <summary>The menu's task/achievement button (the 3D lobby turns to it), then frames until the screen is up.</summary>
     static void OpenTasksAndAchievements()
     {
-        LobbyUIController.s_lobbyUIController.OpenChengjiu();
+        menuMapController.s_menuMapContrl.showChengjiuUI();
         Assert.True(EngineLoop.RunUntil(() => LobbyUIController.s_lobbyUIController.chengjiuUI.activeSelf, 200));
     }
 
