@@ -61,6 +61,8 @@ public class LoadingUiController : MonoBehaviour
         IniModule,
         /// <summary>BearMainController.InitAudioController.</summary>
         InitAudioController,
+        /// <summary>GameSystemController.getCs: the marketing switches from the server.</summary>
+        MarketingSwitches,
         /// <summary>GameDataController.InitData (reports itself).</summary>
         InitData,
         /// <summary>GameDataController.InitBean (reports itself).</summary>
@@ -173,6 +175,10 @@ public class LoadingUiController : MonoBehaviour
                 break;
             case LoadingStep.InitAudioController:
                 m_bearMainController.InitAudioController();
+                NextStep();
+                break;
+            case LoadingStep.MarketingSwitches:
+                GameSystemController.Instance.getCs();
                 NextStep();
                 break;
             case LoadingStep.InitData:

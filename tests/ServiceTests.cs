@@ -169,8 +169,7 @@ public class ServiceTests : GameTest, IDisposable
     public void J20_StarterPackIsOfferedUntilPaidAndTheOtherPacksShowTheirPrices()
     {
         Lobby();
-        Shop shop = Shop.Instance;
-        ServerSwitchesOn(); // marketing in use, no switch on
+        Shop shop = Shop.Instance; // the loading fetched the server's switches: marketing in use, no switch on
         MarketingController.Instance.OpenYingXiaoAtFirstEnterGame();
         Assert.True(shop.p_xinshoulibao.activeSelf);
         Assert.Equal("0.1元", shop.xinRmb_.text);
