@@ -10,9 +10,6 @@ public class LevelTests : GameTest
     /// </summary>
     private static void EnterLevel(int zhang, int guan, int bear = 0)
     {
-        // A new run of the program starts with the game's statics fresh: the first lobby entry.
-        BearMainController.isFirstInGame = 0;
-        menuMapController.isFirstInGame = 0;
         StartGame();
         RunToLobby();
         // The player owns that bear and has chosen it in the lobby, and has the power for a level.

@@ -7,20 +7,6 @@ using Xunit;
 /// </summary>
 public class LobbyTests : GameTest
 {
-    /// <summary>
-    /// A new process starts with the game's statics at their defaults. The two "first entry" flags
-    /// (set to 1 once loading ends) would otherwise carry over from the previous test and the
-    /// loading screen would wait for the lobby map's first-entry step forever; the chosen bear
-    /// and pet are not in a fresh save, so they would carry over too.
-    /// </summary>
-    public LobbyTests()
-    {
-        BearMainController.isFirstInGame = 0;
-        menuMapController.isFirstInGame = 0;
-        GameBean.player_selectPlayerID = 0;
-        GameBean.player_selectPetID = 0;
-    }
-
     static LobbyUIController UI { get { return LobbyUIController.s_lobbyUIController; } }
     static menuMapController Map { get { return menuMapController.s_menuMapContrl; } }
 

@@ -8,11 +8,6 @@ using Xunit;
 /// </summary>
 public class LobbyTests2 : GameTest
 {
-    public LobbyTests2()
-    {
-        FreshGameStatics();
-    }
-
     // ---- J21 ----
 
     [Fact]
@@ -330,49 +325,6 @@ public class LobbyTests2 : GameTest
     }
 
     // ---- helpers ----
-
-    /// <summary>
-    /// A test starts as a fresh process would: the game's statics that a run changes (the player
-    /// record in GameBean, and BearMainController.isFirstInGame, which makes a second start skip
-    /// the lobby-map loading step and never finish loading) are back at their declared values.
-    /// </summary>
-    static void FreshGameStatics()
-    {
-        BearMainController.isFirstInGame = 0;
-        menuMapController.isFirstInGame = 0;
-        GameBean.nickName = "玩家";
-        GameBean.player_gold = 0;
-        GameBean.player_diamond = 0;
-        GameBean.player_power = 10;
-        GameBean.player_powerMax = 10;
-        GameBean.zhangIndex = 0;
-        GameBean.guanIndex = 0;
-        GameBean.player_selectPlayerID = 0;
-        GameBean.player_selectPetID = 0;
-        GameBean.player_loginCount = 0;
-        GameBean.player_lastLoginTime = string.Empty;
-        GameBean.player_huoyue = 0;
-        GameBean.player_huoyueState = new int[5];
-        GameBean.player_isCurrentGameFirstlogin = 0;
-        GameBean.player_isFirstLogin = 0;
-        GameBean.beanZhang = new List<BeanZhang>();
-        GameBean.beanChengjiu = new List<BeanChengjiu>();
-        GameBean.beanDayMission = new List<BeanDayMission>();
-        GameBean.beanCollect = new List<BeanCollect>();
-        GameBean.player_emailList = new List<Email>();
-        GameBean.alreadyRewardEmailList = new List<int>();
-        GameBean.alreadyRead = new List<int>();
-        GameBean.player_buyPowerCount = 0;
-        GameBean.player_buyGoldCount = 0;
-        GameBean.player_isBuyBear3 = 0;
-        GameBean.payXinshoulibao = 0;
-        GameBean.payYuekalibao = 0;
-        GameBean.isReward = 0;
-        GameBean.awardBoxState = new int[48];
-        GameBean.curGuideId = 0;
-        GameBean.baoyueLingqu = 1;
-        GameBean.getYueka_Time = string.Empty;
-    }
 
     static string Save()
     {

@@ -16,14 +16,6 @@ public class ServiceTests : GameTest, IDisposable
     {
         GameServer.Start(0);
         Environment.SetEnvironmentVariable("BEAR_SERVER_URL", GameServer.Url);
-        // Statics start as in a fresh process (a restart resets them; these tests restart in one).
-        BearMainController.isFirstInGame = 0;
-        menuMapController.isFirstInGame = 0;
-        MySeverData.uds_historyScore = "0";
-        MySeverData.uds_currentScore = "0";
-        MySeverData.uds_myRank = "0";
-        MySeverData.isGetRankList = true;
-        UIActivity.isPlayZBS = false;
     }
 
     public new void Dispose()
@@ -36,8 +28,6 @@ public class ServiceTests : GameTest, IDisposable
     /// <summary>Starts the game and runs to the lobby; what the tests check starts there.</summary>
     static void Lobby()
     {
-        BearMainController.isFirstInGame = 0;
-        menuMapController.isFirstInGame = 0;
         StartGame();
         RunToLobby();
         EngineLoop.Exceptions.Clear();
