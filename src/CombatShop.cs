@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// In-level prop bar (战斗商店): the prop buttons and the way into the prop shop. Prop buttons
+/// In-level prop bar (战斗商店): the prop buttons. Prop buttons
 /// (PropButton) listen to combatShopUpdateEvent to refresh their counts.
 /// </summary>
 public class CombatShop : MonoBehaviour
@@ -34,15 +34,6 @@ public class CombatShop : MonoBehaviour
     {
         propShopPanel.SetActive(true);
         UpdatePropNum();
-    }
-
-    /// <summary>
-    /// Opens the shop's prop panel to buy more props; the bar hides meanwhile.
-    /// </summary>
-    public void OpenShopPropPanel()
-    {
-        propShopPanel.SetActive(false);
-        Shop.Instance.propPanel.SetActive(true);
     }
 
     public static void UpdatePropNum()

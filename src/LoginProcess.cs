@@ -10,7 +10,6 @@ public class LoginProcess : ProcessBase
     private GameObject m_loginUIObj;
 
     protected LoginUIController m_loginUIController;
-    internal LoginUIController m_loginUIControllerMemory { get { return m_loginUIController; } }
 
     public override void Initialization(MainController mainController)
     {

@@ -12,10 +12,6 @@ public class SliderLineRayCaseFire : MonoBehaviour
         /// 等待熊
         /// </summary>
         Wait,
-        /// <summary>
-        /// 熊在滑
-        /// </summary>
-        Slide,
     }
 
     internal actionState curState = actionState.Wait;
