@@ -11,7 +11,6 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / (float)Math.PI;
 
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int value) => Math.Abs(value);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Tan(float f) => (float)Math.Tan(f);
@@ -25,7 +24,6 @@ namespace UnityEngine
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 
         public static int Max(int a, int b) => a > b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
 
         public static int Clamp(int value, int min, int max) => value < min ? min : (value > max ? max : value);
         public static float Clamp(float value, float min, float max) => value < min ? min : (value > max ? max : value);

@@ -9,7 +9,6 @@ namespace UnityEngine
         Force = 0,
         Acceleration = 5,
         Impulse = 1,
-        VelocityChange = 2,
     }
 
     public class Rigidbody : Component

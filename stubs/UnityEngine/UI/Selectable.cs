@@ -26,10 +26,7 @@ namespace UnityEngine.UI
         private float max = 1f;
         private float val;
 
-        public float minValue { get { return min; } set { min = value; this.value = val; } }
-        public float maxValue { get { return max; } set { max = value; this.value = val; } }
-
-        /// <summary>Clamped to [minValue, maxValue], as in Unity.</summary>
+        /// <summary>Clamped to [0, 1], Unity's default range.</summary>
         public float value
         {
             get { return val; }
