@@ -2,12 +2,8 @@
 // to System.Text.Json and returns what MiniJSON returns: Dictionary<string, object> for objects,
 // List<object> for arrays, string, long for numbers without a '.', double for other numbers,
 // bool, and null (also for text that is not JSON).
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
-using System.Text;
 using System.Text.Json;
 
 namespace MiniJSON
@@ -59,76 +55,6 @@ namespace MiniJSON
                     return false;
                 default:
                     return null;
-            }
-        }
-
-        /// <summary>JSON text of a dictionary, list, string, number, bool or null (other values as their string).</summary>
-        public static string Serialize(object obj)
-        {
-            using (MemoryStream stream = new MemoryStream())
-            {
-                using (Utf8JsonWriter writer = new Utf8JsonWriter(stream))
-                {
-                    Write(writer, obj);
-                }
-                return Encoding.UTF8.GetString(stream.ToArray());
-            }
-        }
-
-        static void Write(Utf8JsonWriter w, object value)
-        {
-            if (value == null)
-            {
-                w.WriteNullValue();
-            }
-            else if (value is string s)
-            {
-                w.WriteStringValue(s);
-            }
-            else if (value is bool b)
-            {
-                w.WriteBooleanValue(b);
-            }
-            else if (value is IDictionary dict)
-            {
-                w.WriteStartObject();
-                foreach (DictionaryEntry entry in dict)
-                {
-                    w.WritePropertyName(entry.Key.ToString());
-                    Write(w, entry.Value);
-                }
-                w.WriteEndObject();
-            }
-            else if (value is IList list)
-            {
-                w.WriteStartArray();
-                foreach (object item in list) Write(w, item);
-                w.WriteEndArray();
-            }
-            else if (value is char c)
-            {
-                w.WriteStringValue(c.ToString());
-            }
-            else if (value is float f)
-            {
-                w.WriteNumberValue(f);
-            }
-            else if (value is double d)
-            {
-                w.WriteNumberValue(d);
-            }
-            else if (value is decimal m)
-            {
-                w.WriteNumberValue(m);
-            }
-            else if (value is int || value is uint || value is long || value is sbyte
-                     || value is byte || value is short || value is ushort || value is ulong)
-            {
-                w.WriteRawValue(Convert.ToString(value, CultureInfo.InvariantCulture));
-            }
-            else
-            {
-                w.WriteStringValue(value.ToString());
             }
         }
     }

@@ -55,8 +55,6 @@ public static class GameServer
     public static readonly Dictionary<string, string> Phones = new Dictionary<string, string>();
     public static readonly Dictionary<string, string> QQs = new Dictionary<string, string>();
 
-    public static bool IsRunning => s_listener != null;
-
     public static int Port { get; private set; }
 
     /// <summary>The address to give the game (BEAR_SERVER_URL).</summary>

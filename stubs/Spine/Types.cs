@@ -11,7 +11,6 @@ namespace Spine
     /// <summary>spine-csharp's list with its backing array exposed.</summary>
     public class ExposedList<T>
     {
-        public T[] Items = new T[0];
         public int Count;
     }
 

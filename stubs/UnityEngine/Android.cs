@@ -1,7 +1,7 @@
 // Stand-in for Unity's Android bridge UnityEngine.AndroidJavaObject, AndroidJavaClass and
 // AndroidJavaRunnable (the engine is not available here). There is no device: calls do nothing and
-// runnables are not run, so billing through it never reports a payment. GetStatic<T> / Call<T> /
-// CallStatic<T> give a blank AndroidJavaObject when T is one (so chains like
+// runnables are not run, so billing through it never reports a payment. GetStatic<T> gives a blank
+// AndroidJavaObject when T is one (so chains like
 // GetStatic<AndroidJavaObject>("currentActivity").Call(...) work), else default(T).
 namespace UnityEngine
 {
@@ -19,9 +19,6 @@ namespace UnityEngine
         }
 
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => Blank<T>(methodName);
-        public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) => Blank<T>(methodName);
         public T GetStatic<T>(string fieldName) => Blank<T>(fieldName);
     }
 

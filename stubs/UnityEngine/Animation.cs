@@ -54,12 +54,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsPlaying(string name)
-        {
-            AnimationState s;
-            return name != null && states.TryGetValue(name, out s) && s.playing;
-        }
-
         public bool Play(string animation)
         {
             AnimationState s = this[animation];
@@ -73,17 +67,6 @@ namespace UnityEngine
 
         /// <summary>No blending here: the same as Play(animation).</summary>
         public void CrossFade(string animation, float fadeLength = 0.3f) { Play(animation); }
-
-        public void Stop()
-        {
-            foreach (AnimationState s in states.Values) s.Stop();
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s;
-            if (name != null && states.TryGetValue(name, out s)) s.Stop();
-        }
     }
 
     public class AnimationState

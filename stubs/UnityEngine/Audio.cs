@@ -23,7 +23,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
 
         public bool isPlaying
         {
@@ -46,10 +45,5 @@ namespace UnityEngine
             started = false;
             paused = false;
         }
-
-        public void Pause() { paused = true; }
-
-        /// <summary>A one-shot is not tracked by isPlaying.</summary>
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
     }
 }

@@ -28,16 +28,5 @@ namespace UnityEngine
             if (!orthographic && local.z == 0f) scale = 0f;
             return new Vector3(Screen.width * 0.5f + local.x * scale, Screen.height * 0.5f + local.y * scale, local.z);
         }
-
-        /// <summary>The inverse of WorldToScreenPoint; position.z is the depth in world units.</summary>
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            float depth = position.z;
-            float scale = PixelsPerUnit(orthographic ? 1f : depth);
-            Vector3 local = scale != 0f
-                ? new Vector3((position.x - Screen.width * 0.5f) / scale, (position.y - Screen.height * 0.5f) / scale, depth)
-                : new Vector3(0f, 0f, depth);
-            return transform.position + transform.rotation * local;
-        }
     }
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
-        public static bool isPlaying { get { return true; } }
-
         /// The folder of the program (where the build output and its Resources folder are).
         public static string dataPath
         {
@@ -51,10 +49,6 @@ namespace UnityEngine
         {
             Debug.Log("Application.Quit");
         }
-
-        public static void LoadLevel(string name) { EngineLoop.LoadLevel(name, false); }
-        public static void LoadLevelAdditive(string name) { EngineLoop.LoadLevel(name, true); }
-        public static AsyncOperation LoadLevelAsync(string levelName) { return EngineLoop.LoadLevel(levelName, false); }
         public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return EngineLoop.LoadLevel(levelName, true); }
 
         internal static void Reset()
@@ -66,9 +60,6 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11

@@ -434,13 +434,6 @@ namespace UnityEngine
                 if (ReferenceEquals(e.owner, owner) && (method == null || e.method == method)) e.cancelled = true;
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (InvokeEntry e in s_invokes)
-                if (!e.cancelled && ReferenceEquals(e.owner, owner) && e.method == method) return true;
-            return false;
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeEntry e in s_invokes.ToArray())

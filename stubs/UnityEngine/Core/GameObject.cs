@@ -160,28 +160,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        // ---- finding -----------------------------------------------------------------------
-
-        /// The active scene GameObject with this name ("a/b" paths go down from a root object).
-        public static GameObject Find(string name)
-        {
-            string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-            foreach (GameObject go in EngineLoop.s_gameObjects)
-            {
-                if (go.m_destroyed || !go.activeInHierarchy) continue;
-                if (parts.Length == 1)
-                {
-                    if (go.name == name) return go;
-                }
-                else if ((object)go.m_transform.m_parent == null && go.name == parts[0])
-                {
-                    Transform t = go.m_transform.Find(parts[1]);
-                    if ((object)t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-            }
-            return null;
-        }
-
         // Unity 4 shortcut properties.
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }

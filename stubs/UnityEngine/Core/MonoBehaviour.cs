@@ -18,16 +18,6 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.m_done = true;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineLoop.StopCoroutines(this, routine);
-        }
-
         public void StopAllCoroutines()
         {
             EngineLoop.StopCoroutines(this, null);
@@ -38,11 +28,6 @@ namespace UnityEngine
             EngineLoop.AddInvoke(this, methodName, time, -1f);
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-        }
-
         public void CancelInvoke()
         {
             EngineLoop.CancelInvoke(this, null);
@@ -51,11 +36,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             EngineLoop.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.IsInvoking(this, methodName);
         }
 
         public static void print(object message)

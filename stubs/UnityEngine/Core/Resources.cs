@@ -18,11 +18,6 @@ namespace UnityEngine
 
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;

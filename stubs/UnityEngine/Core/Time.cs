@@ -25,9 +25,6 @@ namespace UnityEngine
 
         public static float fixedDeltaTime { get; set; } = EngineLoop.FrameTime;
 
-        /// Simulated: advances one frame time per frame, whatever the wall clock does.
-        public static float realtimeSinceStartup { get { return (float)s_unscaledTime; } }
-
         public static int frameCount { get; internal set; }
 
         internal static void Reset()

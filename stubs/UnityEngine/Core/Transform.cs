@@ -36,12 +36,6 @@ namespace UnityEngine
             set { m_localScale = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return TMath.ToEuler(m_localRotation); }
-            set { m_localRotation = TMath.FromEuler(value); }
-        }
-
         // ---- world values ------------------------------------------------------------------
 
         public Vector3 position
@@ -60,12 +54,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return TMath.ToEuler(rotation); }
-            set { rotation = TMath.FromEuler(value); }
-        }
-
         /// World scale, ignoring rotation between the levels (as Unity's lossy approximation does for aligned axes).
         public Vector3 lossyScale
         {
@@ -74,7 +62,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return TMath.Rotate(rotation, new Vector3(0f, 0f, 1f)); } }
         public Vector3 right { get { return TMath.Rotate(rotation, new Vector3(1f, 0f, 0f)); } }
-        public Vector3 up { get { return TMath.Rotate(rotation, new Vector3(0f, 1f, 0f)); } }
 
         bool IsRoot { get { return (object)m_parent == null; } }
 
@@ -192,11 +179,6 @@ namespace UnityEngine
             return new List<Transform>(m_children).GetEnumerator();
         }
 
-        public int GetSiblingIndex()
-        {
-            return IsRoot ? 0 : m_parent.m_children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (IsRoot) return;
@@ -275,45 +257,6 @@ namespace UnityEngine
             t = new Vector3(2f * t.x, 2f * t.y, 2f * t.z);
             Vector3 c = Cross(u, t);
             return new Vector3(v.x + q.w * t.x + c.x, v.y + q.w * t.y + c.y, v.z + q.w * t.z + c.z);
-        }
-
-        public static Quaternion FromEuler(Vector3 e)
-        {
-            const double d2r = Math.PI / 180.0;
-            double hx = e.x * d2r * 0.5, hy = e.y * d2r * 0.5, hz = e.z * d2r * 0.5;
-            Quaternion qx = new Quaternion((float)Math.Sin(hx), 0f, 0f, (float)Math.Cos(hx));
-            Quaternion qy = new Quaternion(0f, (float)Math.Sin(hy), 0f, (float)Math.Cos(hy));
-            Quaternion qz = new Quaternion(0f, 0f, (float)Math.Sin(hz), (float)Math.Cos(hz));
-            return Mul(Mul(qy, qx), qz);
-        }
-
-        public static Vector3 ToEuler(Quaternion q)
-        {
-            const double r2d = 180.0 / Math.PI;
-            double x = q.x, y = q.y, z = q.z, w = q.w;
-            double sinX = 2.0 * (w * x - y * z);
-            double ex, ey, ez;
-            if (Math.Abs(sinX) < 0.999999)
-            {
-                ex = Math.Asin(sinX);
-                ey = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-                ez = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
-            }
-            else
-            {
-                ex = Math.Sign(sinX) * Math.PI / 2.0;
-                ey = Math.Atan2(-2.0 * (x * z - w * y), 1.0 - 2.0 * (y * y + z * z));
-                ez = 0.0;
-            }
-            return new Vector3(Wrap(ex * r2d), Wrap(ey * r2d), Wrap(ez * r2d));
-        }
-
-        static float Wrap(double deg)
-        {
-            deg %= 360.0;
-            if (deg < 0) deg += 360.0;
-            float f = (float)deg;
-            return f >= 360f ? 0f : f;
         }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)

@@ -1,9 +1,8 @@
-// Stand-in for Unity's UnityEngine.Events (UnityEventBase, UnityEvent, UnityEvent<T0>, UnityAction)
-// (the engine is not available here). Invoke really calls the listeners: first the persistent ones
-// (those an editor-made prefab wires, added by the prefab loader through AddPersistentListener;
-// called by reflection, a method with no parameter, or for UnityEvent<T0> one taking the argument;
-// skipped when the target is destroyed), then the runtime ones in the order added.
-// RemoveAllListeners removes the runtime listeners only, as in Unity.
+// Stand-in for Unity's UnityEngine.Events (UnityEventBase, UnityEvent, UnityEvent<T0>)
+// (the engine is not available here). Invoke really calls the persistent listeners (those an
+// editor-made prefab wires, added by the prefab loader through AddPersistentListener; called by
+// reflection, a method with no parameter, or for UnityEvent<T0> one taking the argument; skipped
+// when the target is destroyed).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -11,9 +10,6 @@ using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
-
     internal class PersistentCall
     {
         public UnityEngine.Object target;
@@ -29,8 +25,6 @@ namespace UnityEngine.Events
         {
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
-
-        public abstract void RemoveAllListeners();
 
         internal void InvokePersistent(object[] args)
         {
@@ -72,31 +66,17 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase
     {
-        private readonly List<UnityAction> calls = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public override void RemoveAllListeners() { calls.Clear(); }
-
         public void Invoke()
         {
             InvokePersistent(new object[0]);
-            foreach (UnityAction call in calls.ToArray()) call();
         }
     }
 
     public abstract class UnityEvent<T0> : UnityEventBase
     {
-        private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public override void RemoveAllListeners() { calls.Clear(); }
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
-            foreach (UnityAction<T0> call in calls.ToArray()) call(arg0);
         }
     }
 }
