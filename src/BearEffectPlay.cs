@@ -6,8 +6,6 @@ using UnityEngine;
 /// </summary>
 public class BearEffectPlay : MonoBehaviour
 {
-    internal BearCameraController m_cameraController;
-
     /// <summary>
     /// 宠物技能特效, one per pet; the pet skill code shows and hides them.
     /// </summary>
@@ -18,7 +16,6 @@ public class BearEffectPlay : MonoBehaviour
     /// </summary>
     public void Initlization(BearCameraController cameraController)
     {
-        m_cameraController = cameraController;
         for (int i = 0; i < petSkill.Length; i++)
         {
             if (petSkill[i] != null)

@@ -10,14 +10,8 @@ public class BearSkillController : MonoBehaviour
 
     public enum skill0State
     {
-        None,
-        /// <summary>
-        /// 技能动画播放中
-        /// </summary>
-        relese,
         end,
     }
-    internal skill0State skill0CurState = skill0State.None;
 
     /// <summary>
     /// 道具: the ids are the shop item ids (DATA_ShopItem).
@@ -115,7 +109,6 @@ public class BearSkillController : MonoBehaviour
     /// </summary>
     public void SkillAttackTimePoint()
     {
-        skill0CurState = skill0State.relese;
         System.Collections.Generic.List<GameObject> enemyList = ItemSceneController.Instance.getEnemysInScreen();
         for (int i = 0; i < enemyList.Count; i++)
         {
@@ -132,10 +125,8 @@ public class BearSkillController : MonoBehaviour
     /// </summary>
     public void SetBearSkill0State(skill0State state)
     {
-        skill0CurState = state;
         if (state == skill0State.end)
         {
-            skill0CurState = skill0State.None;
             Bear.skillEnd();
         }
     }

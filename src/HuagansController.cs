@@ -6,14 +6,7 @@ using UnityEngine;
 /// </summary>
 public class HuagansController : MonoBehaviour
 {
-    internal ItemSceneController m_itemSceneController;
-
     public SliderLineRayCaseFire[] m_huaganList;
-
-    internal void Initlization(ItemSceneController itemSceneController)
-    {
-        m_itemSceneController = itemSceneController;
-    }
 
     public void rest()
     {

@@ -108,10 +108,6 @@ public class ItemSceneController : MonoBehaviour
         {
             m_diaohuanController.Initlization(this);
         }
-        if (m_huagansController != null)
-        {
-            m_huagansController.Initlization(this);
-        }
         if (m_tengwanController != null)
         {
             m_tengwanController.Initlization(this);

@@ -7,13 +7,6 @@ public class JsonResourcesController
 {
     protected const string JsonPath = "Json/";
 
-    protected MainController m_mainController;
-
-    internal void Initialization(MainController mainController)
-    {
-        m_mainController = mainController;
-    }
-
     /// <summary>
     /// Loads the JSON text "X.txt"; null when there is none.
     /// </summary>

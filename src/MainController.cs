@@ -79,11 +79,9 @@ public abstract class MainController : MonoBehaviour
     {
         //XML资源管理器.
         this.m_xmlResourcesController = new XMLResourcesController();
-        this.m_xmlResourcesController.Initialization(this);
 
         //Json资源管理器.
         this.m_jsonResourcesController = new JsonResourcesController();
-        this.m_jsonResourcesController.Initialization(this);
 
         //动态生成物体的父物体, kept under this object so it lives as long as the main controller.
         this.m_initObjParent = new GameObject("InitObjParent");

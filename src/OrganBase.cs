@@ -32,15 +32,9 @@ public class OrganBase : MonoBehaviour
     /// </summary>
     public Transform ShoutDownTran;
 
-    /// <summary>
-    /// Set once the grown bear (prop 0) has knocked the organ down.
-    /// </summary>
-    protected bool isDrop = false;
-
     public void InitBase()
     {
         isActivation = false;
-        isDrop = false;
     }
 
     /// <summary>
@@ -101,7 +95,6 @@ public class OrganBase : MonoBehaviour
     /// </summary>
     public virtual void Drop()
     {
-        isDrop = true;
         isActivation = false;
     }
 

@@ -14,10 +14,7 @@ public class SliderLineRayCaseFire : MonoBehaviour
         Wait,
     }
 
-    internal actionState curState = actionState.Wait;
-
     public void SetHuaGanState(actionState state)
     {
-        curState = state;
     }
 }

@@ -7,15 +7,12 @@ using UnityEngine;
 /// </summary>
 public class TengwanController : MonoBehaviour
 {
-    internal ItemSceneController m_itemSceneController;
-
     public GameObject[] m_tengwanGameobj;
 
     private BoxCollider[] m_tengwanBoxCollider;
 
     internal void Initlization(ItemSceneController itemSceneController)
     {
-        m_itemSceneController = itemSceneController;
         m_tengwanBoxCollider = new BoxCollider[m_tengwanGameobj.Length];
         for (int i = 0; i < m_tengwanGameobj.Length; i++)
         {

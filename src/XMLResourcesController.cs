@@ -31,13 +31,6 @@ public class XMLResourcesController
 
     protected const string XMLPath = "Xml/";
 
-    protected MainController m_mainController;
-
-    internal void Initialization(MainController mainController)
-    {
-        m_mainController = mainController;
-    }
-
     /// <summary>
     /// Builds a new instance of the prefab "X.prefab" and returns it; the caller parents it and
     /// reads its components.
