@@ -11,7 +11,6 @@ namespace Spine
     /// <summary>spine-csharp's list with its backing array exposed.</summary>
     public class ExposedList<T>
     {
-        public int Count;
     }
 
     /// <summary>A key event fired by an animation timeline.</summary>
@@ -22,6 +21,5 @@ namespace Spine
     /// <summary>One texture page of a texture atlas.</summary>
     public class AtlasPage
     {
-        public string name;
     }
 }

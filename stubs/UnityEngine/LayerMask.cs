@@ -16,8 +16,6 @@ namespace UnityEngine
 
         private int mask;
 
-        public int value { get { return mask; } set { mask = value; } }
-
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { mask = intVal };
 

@@ -5,9 +5,6 @@ namespace UnityEngine
     {
         private static readonly System.Random rng = new System.Random();
 
-        /// <summary>Float in [0, 1].</summary>
-        public static float value => (float)rng.NextDouble();
-
         /// <summary>Float in [min, max], both ends included (as in Unity).</summary>
         public static float Range(float min, float max)
         {

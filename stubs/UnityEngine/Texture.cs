@@ -1,14 +1,12 @@
 // Stand-in for Unity's UnityEngine.Texture, Texture2D and Sprite (the engine is not available here).
 // Texture2D keeps real pixels (row by row from the bottom-left, as in Unity); a new one is all
-// (0, 0, 0, 0). Apply does nothing (there is no GPU). A blank placeholder texture is 0 x 0.
+// (0, 0, 0, 0). Apply does nothing (there is no GPU).
 using System;
 
 namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width => 0;
-        public virtual int height => 0;
         public int anisoLevel { get; set; } = 1;
     }
 
@@ -24,9 +22,6 @@ namespace UnityEngine
             h = Math.Max(0, height);
             pixels = new Color[w * h];
         }
-
-        public override int width => w;
-        public override int height => h;
 
         /// <summary>The block's pixels row by row; throws when the block leaves the texture (as Unity).</summary>
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)

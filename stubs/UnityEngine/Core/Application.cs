@@ -45,10 +45,6 @@ namespace UnityEngine
         /// The name of the level whose (empty) load completed last.
         public static string loadedLevelName { get; internal set; } = "";
 
-        public static void Quit()
-        {
-            Debug.Log("Application.Quit");
-        }
         public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return EngineLoop.LoadLevel(levelName, true); }
 
         internal static void Reset()

@@ -137,8 +137,6 @@ namespace UnityEngine
         // ---- messages ----------------------------------------------------------------------
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         /// Calls the method named methodName (no parameter, or one taking value) on every MonoBehaviour here.
         public void SendMessage(string methodName, object value, SendMessageOptions options)

@@ -61,7 +61,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return TMath.Rotate(rotation, new Vector3(0f, 0f, 1f)); } }
-        public Vector3 right { get { return TMath.Rotate(rotation, new Vector3(1f, 0f, 0f)); } }
 
         bool IsRoot { get { return (object)m_parent == null; } }
 

@@ -1,8 +1,7 @@
-// Stand-in for Unity's UnityEngine.Events (UnityEventBase, UnityEvent, UnityEvent<T0>)
+// Stand-in for Unity's UnityEngine.Events (UnityEventBase, UnityEvent)
 // (the engine is not available here). Invoke really calls the persistent listeners (those an
 // editor-made prefab wires, added by the prefab loader through AddPersistentListener; called by
-// reflection, a method with no parameter, or for UnityEvent<T0> one taking the argument; skipped
-// when the target is destroyed).
+// reflection, a method with no parameter; skipped when the target is destroyed).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -69,14 +68,6 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             InvokePersistent(new object[0]);
-        }
-    }
-
-    public abstract class UnityEvent<T0> : UnityEventBase
-    {
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(new object[] { arg0 });
         }
     }
 }

@@ -26,12 +26,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-        }
-
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
 
         private float fill = 1f;
 
