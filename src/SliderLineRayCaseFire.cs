@@ -12,16 +12,9 @@ public class SliderLineRayCaseFire : MonoBehaviour
         /// 等待熊
         /// </summary>
         Wait,
-        /// <summary>
-        /// 熊在滑
-        /// </summary>
-        Slide,
     }
-
-    internal actionState curState = actionState.Wait;
 
     public void SetHuaGanState(actionState state)
     {
-        curState = state;
     }
 }
