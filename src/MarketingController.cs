@@ -111,19 +111,12 @@ public class MarketingController : MonoBehaviour
     }
 
     /// <summary>
-    /// Buys billing id: the switch 19 or an SDK that already answered grants at once, anything
-    /// else opens the real-money order and waits for SDKControl.successCallBack.
+    /// Buys billing id: opens the real-money order; what was bought is granted only by
+    /// SDKControl.successCallBack.
     /// </summary>
     public void unlock(int id)
     {
-        if (isOn[19] == 1 || (BearMainController.s_bearMainController != null && BearMainController.s_bearMainController.isSucceedSdk))
-        {
-            SDKControl._Instance.successCallBack(id);
-        }
-        else
-        {
-            SDKControl.onBilling(id);
-        }
+        SDKControl.onBilling(id);
     }
 
     /// <summary>
