@@ -1,46 +1,25 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
-/// 3D提示文字. The pooled "ShowText3d": shows m_showString (for example "血量 - 10") in the scene,
-/// floats up for showTime seconds and goes back to the pool.
+/// 3D提示文字. The pooled "ShowText3d": shows m_showString (for example "血量 - 10") in the scene;
+/// it floats up for showTime seconds and goes back to the pool as a damage number does.
 /// </summary>
-public class ShowText3D : MonoBehaviour
+public class ShowText3D : UnderAttackFont
 {
-    public Text m_text;
-
     /// <summary>
     /// Set by the caller before Initlization.
     /// </summary>
     public string m_showString;
 
-    public float showTime = 1f;
-
-    public float upSpeed = 2f;
-
-    private float timer;
-
-    private bool isShow = false;
+    public ShowText3D()
+    {
+        showTime = 1f;
+        upSpeed = 2f;
+    }
 
     public void Initlization()
     {
-        m_text.text = m_showString;
-        timer = 0;
-        isShow = true;
-    }
-
-    private void Update()
-    {
-        if (!isShow)
-        {
-            return;
-        }
-        transform.position += Vector3.up * upSpeed * Time.deltaTime;
-        timer += Time.deltaTime;
-        if (timer >= showTime)
-        {
-            isShow = false;
-            BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(gameObject);
-        }
+        showString = m_showString;
+        IniFunc();
     }
 }
