@@ -62,6 +62,95 @@ public abstract class GameTest : IDisposable
         Assert.True(reached, "the lobby was not reached");
     }
 
+    /// <summary>The save as the game last wrote it.</summary>
+    protected static string Save { get { return PlayerPrefs.GetString("localbean"); } }
+
+    /// <summary>True when a prompt with this text is on screen.</summary>
+    protected static bool Prompted(string text)
+    {
+        foreach (PromptItem item in BearMainController.s_bearMainController.PromptOptionInfomationControllerMemory.GetComponentsInChildren<PromptItem>())
+        {
+            if (item.m_description.text == text) return true;
+        }
+        return false;
+    }
+
+    /// <summary>The roots that a player's taps are found under: the first scene's object, the lobby's UI, the level's UI.</summary>
+    protected static Transform MainRoot { get { return BearMainController.s_bearMainController.transform; } }
+    protected static Transform LobbyRoot { get { return LobbyUIController.s_lobbyUIController.transform; } }
+    protected static Transform LevelRoot { get { return GameingUIController.Instance.transform; } }
+
+    /// <summary>The object at a path of child names under root, as in its prefab.</summary>
+    protected static GameObject At(Transform root, string path)
+    {
+        Transform t = root.Find(path);
+        Assert.True(t != null, "nothing at " + root.name + "/" + path);
+        return t.gameObject;
+    }
+
+    /// <summary>A player taps the button at path: it must be on screen and usable, and what its prefab binds runs.</summary>
+    protected static void Press(Transform root, string path)
+    {
+        GameObject go = At(root, path);
+        UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
+        Assert.True(button != null, path + " is no button");
+        Assert.True(go.activeInHierarchy, path + " is not on screen");
+        Assert.True(button.interactable, path + " can't be pressed");
+        button.onClick.Invoke();
+    }
+
+    /// <summary>A player turns on the toggle (tab) at path: what its prefab binds to the change runs.</summary>
+    protected static void Switch(Transform root, string path)
+    {
+        GameObject go = At(root, path);
+        UnityEngine.UI.Toggle toggle = go.GetComponent<UnityEngine.UI.Toggle>();
+        Assert.True(toggle != null, path + " is no toggle");
+        Assert.True(go.activeInHierarchy, path + " is not on screen");
+        toggle.isOn = true;
+    }
+
+    /// <summary>A player puts a finger on the hold button at path (pointer down), or lifts it (pointer up).</summary>
+    protected static void Hold(Transform root, string path)
+    {
+        GameObject go = At(root, path);
+        UnityEngine.EventSystems.EventTrigger trigger = go.GetComponent<UnityEngine.EventSystems.EventTrigger>();
+        Assert.True(trigger != null, path + " is no hold button");
+        Assert.True(go.activeInHierarchy, path + " is not on screen");
+        trigger.pointerDown.Invoke();
+    }
+
+    protected static void Release(Transform root, string path)
+    {
+        At(root, path).GetComponent<UnityEngine.EventSystems.EventTrigger>().pointerUp.Invoke();
+    }
+
+    /// <summary>A player touches a 3D object (OnMouseDown), lifts the finger off it (OnMouseUp, OnMouseUpAsButton),
+    /// or both (a tap); the object must be shown and carry a collider, as Unity's mouse events need.</summary>
+    protected static void TouchDown(GameObject go)
+    {
+        AssertTappable(go);
+        go.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    protected static void TouchUp(GameObject go)
+    {
+        AssertTappable(go);
+        go.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnMouseUpAsButton", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    protected static void Tap(GameObject go)
+    {
+        TouchDown(go);
+        TouchUp(go);
+    }
+
+    static void AssertTappable(GameObject go)
+    {
+        Assert.True(go.activeInHierarchy, go.name + " is not shown");
+        Assert.True(go.GetComponent<Collider>() != null, go.name + " has no collider to tap");
+    }
+
     /// <summary>Stops the game as a restart would: every object is destroyed (OnDestroy runs, the game saves
     /// there), the save stays, and the game's statics go back to their initial values.</summary>
     protected static void StopGame()

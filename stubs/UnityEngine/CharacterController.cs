@@ -1,8 +1,9 @@
 // Stand-in for Unity's UnityEngine.CharacterController (the engine is not available here).
-// There is no physics world. Move(motion) moves the transform by exactly motion (nothing blocks it),
-// and sets velocity = motion / Time.deltaTime. Grounding rule: a Move with negative y lands
-// (isGrounded becomes true), a Move with positive y leaves the ground (false), y == 0 keeps the state.
-// isGrounded is false until the first landing.
+// There is no physics world but one ground: the plane y = 0, which stands in for a level's floor (the
+// scenes are not written). Move(motion) moves the transform by motion, except that a move which would
+// end below the plane stops on it; such a move, or one along the plane, lands (isGrounded,
+// CollisionFlags.Below); a move that ends above the plane is in the air. Nothing else blocks a move.
+// velocity = the distance moved / Time.deltaTime. isGrounded is false until the first Move.
 namespace UnityEngine
 {
     public enum CollisionFlags
@@ -24,11 +25,13 @@ namespace UnityEngine
 
         public CollisionFlags Move(Vector3 motion)
         {
-            transform.position = transform.position + motion;
-            velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-            if (motion.y < 0f) isGrounded = true;
-            else if (motion.y > 0f) isGrounded = false;
-            return isGrounded && motion.y < 0f ? CollisionFlags.Below : CollisionFlags.None;
+            Vector3 from = transform.position;
+            Vector3 to = from + motion;
+            isGrounded = to.y <= 0f && motion.y <= 0f;
+            if (to.y < 0f && motion.y < 0f) to.y = System.Math.Min(from.y, 0f);
+            transform.position = to;
+            velocity = Time.deltaTime > 0f ? (to - from) / Time.deltaTime : Vector3.zero;
+            return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
 }

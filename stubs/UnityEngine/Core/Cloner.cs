@@ -164,7 +164,11 @@ namespace UnityEngine
             {
                 UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(t, true);
                 foreach (PersistentCall call in ev.persistentCalls)
-                    copy.AddPersistentListener((Object)CopyValue(call.target, map, depth + 1), call.methodName);
+                {
+                    object arg = call.argument is Object ? CopyValue(call.argument, map, depth + 1) : call.argument;
+                    copy.persistentCalls.Add(new PersistentCall { target = (Object)CopyValue(call.target, map, depth + 1),
+                        methodName = call.methodName, hasArgument = call.hasArgument, argument = ReferenceEquals(arg, Keep) ? call.argument : arg });
+                }
                 return copy;
             }
             if (IsSerializablePlainClass(t))

@@ -8,18 +8,21 @@
 //     "children": [ { "name": "Panel", "active": false, "components": ["Image"] } ] }
 //
 // Component types are found by simple name (AssetFactory.FindObjectType). "fields" (fields or
-// properties): a number, string or bool sets the member; for a GameObject or component member a
-// string is a path of child names from the prefab root ("Panel/Icon"), and an array of such strings
-// fills an array/List; an integer for an array/List makes that many elements (placeholders for
-// Objects, default values otherwise);
-// "Type.Method" for a UnityEvent adds a persistent listener calling Method on the first Type
-// component in the prefab; null leaves a reference None (as an editor allows: no placeholder).
+// properties): a number, string or bool sets the member, [x, y, z] a Vector3 (or Vector2, Color); for a GameObject or component member a
+// string is a path of child names from the prefab root ("Panel/Icon"; "" is the root itself), and an
+// array of such strings fills an array/List; an integer for an array/List makes that many elements
+// (each its own placeholder for Objects, default values otherwise);
+// for a UnityEvent, "[path:]Type.Method[(arg)]" (or an array of them) adds a persistent listener
+// calling Method on the Type component at path, else on the first Type in the prefab, with the one
+// constant argument the editor set: a number, true/false, 'text', or a path (the object there);
+// null leaves a reference None (as an editor allows: no placeholder).
 // "tag" and "layer" are optional.
 //
 // Placeholder rule (also used by EngineLoop.CreateSceneObject): for each component of a game type
-// (not a stand-in type), every public or [SerializeField] instance field still null gets
-//   Component T -> the first T in the hierarchy, else a new child named after the field carrying a T
-//                  (its own fields filled the same way, up to MaxDepth levels);
+// (not a stand-in type), every public or [SerializeField] instance field still null gets its own
+// blank placeholder, never another field's object:
+//   Component T -> a new child named after the field carrying a T (a game script's child inactive, so
+//                  it never runs; its own fields filled the same way, up to MaxDepth levels);
 //   GameObject  -> a new blank child named after the field; Transform -> that child's transform;
 //   other Object (Sprite, AudioClip, Material...) -> a blank instance;
 //   array / List<T> -> empty; string -> ""; UnityEvent or [Serializable] plain class -> a new instance.
@@ -101,16 +104,12 @@ namespace UnityEngine
                     s_none.GetOrCreateValue(c).Add(p.Name);
                     continue;
                 }
-                if (typeof(UnityEventBase).IsAssignableFrom(m.Type) && v.ValueKind == JsonValueKind.String)
+                if (typeof(UnityEventBase).IsAssignableFrom(m.Type) && (v.ValueKind == JsonValueKind.String || v.ValueKind == JsonValueKind.Array))
                 {
-                    string s = v.GetString();
-                    int dot = s.LastIndexOf('.');
-                    Type targetType = dot > 0 ? AssetFactory.FindObjectType(s.Substring(0, dot)) : null;
-                    Component target = targetType == null ? null : FirstInHierarchy(root, targetType);
-                    if ((object)target == null) throw new InvalidDataException(file + ": no component for listener '" + s + "'");
                     UnityEventBase ev = (UnityEventBase)m.Get(c);
                     if (ev == null) { ev = (UnityEventBase)Activator.CreateInstance(m.Type, true); m.Set(c, ev); }
-                    ev.AddPersistentListener(target, s.Substring(dot + 1));
+                    if (v.ValueKind == JsonValueKind.String) AddListener(ev, v.GetString(), root, file);
+                    else foreach (JsonElement item in v.EnumerateArray()) AddListener(ev, item.GetString(), root, file);
                 }
                 else if (v.ValueKind == JsonValueKind.Number && (elem = ElementType(m.Type)) != null)
                 {
@@ -119,7 +118,7 @@ namespace UnityEngine
                     for (int i = 0; i < n; i++)
                     {
                         object item = elem.IsValueType ? Activator.CreateInstance(elem)
-                                    : MakeValue(elem, p.Name + i, c.gameObject, root, 1, false, false);
+                                    : MakeValue(elem, p.Name + i, c.gameObject, root, 1, false);
                         if (m.Type.IsArray) list[i] = item; else list.Add(item);
                     }
                     m.Set(c, list);
@@ -145,6 +144,41 @@ namespace UnityEngine
                     m.Set(c, Convert(v, m.Type, file, p.Name));
                 }
             }
+        }
+
+        static readonly System.Text.RegularExpressions.Regex s_listener =
+            new System.Text.RegularExpressions.Regex(@"^(?:(?<path>[^:(]*):)?(?<type>\w+)\.(?<method>\w+)(?:\((?<arg>.*)\))?$");
+
+        /// A persistent listener "[path:]Type.Method[(arg)]": Method of the Type component at path (else
+        /// the first Type in the prefab), with its one constant argument if given: a number, true/false,
+        /// 'text', or a path from the prefab root (the object there, for a GameObject or component parameter).
+        static void AddListener(UnityEventBase ev, string s, GameObject root, string file)
+        {
+            var match = s_listener.Match(s);
+            Type targetType = match.Success ? AssetFactory.FindObjectType(match.Groups["type"].Value) : null;
+            Component target = null;
+            if (targetType != null)
+                target = match.Groups["path"].Success ? AtPath(root, match.Groups["path"].Value, targetType, file) as Component
+                                                      : FirstInHierarchy(root, targetType);
+            if ((object)target == null) throw new InvalidDataException(file + ": no component for listener '" + s + "'");
+            string method = match.Groups["method"].Value;
+            if (!match.Groups["arg"].Success)
+            {
+                ev.AddPersistentListener(target, method);
+                return;
+            }
+            string arg = match.Groups["arg"].Value.Trim();
+            MethodInfo mi = null;
+            for (Type t = targetType; t != null && mi == null; t = t.BaseType)
+                foreach (MethodInfo cand in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (cand.Name == method && cand.GetParameters().Length == 1) { mi = cand; break; }
+            if (mi == null) throw new InvalidDataException(file + ": " + targetType.Name + " has no one-argument method for listener '" + s + "'");
+            Type pt = mi.GetParameters()[0].ParameterType;
+            object value;
+            if (typeof(Object).IsAssignableFrom(pt)) value = AtPath(root, arg, pt, file);
+            else if (arg.Length >= 2 && arg[0] == '\'' && arg[arg.Length - 1] == '\'') value = arg.Substring(1, arg.Length - 2);
+            else value = pt.IsEnum ? Enum.Parse(pt, arg) : System.Convert.ChangeType(arg, pt, CultureInfo.InvariantCulture);
+            ev.AddPersistentListener(target, method, value);
         }
 
         /// The object at a path of child names from the prefab root ("a/b"): the GameObject, its
@@ -187,6 +221,15 @@ namespace UnityEngine
                 case JsonValueKind.String:
                     if (t.IsEnum) return Enum.Parse(t, v.GetString(), true);
                     return System.Convert.ChangeType(v.GetString(), t, CultureInfo.InvariantCulture);
+                case JsonValueKind.Array:
+                    // A Vector2/3 or Color: its components in order, [x, y, z].
+                    object[] parts = new object[v.GetArrayLength()];
+                    Type[] types = new Type[parts.Length];
+                    int n = 0;
+                    foreach (JsonElement e in v.EnumerateArray()) { types[n] = typeof(float); parts[n++] = e.GetSingle(); }
+                    ConstructorInfo ctor = t.GetConstructor(types);
+                    if (ctor != null) return ctor.Invoke(parts);
+                    break;
             }
             throw new InvalidDataException(file + ": unsupported value for '" + field + "'");
         }
@@ -252,12 +295,12 @@ namespace UnityEngine
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
                 if (f.GetValue(target) != null || (none != null && none.Contains(f.Name))) continue;
-                object v = MakeValue(f.FieldType, f.Name, owner, root, depth, f.IsDefined(typeof(HideInInspector), true), true);
+                object v = MakeValue(f.FieldType, f.Name, owner, root, depth, f.IsDefined(typeof(HideInInspector), true));
                 if (v != null) f.SetValue(target, v);
             }
         }
 
-        static object MakeValue(Type t, string name, GameObject owner, GameObject root, int depth, bool hidden, bool reuse)
+        static object MakeValue(Type t, string name, GameObject owner, GameObject root, int depth, bool hidden)
         {
             if (t == typeof(string)) return "";
             if (t.IsArray) return t.GetArrayRank() == 1 ? Array.CreateInstance(t.GetElementType(), 0) : null;
@@ -274,16 +317,12 @@ namespace UnityEngine
                 }
                 if (typeof(Component).IsAssignableFrom(t))
                 {
-                    if (reuse)
-                    {
-                        Component existing = FirstInHierarchy(root, t);
-                        if ((object)existing != null) return existing;
-                    }
                     // An abstract game type (MainController) is a scene object that a prefab can't reference.
                     if (t.IsAbstract || depth >= MaxDepth) return null;
-                    Type ct = t;
                     GameObject child = NewChild(owner, name);
-                    Component made = EngineLoop.AddComponent(child, ct);
+                    // A game script's placeholder stays inactive: it never runs (no Awake taking a singleton).
+                    if (IsGameType(t)) child.m_activeSelf = false;
+                    Component made = EngineLoop.AddComponent(child, t);
                     foreach (Component c in child.m_components.ToArray())
                         if (IsGameType(c.GetType())) FillObject(c, child, root, depth + 1);
                     return made;

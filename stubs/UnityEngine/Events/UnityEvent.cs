@@ -1,7 +1,8 @@
 // Stand-in for Unity's UnityEngine.Events (UnityEventBase, UnityEvent)
 // (the engine is not available here). Invoke really calls the persistent listeners (those an
 // editor-made prefab wires, added by the prefab loader through AddPersistentListener; called by
-// reflection, a method with no parameter; skipped when the target is destroyed).
+// reflection, a method with no parameter, or with the one constant argument the editor set;
+// skipped when the target is destroyed).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -13,6 +14,8 @@ namespace UnityEngine.Events
     {
         public UnityEngine.Object target;
         public string methodName;
+        public bool hasArgument;
+        public object argument;
     }
 
     public abstract class UnityEventBase
@@ -25,16 +28,23 @@ namespace UnityEngine.Events
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
+        /// <summary>For the prefab loader: wires target.methodName(argument), the argument a constant set in the editor.</summary>
+        internal void AddPersistentListener(UnityEngine.Object target, string methodName, object argument)
+        {
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, hasArgument = true, argument = argument });
+        }
+
         internal void InvokePersistent(object[] args)
         {
             foreach (PersistentCall call in persistentCalls.ToArray())
             {
                 if (call.target == null || string.IsNullOrEmpty(call.methodName)) continue;
-                MethodInfo m = FindMethod(call.target.GetType(), call.methodName, args);
+                object[] callArgs = call.hasArgument ? new object[] { call.argument } : args;
+                MethodInfo m = FindMethod(call.target.GetType(), call.methodName, callArgs);
                 if (m == null) continue;
                 try
                 {
-                    m.Invoke(call.target, m.GetParameters().Length == 0 ? null : args);
+                    m.Invoke(call.target, m.GetParameters().Length == 0 ? null : callArgs);
                 }
                 catch (TargetInvocationException e) when (e.InnerException != null)
                 {
@@ -43,7 +53,7 @@ namespace UnityEngine.Events
             }
         }
 
-        private static MethodInfo FindMethod(Type type, string name, object[] args)
+        internal static MethodInfo FindMethod(Type type, string name, object[] args)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             MethodInfo noArg = null;

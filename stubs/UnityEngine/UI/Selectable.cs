@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.UI.Selectable, Button, Slider, Toggle and InputField (the engine
-// is not available here). Value holders; Button.onClick is a real UnityEvent (a test or the example
-// "clicks" by calling onClick.Invoke()).
+// is not available here). Value holders; Button.onClick and Toggle.onValueChanged are real UnityEvents
+// (a test or the example "clicks" by calling onClick.Invoke(), or by turning a toggle on).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -34,9 +34,23 @@ namespace UnityEngine.UI
         }
     }
 
+    /// <summary>onValueChanged is called when isOn changes (by a tap, or set by the code).</summary>
     public class Toggle : Selectable
     {
-        public bool isOn { get; set; }
+        private bool on;
+
+        public UnityEvent onValueChanged { get; set; } = new UnityEvent();
+
+        public bool isOn
+        {
+            get { return on; }
+            set
+            {
+                if (on == value) return;
+                on = value;
+                onValueChanged.Invoke();
+            }
+        }
     }
 
     public class InputField : Selectable
