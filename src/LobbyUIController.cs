@@ -123,6 +123,16 @@ public class LobbyUIController : MonoBehaviour
         selectLevelUI.SetActive(false);
     }
 
+    /// <summary>
+    /// Cover tapped: the camera moves to the menu and the bear wakes; the menu shows when it
+    /// arrives (showMenuUI).
+    /// </summary>
+    public void StartFromCover()
+    {
+        coverUI.SetActive(false);
+        menuMapController.s_menuMapContrl.camMoveStart();
+    }
+
     public void showMenuUI()
     {
         labelIndex = -1;
@@ -132,6 +142,20 @@ public class LobbyUIController : MonoBehaviour
         selectLevelUI.SetActive(false);
         menuUI.SetActive(true);
         dayMissionController.InitRedTip();
+    }
+
+    public void BackToCover()
+    {
+        menuUI.SetActive(false);
+        menuMapController.s_menuMapContrl.backToCover();
+    }
+
+    //任务/成就
+    public void OpenChengjiu()
+    {
+        AudioController.Instance.PlayUiClickSound(AudioController.Instance.m_ui_clickClip);
+        menuUI.SetActive(false);
+        menuMapController.s_menuMapContrl.showChengjiuUI();
     }
 
     public void showChengjiuUI()
@@ -216,6 +240,23 @@ public class LobbyUIController : MonoBehaviour
         menuMapController.s_menuMapContrl.selectPlayer();
     }
 
+    public void OpenChoosePet()
+    {
+        AudioController.Instance.PlayUiClickSound(AudioController.Instance.m_ui_clickClip);
+        labelIndex = 1;
+        menuUI.SetActive(false);
+        chooseUI.SetActive(true);
+        menuMapController.s_menuMapContrl.selectPet();
+    }
+
+    public void CloseChoose()
+    {
+        AudioController.Instance.PlayUiClickSound(AudioController.Instance.m_ui_clickClip);
+        labelIndex = -1;
+        chooseUI.SetActive(false);
+        menuMapController.s_menuMapContrl.backToMenu();
+    }
+
     public int getLabelIndex()
     {
         return labelIndex;
@@ -272,6 +313,25 @@ public class LobbyUIController : MonoBehaviour
         menuMapController.s_menuMapContrl.playerJumpOut();
     }
 
+    /// <summary>
+    /// Plays with pet id when owned; a locked pet opens its panel instead.
+    /// </summary>
+    public void ChoosePet(int id)
+    {
+        if (id == GameBean.player_selectPetID || id < 0 || id >= GameBean.player_petLv.Length)
+        {
+            return;
+        }
+        if (GameBean.player_petLv[id] < 0)
+        {
+            MarketingController.Instance.OpenPetPanel(id);
+            return;
+        }
+        GameBean.player_selectPetID = id;
+        GameDataController.s_gameDataController.localDataController.SaveLocalBean();
+        menuMapController.s_menuMapContrl.petJumpOut();
+    }
+
     //选关
     public void OpenSelectLevelPanel()
     {
@@ -287,6 +347,15 @@ public class LobbyUIController : MonoBehaviour
     private void SelectLevelMoveDone()
     {
         menuMapController.s_menuMapContrl.openSelectDone();
+    }
+
+    public void CloseSelectLevelPanel()
+    {
+        AudioController.Instance.PlayUiClickSound(AudioController.Instance.m_ui_clickClip);
+        selectLevelUI.SetActive(false);
+        ProcessController.curUiState = ProcessController.UiState.Lobby;
+        menuMapController.s_menuMapContrl.closeSelectLevel(selectLevelMoveTime);
+        showMenuUI();
     }
 
     /// <summary>

@@ -134,12 +134,6 @@ public class MarketingController : MonoBehaviour
         }
     }
 
-    public void ClosePetPanel()
-    {
-        p_petView.SetActive(false);
-        curPetId = -1;
-    }
-
     /// <summary>
     /// Offers the item of id (e.g. gold when the player lacks gold). Nothing shows while
     /// marketing is off.
@@ -154,6 +148,25 @@ public class MarketingController : MonoBehaviour
         t_buyName.text = billingName[curBillingId];
         t_buyPrice.text = SDKControl.priceDescription(curBillingId);
         p_buyView.SetActive(true);
+    }
+
+    /// <summary>
+    /// Buy button of the offer popup.
+    /// </summary>
+    public void BuyShowItem()
+    {
+        p_buyView.SetActive(false);
+        if (curBillingId >= 0)
+        {
+            unlock(curBillingId);
+        }
+        curBillingId = -1;
+    }
+
+    public void CloseBuy()
+    {
+        p_buyView.SetActive(false);
+        curBillingId = -1;
     }
 
     /// <summary>
@@ -175,6 +188,47 @@ public class MarketingController : MonoBehaviour
     }
 
     /// <summary>
+    /// Buy button of the pet panel: pays petBase's price in gold (priceType 0) or diamonds.
+    /// </summary>
+    public void BuyPet()
+    {
+        if (curPetId < 0)
+        {
+            return;
+        }
+        DataPetBase pet = GameData.DATA_PetBase[curPetId];
+        if (pet.priceType == 0)
+        {
+            if (GameBean.player_gold < pet.priceValue)
+            {
+                BearMainController.s_bearMainController.PromptOptionInfomationControllerMemory.ShowPromptText("所需金币不足！");
+                ShowBuy(MarketId.gold20000_9);
+                return;
+            }
+            GameBean.player_gold -= pet.priceValue;
+        }
+        else
+        {
+            if (GameBean.player_diamond < pet.priceValue)
+            {
+                BearMainController.s_bearMainController.PromptOptionInfomationControllerMemory.ShowPromptText("所需钻石不足！");
+                ShowBuy(MarketId.diamond2000_6);
+                return;
+            }
+            GameBean.player_diamond -= pet.priceValue;
+        }
+        unlockPet(curPetId);
+        BearMainController.s_bearMainController.PromptOptionInfomationControllerMemory.ShowPromptText("解锁宠物" + pet.name + "成功");
+        GameDataController.s_gameDataController.localDataController.SaveLocalBean();
+    }
+
+    public void ClosePetPanel()
+    {
+        p_petView.SetActive(false);
+        curPetId = -1;
+    }
+
+    /// <summary>
     /// 营销弹窗: at the first lobby entry of a run, offers the starter pack when marketing is on
     /// and it was not bought yet.
     /// </summary>
@@ -187,4 +241,13 @@ public class MarketingController : MonoBehaviour
         Shop.Instance.openXinshou(-1);
     }
 
+    public void CloseSbGuangdian()
+    {
+        sbGuangdianPanel.SetActive(false);
+    }
+
+    public void CloseAwardView()
+    {
+        p_awardView.SetActive(false);
+    }
 }

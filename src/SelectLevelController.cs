@@ -68,6 +68,15 @@ public class SelectLevelController : MonoBehaviour
     }
 
     /// <summary>
+    /// Map arrows: offset -1 previous chapter, 1 next chapter.
+    /// </summary>
+    public void ChangeZhang(int offset)
+    {
+        AudioController.Instance.PlayUiClickSound(AudioController.Instance.m_ui_clickClip);
+        ShowZhang(tempZhangIndex + offset);
+    }
+
+    /// <summary>
     /// A level button was tapped (name "Map_&lt;chapter&gt;_&lt;level&gt;", id = level): opens its
     /// info panel.
     /// </summary>
@@ -84,6 +93,13 @@ public class SelectLevelController : MonoBehaviour
         m_needPower.text = GameData.DATA_Zhang[tempZhangIndex][id].needPower.ToString();
         isOpenLevelInfoPanel = true;
         m_levelInfoPanel.SetActive(true);
+    }
+
+    public void CloseLevelInfoPanel()
+    {
+        AudioController.Instance.PlayUiClickSound(AudioController.Instance.m_ui_clickClip);
+        isOpenLevelInfoPanel = false;
+        m_levelInfoPanel.SetActive(false);
     }
 
     /// <summary>

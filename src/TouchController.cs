@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 触摸控制. The level's on-screen buttons: right, jump, and attack. Next to a box,
+/// 触摸控制. The level's on-screen buttons: left and right, jump, and attack. Next to a box,
 /// barrel or climbing web the attack button becomes the option button (lift, throw, climb), and
 /// SetOptionButtonState shows which one it is.
 /// </summary>
@@ -41,6 +41,14 @@ public class TouchController : MonoBehaviour
         m_attackButton.sprite = value ? optionSprite : attackSprite;
     }
 
+    public void LeftButtonDown()
+    {
+        if (Bear != null)
+        {
+            Bear.moveX = -1;
+        }
+    }
+
     public void RightButtonDown()
     {
         if (Bear != null)
@@ -50,7 +58,7 @@ public class TouchController : MonoBehaviour
     }
 
     /// <summary>
-    /// Releasing the direction button stops the bear.
+    /// Releasing either direction button stops the bear.
     /// </summary>
     public void MoveButtonUp()
     {

@@ -162,17 +162,18 @@ namespace UnityEngine
                                                       : FirstInHierarchy(root, targetType);
             if ((object)target == null) throw new InvalidDataException(file + ": no component for listener '" + s + "'");
             string method = match.Groups["method"].Value;
-            if (!match.Groups["arg"].Success)
+            int count = match.Groups["arg"].Success ? 1 : 0;
+            MethodInfo mi = null;
+            for (Type t = targetType; t != null && mi == null; t = t.BaseType)
+                foreach (MethodInfo cand in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (cand.Name == method && cand.GetParameters().Length == count) { mi = cand; break; }
+            if (mi == null) throw new InvalidDataException(file + ": " + targetType.Name + " has no method for listener '" + s + "'");
+            if (count == 0)
             {
                 ev.AddPersistentListener(target, method);
                 return;
             }
             string arg = match.Groups["arg"].Value.Trim();
-            MethodInfo mi = null;
-            for (Type t = targetType; t != null && mi == null; t = t.BaseType)
-                foreach (MethodInfo cand in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (cand.Name == method && cand.GetParameters().Length == 1) { mi = cand; break; }
-            if (mi == null) throw new InvalidDataException(file + ": " + targetType.Name + " has no one-argument method for listener '" + s + "'");
             Type pt = mi.GetParameters()[0].ParameterType;
             object value;
             if (typeof(Object).IsAssignableFrom(pt)) value = AtPath(root, arg, pt, file);
