@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J39 the boss fight, J42 the boss's dialogue: a level's boss room (its intro, one door, the boss).</summary>
-public class BossTests : Level2Test
+public class BossTests : GameTest
 {
     /// <summary>
     /// The boss room of a level's scene: the intro trigger (BossView; its first child is the spot

@@ -151,6 +151,94 @@ public abstract class GameTest : IDisposable
         Assert.True(go.GetComponent<Collider>() != null, go.name + " has no collider to tap");
     }
 
+    /// <summary>From the lobby's cover or menu to the level map: the cover's start, then the menu's adventure button.</summary>
+    protected static void OpenLevelMap()
+    {
+        LobbyUIController ui = LobbyUIController.s_lobbyUIController;
+        if (ui.selectLevelUI.activeSelf) return;
+        if (ui.coverUI.activeSelf)
+        {
+            Press(LobbyRoot, "Cover/Start");
+            Assert.True(EngineLoop.RunUntil(() => ui.menuUI.activeSelf, 500), "the menu did not show");
+        }
+        Press(LobbyRoot, "Menu/Adventure");
+        EngineLoop.Run(60); // the camera's move to the map
+    }
+
+    /// <summary>Starts the game and enters level (zhang, guan) from the lobby with an owned bear; returns the bear.</summary>
+    protected static MyBear EnterLevel(int zhang, int guan, int bear = 0)
+    {
+        StartGame();
+        RunToLobby();
+        return EnterLevelFromLobby(zhang, guan, bear);
+    }
+
+    /// <summary>Lobby -> gameStart(4) -> gameing(5) as a player goes: the level map, the chapter, the level's button,
+    /// then its info panel's start button. The player owns bear and plays it, and has the power for a level.</summary>
+    protected static MyBear EnterLevelFromLobby(int zhang, int guan, int bear = 0)
+    {
+        if (GameBean.player_Lv[bear] < 0) GameBean.player_Lv[bear] = 0;
+        GameBean.player_selectPlayerID = bear;
+        GameBean.player_power = GameBean.player_powerMax;
+        OpenLevelMap();
+        while (SelectLevelController.instince.tempZhangIndex < zhang) Press(LobbyRoot, "SelectLevelUI/Next");
+        while (SelectLevelController.instince.tempZhangIndex > zhang) Press(LobbyRoot, "SelectLevelUI/Prev");
+        Tap(DataBeanSelectUI.s_dataBeanSelectUI.map[zhang].Find("Map_" + zhang + "_" + guan).gameObject);
+        Press(LobbyRoot, "SelectLevel/levelInfo/Start");
+        return EnterScene();
+    }
+
+    /// <summary>Runs to the gameing state, then places the level's scene root (the scene is not written) with any
+    /// other components it holds, its birth point at the origin.</summary>
+    protected static MyBear EnterScene(params Type[] sceneComponents)
+    {
+        Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing
+            && GameingController.Instance != null, 2000), "the level was not reached");
+        Type[] components = new Type[sceneComponents.Length + 1];
+        components[0] = typeof(ItemSceneController);
+        sceneComponents.CopyTo(components, 1);
+        EngineLoop.CreateSceneObject("Level_" + GameBean.zhangIndex + "_" + GameBean.guanIndex, components);
+        ItemSceneController.Instance.birthOfPlace.transform.position = new Vector3(0, 0, 0);
+        EngineLoop.Run(5);
+        return GameingController.Instance.PlayerControllerMemory;
+    }
+
+    protected static GameingCacheController.GameDataCacheStruct Data
+    {
+        get { return GameingCacheController.Instance.gameDataMemory; }
+    }
+
+    /// <summary>An enemy of the level's scene (its pool prefab, which holds the enemy on the child "Enemy"), at pos.</summary>
+    protected static T PlaceEnemy<T>(string prefab, Vector3 pos) where T : MyActor
+    {
+        GameObject root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pool/" + prefab));
+        root.transform.parent = ItemSceneController.Instance.transform;
+        T enemy = root.GetComponentInChildren<T>();
+        enemy.transform.position = pos;
+        EngineLoop.Step(); // its first Update finds the bear
+        return enemy;
+    }
+
+    /// <summary>A trigger object of the level's scene (tag, name) with a collider, at pos.</summary>
+    protected static Collider PlaceTrigger(string name, string tag, Vector3 pos, params Type[] components)
+    {
+        Type[] all = new Type[components.Length + 1];
+        all[0] = typeof(BoxCollider);
+        components.CopyTo(all, 1);
+        GameObject go = EngineLoop.CreateSceneObject(name, all);
+        go.tag = tag;
+        go.transform.parent = ItemSceneController.Instance.transform;
+        go.transform.position = pos;
+        return go.GetComponent<Collider>();
+    }
+
+    /// <summary>The engine reports that a and b touch: OnTriggerEnter on both.</summary>
+    protected static void Touch(Component a, Collider b)
+    {
+        a.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+        b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+    }
+
     /// <summary>Stops the game as a restart would: every object is destroyed (OnDestroy runs, the game saves
     /// there), the save stays, and the game's statics go back to their initial values.</summary>
     protected static void StopGame()

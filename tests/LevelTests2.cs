@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J38 pet skill, J39 enemies, J40 traps, J41 losing, J42 story, J43 clear, J31 arena, J49 developer keys.</summary>
-public class LevelTests2 : Level2Test
+public class LevelTests2 : GameTest
 {
     [Fact]
     public void J38_PetSkillThrowsALootBoxThatDropsTheTableAmountAndThenCoolsDown()
@@ -62,7 +62,7 @@ public class LevelTests2 : Level2Test
     [Fact]
     public void J40_ATrapDealsItsTableDamageUnlessTheBearIsInvincibleAndACheckpointIsStored()
     {
-        MyBear bear = EnterLevel(0, 1, 1); // bear 2: its controller runs the prop timers
+        MyBear bear = EnterLevel(0, 0, 1); // bear 2: its controller runs the prop timers
         ThornControl thorn = EngineLoop.CreateSceneObject("Ci", typeof(BoxCollider), typeof(ThornControl)).GetComponent<ThornControl>();
         thorn.transform.parent = ItemSceneController.Instance.transform;
         Collider bearCollider = bear.GetComponent<CharacterController>();
@@ -75,7 +75,7 @@ public class LevelTests2 : Level2Test
 
         Assert.True(EngineLoop.RunUntil(() => !bear.isSupperProp2, 2000)); // the invincibility runs out
         thorn.OnTriggerEnter(bearCollider);
-        Assert.Equal(hp - GameData.getOrganData("ci_0_1").att * GameData.DATA_Gamebase.hpBase, Data.bearCurHP);
+        Assert.Equal(hp - GameData.getOrganData("ci_0_0").att * GameData.DATA_Gamebase.hpBase, Data.bearCurHP);
 
         GameObject point = new GameObject("CheckPoint");
         GameObject spot = new GameObject("Spot");
