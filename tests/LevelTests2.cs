@@ -98,7 +98,7 @@ public class LevelTests2 : GameTest
         Assert.True(ui.gameOverReasons[1].activeSelf); // time is up
         Assert.False(GameingController.Instance.isShoutDown);
 
-        ui.OnClickRetry();
+        Press(LevelRoot, "GameOver/Retry");
         MyBear bear = EnterScene();
         ui = GameingUIController.Instance;
         Assert.False(ui.p_gameOver.activeSelf);
@@ -148,7 +148,7 @@ public class LevelTests2 : GameTest
         Assert.Equal(1, GameBean.beanCollect[0].process[0]);
         Assert.Contains("\"player_gold\":\"" + GameBean.player_gold + "\"", PlayerPrefs.GetString("localbean"));
 
-        ui.OnClickBackLobby();
+        Press(LevelRoot, "Succeed/BackLobby");
         Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.lobby, 200));
         Assert.Empty(EngineLoop.Exceptions);
     }
