@@ -108,9 +108,10 @@ public class SDKControl : MonoBehaviour
             case 4:
             case 5:
             case 6:
-                //购买钻石
+                //购买钻石: the pack paid for (also the offer popup's, which sets no row)
                 if (Shop.Instance != null)
                 {
+                    Shop.Instance.selectID = id - 4;
                     Shop.Instance.buyDiamondSucceed();
                 }
                 break;
@@ -127,6 +128,7 @@ public class SDKControl : MonoBehaviour
                 }
                 else if (Shop.Instance != null)
                 {
+                    Shop.Instance.selectID = id - 7;
                     Shop.Instance.buyGoldSucceed();
                 }
                 break;

@@ -19,7 +19,7 @@ public class Shop : MonoBehaviour
     public GameObject goldShopPanel2;
     public Transform goldShopTrans,diamondTrans;
 
-    int selectID;
+    internal int selectID;
 
     public Button m_buyPowerbtn;                           //购买体力按钮
 	public Text m_buyPowerCount;
@@ -761,6 +761,12 @@ public class Shop : MonoBehaviour
             xinRmb_qingxi.gameObject.SetActive(true);
         }
         p_xinshoulibao.SetActive(true);
+    }
+
+    public void buyXinshou()
+    {
+        AudioController.Instance.PlayUiClickSound(AudioController.Instance.m_ui_clickClip);
+        MarketingController.Instance.unlock(11);
     }
 
     public void closeXinshou()

@@ -13,7 +13,8 @@
 // array of such strings fills an array/List; an integer for an array/List makes that many elements
 // (each its own placeholder for Objects, default values otherwise);
 // for a UnityEvent, "[path:]Type.Method[(arg)]" (or an array of them) adds a persistent listener
-// calling Method on the Type component at path, else on the first Type in the prefab, with the one
+// calling Method on the Type component (or the GameObject, e.g. "Panel:GameObject.SetActive(true)") at
+// path, else on the first Type in the prefab, with the one
 // constant argument the editor set: a number, true/false, 'text', or a path (the object there);
 // null leaves a reference None (as an editor allows: no placeholder).
 // "tag" and "layer" are optional.
@@ -156,9 +157,9 @@ namespace UnityEngine
         {
             var match = s_listener.Match(s);
             Type targetType = match.Success ? AssetFactory.FindObjectType(match.Groups["type"].Value) : null;
-            Component target = null;
+            Object target = null;
             if (targetType != null)
-                target = match.Groups["path"].Success ? AtPath(root, match.Groups["path"].Value, targetType, file) as Component
+                target = match.Groups["path"].Success ? AtPath(root, match.Groups["path"].Value, targetType, file)
                                                       : FirstInHierarchy(root, targetType);
             if ((object)target == null) throw new InvalidDataException(file + ": no component for listener '" + s + "'");
             string method = match.Groups["method"].Value;

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.UI.Selectable, Button, Slider, Toggle and InputField (the engine
-// is not available here). Value holders; Button.onClick and Toggle.onValueChanged are real UnityEvents
+// Stand-in for Unity's UnityEngine.UI.Selectable, Button, Slider, Toggle, ToggleGroup and InputField
+// (the engine is not available here). Value holders; Button.onClick and Toggle.onValueChanged are real UnityEvents
 // (a test or the example "clicks" by calling onClick.Invoke(), or by turning a toggle on).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -34,10 +34,13 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>onValueChanged is called when isOn changes (by a tap, or set by the code).</summary>
+    /// <summary>onValueChanged is called when isOn changes (by a tap, or set by the code). A toggle of a
+    /// group (tabs) that turns on first turns the group's other toggles off, their listeners first.</summary>
     public class Toggle : Selectable
     {
         private bool on;
+
+        public ToggleGroup group;
 
         public UnityEvent onValueChanged { get; set; } = new UnityEvent();
 
@@ -48,9 +51,17 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 on = value;
+                if (on && group != null)
+                    foreach (Toggle other in group.gameObject.GetComponentsInChildren<Toggle>(true))
+                        if (other != this && other.group == group) other.isOn = false;
                 onValueChanged.Invoke();
             }
         }
+    }
+
+    /// <summary>Tabs: the toggles below it whose group it is.</summary>
+    public class ToggleGroup : UIBehaviour
+    {
     }
 
     public class InputField : Selectable
