@@ -34,7 +34,7 @@ public class LobbyProcess : ProcessBase
     /// <summary>
     /// 初始化UI
     /// The lobby UI controller first (the screens below use LobbyUIController.s_lobbyUIController),
-    /// then the 3D map, the chapter-select screen and the login calendar found under this process.
+    /// then the 3D map and the chapter-select screen found under this process.
     /// </summary>
     void IniUI()
     {
@@ -47,7 +47,14 @@ public class LobbyProcess : ProcessBase
         m_menuMapController.Initialization(this);
 
         this.GetComponentInChildren<DataBeanSelectUI>(true).init();
+    }
 
+    /// <summary>
+    /// The login calendar, once the lobby's panels have started (their Start hides them), so that
+    /// the notice or QQ-coin panel it asks the server for stays shown.
+    /// </summary>
+    void Start()
+    {
         this.GetComponentInChildren<LoginControl>(true).setData();
     }
 

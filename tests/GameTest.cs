@@ -265,4 +265,14 @@ public abstract class GameTest : IDisposable
             rerun.Invoke(null, null);
         }
     }
+
+    /// <summary>From the lobby's cover to its menu (the shops' and activities' entry buttons): the cover's start,
+    /// then frames until the menu shows.</summary>
+    protected static void OpenMenu()
+    {
+        LobbyUIController ui = LobbyUIController.s_lobbyUIController;
+        if (ui.menuUI.activeSelf) return;
+        Press(LobbyRoot, "Cover/Start");
+        Assert.True(EngineLoop.RunUntil(() => ui.menuUI.activeSelf, 500), "the menu did not show");
+    }
 }

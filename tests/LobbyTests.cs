@@ -229,66 +229,76 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void J13_APropIsBoughtWithGold_NotWithoutEnough()
+    public void J13_APropIsBoughtWithGoldFromTheMap_NotWithoutEnough()
     {
         StartGame();
         RunToLobby();
-        DataBeanSelectUI shop = DataBeanSelectUI.s_dataBeanSelectUI; // prop price: 200 gold
-        int props = GameBean.player_propNum[0];
+        OpenLevelMap();
+        Press(LobbyRoot, "SelectLevelUI/TopBar/Props");
+        int props = GameBean.player_propNum[0]; // prop 0: 200 gold
         GameBean.player_gold = 100;
 
-        shop.buyItem(0);
+        Press(LobbyRoot, "Shop/propPanel/prop0");
         Assert.Equal(100, GameBean.player_gold);
         Assert.Equal(props, GameBean.player_propNum[0]);
         Assert.True(Prompted("所需金币不足！"));
 
         GameBean.player_gold = 500;
-        shop.buyItem(0);
+        Press(LobbyRoot, "Shop/propPanel/prop0");
         Assert.Equal(300, GameBean.player_gold);
         Assert.Equal(props + 1, GameBean.player_propNum[0]);
+        Press(LobbyRoot, "Shop/propPanel/close");
+        EngineLoop.Run(20);
+        Assert.False(At(LobbyRoot, "Shop/propPanel").activeSelf);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J14_PowerIsBoughtWithDiamonds_NotWithoutEnough()
+    public void J14_PowerIsBoughtWithDiamondsFromTheMap_NotWithoutEnough_NotPastTheDailyCount()
     {
         StartGame();
         RunToLobby();
-        Shop shop = Shop.Instance; // 5 power for 20 diamonds
-        shop.OpenPowerShop();
+        OpenLevelMap();
+        Press(LobbyRoot, "SelectLevelUI/TopBar/AddPower"); // 5 power for 20 diamonds
+        Assert.Equal("20", At(LobbyRoot, "Shop/powerPanel/buy/price").GetComponent<UnityEngine.UI.Text>().text);
         GameBean.player_power = 3;
         GameBean.player_diamond = 10;
 
-        shop.buyPower(shop.m_buyPowerbtn.gameObject);
+        Press(LobbyRoot, "Shop/powerPanel/buy");
         Assert.Equal(3, GameBean.player_power);
         Assert.Equal(0, GameBean.player_buyPowerCount);
         Assert.True(Prompted("所需钻石不足！"));
 
         GameBean.player_diamond = 50;
-        shop.buyPower(shop.m_buyPowerbtn.gameObject);
+        Press(LobbyRoot, "Shop/powerPanel/buy");
         Assert.Equal(8, GameBean.player_power);
         Assert.Equal(30, GameBean.player_diamond);
         Assert.Equal(1, GameBean.player_buyPowerCount);
         Assert.Contains("\"player_diamond\":\"30\"", Save);
+
+        GameBean.player_buyPowerCount = 98; // the 99th purchase is the last
+        Press(LobbyRoot, "Shop/powerPanel/buy");
+        Assert.Equal(13, GameBean.player_power);
+        Assert.False(At(LobbyRoot, "Shop/powerPanel/buy").GetComponent<UnityEngine.UI.Button>().interactable);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J15_DiamondsAreExchangedForGold_NotWithoutEnough()
+    public void J15_DiamondsAreExchangedForGoldFromTheMap_NotWithoutEnough()
     {
         StartGame();
         RunToLobby();
-        Shop shop = Shop.Instance; // 1000 gold for 10 diamonds
-        shop.OpenGoldShop();
+        OpenLevelMap();
+        Press(LobbyRoot, "SelectLevelUI/TopBar/AddGold"); // 1000 gold for 10 diamonds
         int gold = GameBean.player_gold;
         GameBean.player_diamond = 5;
 
-        shop.buyGold(null);
+        Press(LobbyRoot, "Shop/goldPanel/buy");
         Assert.Equal(gold, GameBean.player_gold);
         Assert.True(Prompted("所需钻石不足！"));
 
         GameBean.player_diamond = 10;
-        shop.buyGold(null);
+        Press(LobbyRoot, "Shop/goldPanel/buy");
         Assert.Equal(gold + 1000, GameBean.player_gold);
         Assert.Equal(0, GameBean.player_diamond);
         Assert.Equal(1, GameBean.player_buyGoldCount);

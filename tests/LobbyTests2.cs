@@ -15,13 +15,13 @@ public class LobbyTests2 : GameTest
     {
         StartGame();
         RunToLobby();
+        OpenMenu();
         int gold = GameBean.player_gold, diamond = GameBean.player_diamond;
         int prop0 = GameBean.player_propNum[0], prop2 = GameBean.player_propNum[2];
-        GameBean.baoyueLingqu = 0; // a new day (LoginControl.loginDay)
 
-        Shop.Instance.openBaoyuejiangliPanel();
-        Shop.Instance.mianfeilingquBaoyuejiangli();
-        Assert.Contains("领取成功！", Prompts());
+        Press(LobbyRoot, "Menu/Shops/Baoyue");
+        Press(LobbyRoot, "Shop/baoyuejiangliPanel/claim");
+        Assert.True(Prompted("领取成功！"));
         EngineLoop.Run(100);
 
         Assert.Equal(gold + 1000, GameBean.player_gold);
@@ -29,9 +29,9 @@ public class LobbyTests2 : GameTest
         Assert.Equal(prop0 + 5, GameBean.player_propNum[0]);
         Assert.Equal(prop2 + 10, GameBean.player_propNum[2]);
         Assert.Equal(1, GameBean.baoyueLingqu);
-        Assert.Contains("\"baoyueLingqu\":\"1\"", Save());
-        Assert.False(Shop.Instance.baoyuejiangliPanel.activeSelf);
-        Assert.True(UIActivity.Instance.p_paihang.activeSelf);
+        Assert.Contains("\"baoyueLingqu\":\"1\"", PlayerPrefs.GetString("localbean"));
+        Assert.False(At(LobbyRoot, "Shop/baoyuejiangliPanel").activeSelf);
+        Assert.True(At(LobbyRoot, "UIActivity/paihang").activeSelf); // closing leads to the rankings
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -188,24 +188,25 @@ public class LobbyTests2 : GameTest
     {
         StartGame();
         RunToLobby();
-        UIActivity activity = UIActivity.Instance;
-        activity.openPaihang();
+        OpenMenu();
+        Press(LobbyRoot, "Menu/Shops/Activity");
+        UnityEngine.UI.Text typed = At(LobbyRoot, "UIActivity/paihang/nameInput/Text").GetComponent<UnityEngine.UI.Text>();
         string name = GameBean.nickName;
+        Assert.Equal(name, typed.text);
 
-        activity.t_mName.text = "";
-        activity.changeName();
-        Assert.Contains("名字不能为空！", Prompts());
-        activity.t_mName.text = "x" + GameData.dataMinGanCi[0] + "x";
-        activity.changeName();
-        Assert.Contains("存在敏感字不能使用，请修改！", Prompts());
+        typed.text = "";
+        Press(LobbyRoot, "UIActivity/paihang/changeName");
+        Assert.True(Prompted("名字不能为空！"));
+        typed.text = "x" + GameData.dataMinGanCi[0] + "x";
+        Press(LobbyRoot, "UIActivity/paihang/changeName");
+        Assert.True(Prompted("存在敏感字不能使用，请修改！"));
         Assert.Equal(name, GameBean.nickName);
 
-        activity.t_mName.text = "Tom";
-        activity.changeName();
-
+        typed.text = "Tom";
+        Press(LobbyRoot, "UIActivity/paihang/changeName");
         Assert.Equal("Tom", GameBean.nickName);
-        Assert.Contains("\"nickName\":\"Tom\"", Save());
-        Assert.Contains("昵称修改成功！", Prompts());
+        Assert.Contains("\"nickName\":\"Tom\"", PlayerPrefs.GetString("localbean"));
+        Assert.True(Prompted("昵称修改成功！"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 

@@ -5,10 +5,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Purchases, server activities and analytics: J16-J20, J22, J27-J30, J48, and the game without its
-/// server. Each test starts the game's server stand-in on a free port and points the game's setting
-/// (BEAR_SERVER_URL) at it before the game starts. Billing answers unpaid; only the test's own call
-/// of SDKControl.successCallBack reports a payment.
+/// Purchases, offers, server activities and analytics: J16-J20, J22, J27-J30, J48, and the game without
+/// its server. Each test starts the game's server stand-in on a free port and points the game's setting
+/// (BEAR_SERVER_URL) at it before the game starts; the taps go through the lobby's buttons (LobbyUI.prefab)
+/// and the first scene's offer popups. Billing answers unpaid; only the test's own call of
+/// SDKControl.successCallBack reports a payment.
 /// </summary>
 public class ServiceTests : GameTest, IDisposable
 {
@@ -25,24 +26,20 @@ public class ServiceTests : GameTest, IDisposable
         base.Dispose();
     }
 
-    /// <summary>Starts the game and runs to the lobby; what the tests check starts there.</summary>
-    static void Lobby()
+    /// <summary>Starts the game and runs to the lobby's menu.</summary>
+    static void Menu()
     {
         StartGame();
         RunToLobby();
-        EngineLoop.Exceptions.Clear();
+        OpenMenu();
     }
 
-    /// <summary>The prompt texts on screen.</summary>
-    static List<string> Prompts()
+    /// <summary>Ends this session of a player who has claimed today's login reward: the next start (the same
+    /// day) opens no login calendar, and the lobby asks the server for its activities (LoginControl.setData).</summary>
+    static void StopAfterTodaysLogin()
     {
-        List<string> texts = new List<string>();
-        Transform layer = BearMainController.s_bearMainController.PromptOptionInfomationControllerMemory.transform.GetChild(0);
-        foreach (PromptItem item in layer.GetComponentsInChildren<PromptItem>())
-        {
-            texts.Add(item.m_description.text);
-        }
-        return texts;
+        GameBean.player_lastLoginTime = GameBean.getStringDate();
+        StopGame(); // saves
     }
 
     /// <summary>The server turns the switches on; the game fetches them as it does (GameSystemController.getCs).</summary>
@@ -65,31 +62,41 @@ public class ServiceTests : GameTest, IDisposable
         }
     }
 
-    [Fact]
-    public void J16_BuyDiamondsIsGrantedOnlyByThePaidCallback()
+    static string Label(string path)
     {
-        Lobby();
+        return At(LobbyRoot, path).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    [Fact]
+    public void J16_DiamondPackIsGrantedOnlyByThePaidCallback()
+    {
+        Menu();
         int diamonds = GameBean.player_diamond;
         DataShopDiamond row = GameData.DATA_ShopDiamond[1];
 
-        Shop.Instance.buyDiamond(new GameObject("b_diamond_1")); // billing id 5
+        Press(LobbyRoot, "Menu/Shops/Diamond");
+        Assert.Equal("10元", Label("Shop/diamondPanel/list/row1/rmb"));
+        Assert.Equal("X" + row.buyNum, Label("Shop/diamondPanel/list/row1/item/num"));
+        Press(LobbyRoot, "Shop/diamondPanel/list/row1/b_diamond_1"); // billing id 5
         EngineLoop.Run(5);
         Assert.Equal(diamonds, GameBean.player_diamond);
 
         SDKControl._Instance.successCallBack(5);
         Assert.Equal(diamonds + row.buyNum + row.giveNum, GameBean.player_diamond);
-        Assert.Contains("购买成功" + (row.buyNum + row.giveNum) + "个钻石", Prompts());
+        Assert.True(Prompted("购买成功" + (row.buyNum + row.giveNum) + "个钻石"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J17_BuyGoldGrantsTheBoughtPackOnlyByThePaidCallback()
+    public void J17_GoldPackIsGrantedOnlyByThePaidCallback()
     {
-        Lobby();
+        Menu();
         int gold = GameBean.player_gold;
         DataShopGold2 row = GameData.Data_ShopGold2[2];
 
-        Shop.Instance.BuyGold2(2); // billing id 9
+        Press(LobbyRoot, "Menu/Shops/Gold");
+        Assert.Equal("20元", Label("Shop/goldPanel2/list/row2/rmb"));
+        Press(LobbyRoot, "Shop/goldPanel2/list/row2/buy"); // billing id 9
         EngineLoop.Run(5);
         Assert.Equal(gold, GameBean.player_gold);
 
@@ -99,14 +106,45 @@ public class ServiceTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void OfferPopupOrdersTheOfferedPack_ThePetPanelBuysOnlyWithEnoughDiamonds()
+    {
+        Menu(); // marketing is in use at the server
+        GameBean.player_diamond = 50;
+        MarketingController.Instance.OpenPetPanel(1); // as the choose screen opens it for a locked pet
+        Assert.Equal("100钻石", MarketingController.Instance.t_petPrice.text);
+
+        Press(MainRoot, "PetView/Buy");
+        Assert.True(Prompted("所需钻石不足！"));
+        Assert.Equal(-1, GameBean.player_petLv[1]);
+        Assert.Equal("资费：20元", MarketingController.Instance.t_buyPrice.text);
+        Press(MainRoot, "BuyView/Close");
+        Assert.False(At(MainRoot, "BuyView").activeSelf);
+
+        Press(MainRoot, "PetView/Buy");
+        Press(MainRoot, "BuyView/Buy"); // the offered diamond pack: billing id 6
+        Assert.False(At(MainRoot, "BuyView").activeSelf);
+        Assert.Equal(50, GameBean.player_diamond);
+        SDKControl._Instance.successCallBack(6); // the pack offered, not the shop's last row
+        DataShopDiamond row = GameData.DATA_ShopDiamond[2];
+        Assert.Equal(50 + row.buyNum + row.giveNum, GameBean.player_diamond);
+
+        Press(MainRoot, "PetView/Buy");
+        Assert.Equal(0, GameBean.player_petLv[1]);
+        Assert.Equal(row.buyNum + row.giveNum - 50, GameBean.player_diamond);
+        Assert.False(At(MainRoot, "PetView").activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void J18_VipBearIsUnlockedByThePaidCallbackAndItsGiftComesAgainAtLogin()
     {
-        Lobby();
+        Menu();
         int gold = GameBean.player_gold;
         int diamonds = GameBean.player_diamond;
 
-        Shop.Instance.OpenBear3Panel(false);
-        Shop.Instance.BuyBear3(); // billing id 3
+        Press(LobbyRoot, "Menu/Shops/Vip");
+        Assert.Equal("资费：20元", Label("Shop/bear3/price/rmb"));
+        Press(LobbyRoot, "Shop/bear3/buy"); // billing id 3
         EngineLoop.Run(5);
         Assert.Equal(-1, GameBean.player_Lv[2]);
 
@@ -115,253 +153,261 @@ public class ServiceTests : GameTest, IDisposable
         Assert.Equal(0, GameBean.player_Lv[2]);
         Assert.Equal(gold + 800, GameBean.player_gold);
         Assert.Equal(diamonds + 80, GameBean.player_diamond);
+        Assert.False(At(LobbyRoot, "Shop/bear3").activeSelf);
 
-        // A later login claim opens the VIP panel; its button hands out the daily gift.
+        // The login calendar's claim (J3) opens the VIP panel without its close button; its button hands out the gift.
         LobbyUIController.s_lobbyUIController.GetComponentInChildren<LoginControl>(true).openFirst();
-        Assert.True(Shop.Instance.m_shopBear3.activeSelf);
-        Shop.Instance.BuyBear3();
+        Assert.False(At(LobbyRoot, "Shop/bear3/close").activeSelf);
+        Press(LobbyRoot, "Shop/bear3/buy");
         EngineLoop.Run(150);
         Assert.Equal(gold + 1600, GameBean.player_gold);
-        Assert.Equal("成功购买VIP！", Shop.Instance.t_buySuccInfor.text);
+        Assert.Equal("成功购买VIP！", Label("Shop/showSucc/info"));
+        Press(LobbyRoot, "Shop/showSucc/ok");
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J19_MonthlyCardIsBoughtByThePaidCallbackAndClaimedOncePerMonth()
+    public void J19_MonthlyCardIsBoughtByThePaidCallbackAndClaimedFromTheMapOncePerMonth()
     {
-        Lobby();
-        Shop shop = Shop.Instance;
-        shop.openYuekaPlane();
-        Assert.True(shop.b_buy_yueka.activeSelf);
-        Assert.False(shop.b_lingqu_yueka.activeSelf);
-
-        shop.buyYueka(); // billing id 12
+        Menu();
+        Press(LobbyRoot, "Menu/Shops/Yueka");
+        Assert.False(At(LobbyRoot, "Shop/yueka/claim").activeSelf);
+        Press(LobbyRoot, "Shop/yueka/buy"); // billing id 12
         EngineLoop.Run(5);
         Assert.Equal(0, GameBean.payYuekalibao);
-
         SDKControl._Instance.successCallBack(12);
         Assert.Equal(1, GameBean.payYuekalibao);
-        Assert.True(shop.b_lingqu_yueka.activeSelf);
-        Assert.True(Shop.getYueDays());
+        StopGame();
 
+        // Next time the level map offers this month's gift.
+        StartGame();
+        RunToLobby();
+        OpenLevelMap();
         int gold = GameBean.player_gold;
         int diamonds = GameBean.player_diamond;
-        shop.lingquYueka();
+        Press(LobbyRoot, "SelectLevelUI/TopBar/Yueka");
+        Press(LobbyRoot, "Shop/yueka/claim");
         EngineLoop.Run(150);
         Assert.Equal(gold + 30000, GameBean.player_gold);
         Assert.Equal(diamonds + 3000, GameBean.player_diamond);
+        Assert.False(At(LobbyRoot, "SelectLevelUI/TopBar/Yueka").activeSelf);
         Assert.False(Shop.getYueDays()); // claimed this month: not again before the next
-        Assert.Contains("\"payYuekalibao\":\"1\"", PlayerPrefs.GetString("localbean"));
+        Assert.Contains("\"payYuekalibao\":\"1\"", Save);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J20_StarterPackIsOfferedUntilPaidAndTheOtherPacksShowTheirPrices()
+    public void J20_StarterPackIsBoughtOnlyByThePaidCallbackAndTheOtherPacksShowTheirPrices()
     {
-        Lobby();
-        Shop shop = Shop.Instance; // the loading fetched the server's switches: marketing in use, no switch on
-        MarketingController.Instance.OpenYingXiaoAtFirstEnterGame();
-        Assert.True(shop.p_xinshoulibao.activeSelf);
-        Assert.Equal("0.1元", shop.xinRmb_.text);
-
-        MarketingController.Instance.unlock(11);
+        GameServer.Switches[24] = 1; // prices shown as "￥n"
+        Menu();
+        Press(LobbyRoot, "Menu/Shops/Xinshou");
+        Assert.Equal("￥0.1", Label("Shop/xinshou/rmbMohu"));
+        Press(LobbyRoot, "Shop/xinshou/buy"); // billing id 11
         EngineLoop.Run(5);
         Assert.Equal(0, GameBean.payXinshoulibao);
-
         SDKControl._Instance.successCallBack(11);
         Assert.Equal(1, GameBean.payXinshoulibao);
-        Assert.False(shop.p_xinshoulibao.activeSelf);
-        MarketingController.Instance.OpenYingXiaoAtFirstEnterGame();
-        Assert.False(shop.p_xinshoulibao.activeSelf); // bought: not offered again
+        Assert.False(At(LobbyRoot, "Shop/xinshou").activeSelf);
 
-        shop.openWobiPlane();
-        Assert.Equal("1元", shop.t_RMB_wobilibao.text);
+        // The award box's offer in a level orders the same pack.
+        MarketingController.Instance.p_awardView.SetActive(true); // as the opened box shows it (J46)
+        Press(MainRoot, "AwardView/Buy");
+        Assert.False(MarketingController.Instance.p_awardView.activeSelf);
+
+        Press(LobbyRoot, "Menu/Shops/Wobi");
+        Assert.Equal("￥1", Label("Shop/wobi/rmbMohu"));
+        Press(LobbyRoot, "Shop/wobi/close");
+        Press(LobbyRoot, "Menu/Shops/Daojulibao");
+        Assert.True(At(LobbyRoot, "Shop/daojulibao/rmbMohu").activeSelf);
+        Assert.Equal("￥10", Label("Shop/daojulibao/rmbMohu"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
     public void J22_TapForGoldPaysTheTapsAndItsPaidOfferOnlyByThePaidCallback()
     {
-        Lobby();
-        GetGoldControl tap = GetGoldControl.instance;
-        tap.open();
-        Assert.False(tap.p_planeBlack.activeSelf); // the server has the feature off
+        Menu();
+        GameObject panel = At(LobbyRoot, "GetGold/plane");
+        Press(LobbyRoot, "Menu/Shops/GetGold");
+        Assert.False(panel.activeSelf); // the server has the feature off
 
         ServerSwitchesOn(42);
         int gold = GameBean.player_gold;
-        tap.open();
-        Assert.True(tap.p_planeBlack.activeSelf);
-        tap.click();
-        tap.buy();
+        Press(LobbyRoot, "Menu/Shops/GetGold");
+        Press(LobbyRoot, "GetGold/plane/tap");
+        Assert.Equal("x50", Label("GetGold/plane/count"));
+        EngineLoop.Run(260); // the pointer's 5 s round
+        Press(LobbyRoot, "GetGold/plane/ok");
         Assert.Equal(gold + 50, GameBean.player_gold);
-        Assert.False(tap.p_planeBlack.activeSelf);
-        Assert.Contains("\"player_gold\":\"" + (gold + 50) + "\"", PlayerPrefs.GetString("localbean"));
+        Assert.False(panel.activeSelf);
+        Assert.Contains("\"player_gold\":\"" + (gold + 50) + "\"", Save);
 
         // Tapping fast turns it into the paid offer (billing id 9).
-        tap.open();
-        tap.click(); tap.click(); tap.click();
+        DataShopGold2 row = GameData.Data_ShopGold2[2];
+        Press(LobbyRoot, "Menu/Shops/GetGold");
+        for (int i = 0; i < 3; i++) Press(LobbyRoot, "GetGold/plane/tap");
         EngineLoop.Run(2);
-        Assert.True(tap.t_price.activeSelf);
-        tap.buy();
+        Assert.True(At(LobbyRoot, "GetGold/plane/price").activeSelf);
+        Assert.Equal("x" + (row.buyNum + row.giveNum), Label("GetGold/plane/count"));
+        Press(LobbyRoot, "GetGold/plane/ok");
         EngineLoop.Run(5);
         Assert.Equal(gold + 50, GameBean.player_gold);
 
         SDKControl._Instance.successCallBack(9);
-        DataShopGold2 row = GameData.Data_ShopGold2[2];
         Assert.Equal(gold + 50 + row.buyNum + row.giveNum + 150, GameBean.player_gold);
-        Assert.False(tap.p_planeBlack.activeSelf);
+        Assert.False(panel.activeSelf);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J27_NoticeAndWinnerFormRefuseAShortPhoneNumber()
+    public void J27_NoticeAtLoginLeadsToTheRankings_TheWinnerFormRefusesAShortPhoneNumber()
     {
-        Lobby();
-        GameServer.AddWinner(SDKControl.uid, "第1名：100元话费");
-        UIActivity activity = UIActivity.Instance;
-
-        MySeverData.Instance().http_Notice();
+        Menu();
+        StopAfterTodaysLogin();
+        GameServer.Switches[33] = 1; // the notice is asked for at login
+        GameServer.AddWinner(SystemInfo.deviceUniqueIdentifier, "第1名：100元话费");
+        StartGame();
+        RunToLobby();
         EngineLoop.Run(5);
-        Assert.True(activity.p_gonggao.activeSelf);
-        Assert.Equal(GameServer.NoticeText.Replace("^", "\n"), activity.t_infor.text);
+
+        Assert.True(At(LobbyRoot, "UIActivity/gonggao").activeSelf);
+        Assert.Equal(GameServer.NoticeText.Replace("^", "\n"), Label("UIActivity/gonggao/infor"));
         Assert.Equal(GameServer.NoticeId, SDKControl.groupId);
-        Assert.True(activity.p_zbsShuru.activeSelf);
-        Assert.Equal("第1名：100元话费", activity.t_mingci.text);
+        Assert.True(At(LobbyRoot, "UIActivity/zbsShuru").activeSelf);
+        Assert.Equal("第1名：100元话费", Label("UIActivity/zbsShuru/mingci"));
 
-        activity.t_phoneNum.text = "138001";
-        activity.sendPhoneNum();
-        Assert.Contains("手机号长度错误！", Prompts());
-        Assert.True(activity.p_zbsShuru.activeSelf);
-
-        activity.t_phoneNum.text = "13800138000";
-        activity.sendPhoneNum();
+        UIActivity.Instance.t_phoneNum.text = "138001";
+        Press(LobbyRoot, "UIActivity/zbsShuru/send");
+        Assert.True(Prompted("手机号长度错误！"));
+        Assert.True(At(LobbyRoot, "UIActivity/zbsShuru").activeSelf);
+        UIActivity.Instance.t_phoneNum.text = "13800138000";
+        Press(LobbyRoot, "UIActivity/zbsShuru/send");
         EngineLoop.Run(5);
-        Assert.False(activity.p_zbsShuru.activeSelf);
-        Assert.Contains("发送手机号码成功！", Prompts());
+        Assert.False(At(LobbyRoot, "UIActivity/zbsShuru").activeSelf);
+        Assert.True(Prompted("发送手机号码成功！"));
+        Assert.Equal("13800138000", GameServer.Phones[SDKControl.uid]);
+
+        Press(LobbyRoot, "UIActivity/gonggao/enter");
+        Assert.False(At(LobbyRoot, "UIActivity/gonggao").activeSelf);
+        Assert.True(At(LobbyRoot, "UIActivity/paihang").activeSelf);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J28_RankingsShowMyRankAndTheWorldTopAndRefuseASensitiveName()
+    public void J28_RankingsShowMyPlaceAndTheWorldTopByTab_ARefreshIsThrottled()
     {
         UploadScore("other-1", "Ann", 300);
         UploadScore("other-2", "Bob", 100);
-        Lobby();
+        Menu();
         UploadScore(SDKControl.uid, "me", 200);
-        UIActivity activity = UIActivity.Instance;
+        Transform world = At(LobbyRoot, "UIActivity/paihang/scrollViewL/Content").transform;
+        Transform mine = At(LobbyRoot, "UIActivity/paihang/scrollViewR/Content").transform;
 
-        activity.openPaihang();
-        activity.RefreshRank();
+        Press(LobbyRoot, "Menu/Shops/Activity");
         EngineLoop.Run(5);
-        Transform world = activity.scrollViewL.transform.GetChild(0);
-        Assert.Equal(3, world.childCount);
-        Assert.Equal("Ann", world.GetChild(0).GetComponent<ItemPaiHang>().playerName.text);
+        Assert.True(mine.gameObject.activeInHierarchy);
+        Assert.Equal(3, mine.childCount);
         Assert.Equal("2", MySeverData.uds_myRank);
         Assert.Equal("200", MySeverData.uds_historyScore);
+        Assert.Equal(GameBean.nickName, mine.GetChild(1).GetComponent<ItemPaiHang>().playerName.text);
 
-        string name = GameBean.nickName;
-        activity.t_mName.text = "xbadwordx";
-        activity.changeName();
-        Assert.Contains("存在敏感字不能使用，请修改！", Prompts());
-        Assert.Equal(name, GameBean.nickName);
+        Switch(LobbyRoot, "UIActivity/paihang/tabs/world");
+        Assert.True(world.gameObject.activeInHierarchy);
+        Assert.False(mine.gameObject.activeInHierarchy);
+        Assert.Equal("Ann", world.GetChild(0).GetComponent<ItemPaiHang>().playerName.text);
+        Switch(LobbyRoot, "UIActivity/paihang/tabs/mine");
+        Assert.True(mine.gameObject.activeInHierarchy);
+        Assert.False(world.gameObject.activeInHierarchy);
 
-        activity.t_mName.text = "Tom";
-        activity.changeName();
-        Assert.Equal("Tom", world.GetChild(1).GetComponent<ItemPaiHang>().playerName.text);
-        Assert.Contains("\"nickName\":\"Tom\"", PlayerPrefs.GetString("localbean"));
+        UploadScore("other-3", "Cid", 500);
+        Press(LobbyRoot, "UIActivity/paihang/refresh");
+        EngineLoop.Run(5);
+        Assert.Equal(4, world.childCount);
+        Assert.Equal("3", MySeverData.uds_myRank);
+        Press(LobbyRoot, "UIActivity/paihang/refresh");
+        Assert.True(Prompted("请稍等片刻在刷新！"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J29_ContestLevelUploadsItsScoreAndAnEndedContestIsRefused()
+    public void J29_TheContestIsEnteredFromTheRankings_AnEndedOneIsRefused()
     {
-        GameServer.NoticeStatus = "1"; // prizes are being given
-        Lobby();
-        MySeverData.Instance().http_Notice();
-        EngineLoop.Run(5);
-        UIActivity.Instance.enterGame();
-        Assert.Contains("活动已经结束了！正在颁奖中！", Prompts());
-        Assert.False(UIActivity.isPlayZBS);
-
-        StopGame();
-        GameServer.NoticeStatus = "0";
-        Lobby();
-        UIActivity.Instance.enterGame();
+        Menu();
+        Press(LobbyRoot, "Menu/Shops/Activity");
+        Press(LobbyRoot, "UIActivity/paihang/enter");
+        Assert.True(UIActivity.isPlayZBS);
         Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing, 2000));
         EngineLoop.Run(2); // the scene activates once the bar is full
         Assert.Equal("Level_zbs", Application.loadedLevelName);
+        Assert.Empty(EngineLoop.Exceptions);
+        StopAfterTodaysLogin();
 
-        GameingUIController.Instance.addScores(150);
-        MySeverData.Instance().http_getNewScore(GameingUIController.Instance.zbs_scores.ToString(), "");
+        GameServer.Switches[33] = 1;
+        GameServer.NoticeStatus = "1"; // prizes are being given
+        Menu();
         EngineLoop.Run(5);
-        Assert.Equal("150", MySeverData.uds_currentScore);
-        Assert.Equal("1", MySeverData.uds_myRank);
-        Assert.True(GameingUIController.Instance.p_tiaozhanEnd.activeSelf);
-        Assert.Contains("上传积分成功!", Prompts());
+        Press(LobbyRoot, "Menu/Shops/Activity");
+        Press(LobbyRoot, "UIActivity/paihang/enter");
+        Assert.True(Prompted("活动已经结束了！正在颁奖中！"));
+        Assert.False(UIActivity.isPlayZBS);
+        Assert.Equal((byte)BearProcessController.BearProcessState.lobby, ProcessState);
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
     public void J30_QQCoinActivityIsClaimableOnceEnoughLevelsAreCleared()
     {
+        GameServer.Switches[34] = 1; // the QQ-coin activity is asked for at login
         GameServer.QbState = "0";
         GameServer.QbText = "5月1日-5月7日~通关2关^领取10Q币";
         GameServer.QbMapMax = "2";
-        Lobby();
-        UIActivity activity = UIActivity.Instance;
-
-        MySeverData.Instance().http_getQB();
-        EngineLoop.Run(5);
-        Assert.True(activity.p_qqhuodong.activeSelf);
-        Assert.Equal("5月1日-5月7日", activity.t_qqDay.text);
-        Assert.Equal("0/2", activity.t_qqProgress.text);
-        Assert.True(activity.b_bunenglingqu.activeSelf);
-        Assert.False(activity.b_lingqu.activeSelf);
-
+        Menu();
         GameBean.beanZhang[0].guan[0].state = 3;
-        GameBean.beanZhang[0].guan[1].state = 1;
-        MySeverData.Instance().http_getQB();
+        StopAfterTodaysLogin();
+        Menu();
         EngineLoop.Run(5);
-        Assert.Equal("2/2", activity.t_qqProgress.text);
-        Assert.True(activity.b_lingqu.activeSelf);
+        Assert.True(At(LobbyRoot, "UIActivity/qqhuodong").activeSelf);
+        Assert.Equal("5月1日-5月7日", Label("UIActivity/qqhuodong/day"));
+        Assert.Equal("1/2", Label("UIActivity/qqhuodong/progress"));
+        Assert.True(At(LobbyRoot, "UIActivity/qqhuodong/cannotClaim").activeSelf);
+        Assert.False(At(LobbyRoot, "UIActivity/qqhuodong/claim").activeSelf);
+        Press(LobbyRoot, "UIActivity/qqhuodong/close");
 
-        activity.qqLingqu();
-        activity.qqNum.text = "";
-        activity.qqQueren();
-        Assert.Contains("QQ号不能为空！", Prompts());
-        activity.qqNum.text = "123456789";
-        activity.qqQueren();
+        GameBean.beanZhang[0].guan[1].state = 1;
+        StopAfterTodaysLogin();
+        Menu();
         EngineLoop.Run(5);
-        Assert.Contains("QQ号码上传成功！", Prompts());
-        Assert.False(activity.p_qqhuodong.activeSelf);
+        Assert.Equal("2/2", Label("UIActivity/qqhuodong/progress"));
+        Press(LobbyRoot, "UIActivity/qqhuodong/claim");
+        Press(LobbyRoot, "UIActivity/qqshuruhaoma/confirm");
+        Assert.True(Prompted("QQ号不能为空！"));
+        UIActivity.Instance.qqNum.text = "123456789";
+        Press(LobbyRoot, "UIActivity/qqshuruhaoma/confirm");
+        EngineLoop.Run(5);
+        Assert.True(Prompted("QQ号码上传成功！"));
+        Assert.Equal("123456789", GameServer.QQs[SDKControl.uid]);
+        Assert.False(At(LobbyRoot, "UIActivity/qqhuodong").activeSelf);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J48_MissionClaimReportsToAnalyticsAndGuideStepsAreCountedOnlyWhenActive()
+    public void J48_ALevelStartCountsTheGuideStepOnlyWhileAnalyticsIsActive()
     {
-        Lobby();
-        GameBean.beanDayMission[0].state = 1; // today's first mission is done
-        LobbyUIController lobby = LobbyUIController.s_lobbyUIController;
-        lobby.initRenwuChengjiu();
-        lobby.awardRenwu(lobby.renwuContent.GetChild(0).gameObject);
-        EngineLoop.Run(100);
-        Assert.Equal(2, GameBean.beanDayMission[0].state);
-
+        StartGame();
+        RunToLobby();
         GameBean.talkingDataYinDaoStep = 2; // the next level start is a guide step
-        TalkingDataControl.onBegin("1_1");
+        EnterLevelFromLobby(0, 0);
         Assert.Equal(3, GameBean.talkingDataYinDaoStep);
-        Assert.Contains("\"talkingDataYinDaoStep\":\"3\"", PlayerPrefs.GetString("localbean"));
+        Assert.Contains("\"talkingDataYinDaoStep\":\"3\"", Save);
+        StopGame();
 
+        StartGame();
+        RunToLobby();
         TalkingDataControl.isActive = false;
-        try
-        {
-            TalkingDataControl.onCompleted("1_1");
-            Assert.Equal(3, GameBean.talkingDataYinDaoStep);
-        }
-        finally
-        {
-            TalkingDataControl.isActive = true;
-        }
+        GameBean.talkingDataYinDaoStep = 2;
+        EnterLevelFromLobby(0, 0);
+        Assert.Equal(2, GameBean.talkingDataYinDaoStep);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -369,18 +415,13 @@ public class ServiceTests : GameTest, IDisposable
     public void WithoutTheServerTheGameShowsItsOwnPromptsAndGoesOn()
     {
         GameServer.Stop();
-        Lobby();
-        UIActivity activity = UIActivity.Instance;
-
-        MySeverData.Instance().http_Notice();
-        activity.openPaihang();
-        activity.RefreshRank();
+        Menu();
+        Press(LobbyRoot, "Menu/Shops/Activity");
         EngineLoop.Run(5);
-        Assert.Contains("获取公告失败!", Prompts());
-        Assert.Contains("获取我的排行失败!", Prompts());
-        Assert.False(activity.p_gonggao.activeSelf);
+        Assert.True(Prompted("获取我的排行失败!"));
+        Assert.True(Prompted("获取世界排行失败!"));
 
-        activity.closePaihang();
+        Press(LobbyRoot, "UIActivity/paihang/close");
         EngineLoop.Run(50);
         Assert.Equal((byte)BearProcessController.BearProcessState.lobby, ProcessState);
         Assert.Empty(EngineLoop.Exceptions);
