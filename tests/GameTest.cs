@@ -265,4 +265,14 @@ public abstract class GameTest : IDisposable
             rerun.Invoke(null, null);
         }
     }
+
+    /// <summary>An active object of the scene by name: what the game instantiates at the scene's root (a bear's shot...),
+    /// where no reference of the game leads.</summary>
+    protected static GameObject SceneObject(string name)
+    {
+        FieldInfo all = typeof(EngineLoop).GetField("s_gameObjects", BindingFlags.NonPublic | BindingFlags.Static);
+        foreach (GameObject go in (System.Collections.Generic.List<GameObject>)all.GetValue(null))
+            if (go.name == name && go.activeInHierarchy) return go;
+        return null;
+    }
 }

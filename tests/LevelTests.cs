@@ -93,10 +93,10 @@ public class LevelTests : GameTest
         Assert.IsType<Pet1Controller>(GameingController.Instance.PenguinControllerMemory);
         Assert.Equal("Bear3dcamera", GameingController.Instance.camera3dObjectMemory.name);
 
-        // The scene's root object appears: the bear is put on its birth point.
-        CreateLevelScene(new Vector3(5, 2, 0));
+        // The scene's root object appears: the bear is put on its birth point (on the ground: in the air it falls).
+        CreateLevelScene(new Vector3(5, 0, 0));
         EngineLoop.Step();
-        Assert.Equal(new Vector3(5, 2, 0), Bear.transform.position);
+        Assert.Equal(new Vector3(5, 0, 0), Bear.transform.position);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
