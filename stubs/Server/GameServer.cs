@@ -38,13 +38,11 @@ public static class GameServer
     /// <summary>Marketing switches (market/onOff.do), item i = MarketingController.isOn[i].</summary>
     public static int[] Switches = new int[50];
     public static bool IsUse = true;
-    public static bool IsShowBuyBtn = true;
 
     /// <summary>The contest notice (activity/notice.do): status "0" = running, other = ended (prizes given).</summary>
     public static string NoticeStatus = "0";
     public static string NoticeId = "1";
     public static string NoticeText = "指定赛进行中^排名靠前的玩家可获得奖励";
-    public static string NoticeRules = "比赛规则^按最高分排名";
 
     /// <summary>The QQ-coin activity (activity/qb.do): state "-1" = no activity, "0" = open, "1" = claimed.</summary>
     public static string QbState = "-1";
@@ -111,9 +109,9 @@ public static class GameServer
             Phones.Clear(); QQs.Clear();
             s_order = 0;
             Switches = new int[50];
-            IsUse = true; IsShowBuyBtn = true;
+            IsUse = true;
             NoticeStatus = "0"; NoticeId = "1";
-            NoticeText = "指定赛进行中^排名靠前的玩家可获得奖励"; NoticeRules = "比赛规则^按最高分排名";
+            NoticeText = "指定赛进行中^排名靠前的玩家可获得奖励";
             QbState = "-1"; QbText = "活动时间~通关即可领取Q币"; QbMapMax = "6";
         }
     }
@@ -173,7 +171,7 @@ public static class GameServer
             case "market/onOff.do":
                 int[] on = (int[])Switches.Clone();
                 on[SkipBillingSwitch] = 0;
-                return Ok(new { isUse = IsUse ? "1" : "0", isShowBuyBtn = IsShowBuyBtn ? "1" : "0", onOff = string.Join(",", on) });
+                return Ok(new { isUse = IsUse ? "1" : "0", isShowBuyBtn = "1", onOff = string.Join(",", on) });
             case "data/version.do":
                 // No newer tables than the game's: the version sent back unchanged, nothing to fetch.
                 return Ok(new { newVer = f["version"] ?? "0.0.0.0", fileVOs = new object[0] });
@@ -182,7 +180,7 @@ public static class GameServer
             case "user/pushLocalBean.do":
                 return PushSave(uid, f["tag"] ?? "", ParseInt(f["ram"]));
             case "activity/notice.do":
-                return Ok(new { activitys = new[] { new { status = NoticeStatus, id = NoticeId, pic = NoticeText, name = NoticeRules } } });
+                return Ok(new { activitys = new[] { new { status = NoticeStatus, id = NoticeId, pic = NoticeText, name = "比赛规则^按最高分排名" } } });
             case "activity/winner.do":
                 string award;
                 bool won = s_winners.TryGetValue(uid, out award);

@@ -7,8 +7,7 @@ namespace Spine
 {
     /// <summary>
     /// Tracks of animations, advanced by Update. As in spine-csharp 3.4: SetAnimation replaces the
-    /// track's entry (End for the old one, then Start for the new one); an entry fires Complete each
-    /// time it reaches the end of a loop; a non-looping entry with nothing queued is cleared at its
+    /// track's entry (End for the old one); a non-looping entry with nothing queued is cleared at its
     /// end, which fires End; ClearTrack fires End.
     /// </summary>
     public class AnimationState
@@ -17,11 +16,8 @@ namespace Spine
         public const float AnimationDuration = 1f;
 
         public delegate void StartEndDelegate(AnimationState state, int trackIndex);
-        public delegate void CompleteDelegate(AnimationState state, int trackIndex, int loopCount);
 
-        public event StartEndDelegate Start;
         public event StartEndDelegate End;
-        public event CompleteDelegate Complete;
 
         readonly List<TrackEntry> tracks = new List<TrackEntry>();
 
@@ -46,24 +42,16 @@ namespace Spine
             if (End != null) End(this, trackIndex);
         }
 
-        /// <summary>Advances every track by delta seconds, firing Complete and (at a one-shot's end) End.</summary>
+        /// <summary>Advances every track by delta seconds, firing End at a one-shot's end.</summary>
         public void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)
             {
                 TrackEntry current = tracks[i];
                 if (current == null) continue;
-                float lastTime = current.Time;
                 current.Time += delta;
                 float end = current.EndTime;
                 if (end <= 0f) continue;
-                int lastLoops = (int)(lastTime / end);
-                int loops = (int)(current.Time / end);
-                if (loops > lastLoops && (current.Loop || lastLoops == 0))
-                {
-                    if (Complete != null) Complete(this, i, loops);
-                    if (tracks[i] != current) continue;
-                }
                 if (!current.Loop && current.Time >= end) ClearTrack(i);
             }
         }
@@ -77,7 +65,6 @@ namespace Spine
                 if (End != null) End(this, index);
             }
             tracks[index] = entry;
-            if (Start != null) Start(this, index);
         }
     }
 

@@ -4,7 +4,6 @@
 // plays on the frame clock (Time.time): with WrapMode Loop, PingPong or ClampForever it plays until
 // stopped; otherwise (Once, Clamp, Default) it stops by itself once its time reaches length.
 // Play and CrossFade stop the other states of the same layer (Unity's default PlayMode.StopSameLayer).
-// currentClipName is the name last passed to Play or CrossFade ("" before any).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,9 +24,6 @@ namespace UnityEngine
 
         /// <summary>Used by states whose own wrapMode is Default.</summary>
         public WrapMode wrapMode { get; set; }
-
-        /// <summary>The name last passed to Play or CrossFade ("" before any).</summary>
-        public string currentClipName { get; private set; } = "";
 
         public AnimationState this[string name]
         {
@@ -61,7 +57,6 @@ namespace UnityEngine
             foreach (AnimationState other in states.Values)
                 if (other != s && other.layer == s.layer) other.Stop();
             s.Start();
-            currentClipName = animation;
             return true;
         }
 
