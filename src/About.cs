@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The "about" page with the mailbox: opens a mail (EmailShowPanel) from its list row and
-/// closes it again once read or claimed.
+/// The "about" page with the mailbox: lists the mails, opens a mail (EmailShowPanel) from its
+/// list row and closes it again once read or claimed.
 /// </summary>
 public class About : MonoBehaviour
 {
@@ -18,6 +18,33 @@ public class About : MonoBehaviour
     void Awake()
     {
         s_about = this;
+    }
+
+    /// <summary>
+    /// Mail button of the menu: shows the mailbox, one row (pool "EmailListItem") per mail.
+    /// </summary>
+    public void OpenEmailList()
+    {
+        m_emailListParent.gameObject.SetActive(true);
+        EmailListItem[] items = m_emailListParent.GetComponentsInChildren<EmailListItem>();
+        for (int i = 0; i < items.Length; i++)
+        {
+            items[i].DesMe();
+        }
+        for (int i = 0; i < GameBean.player_emailList.Count; i++)
+        {
+            GameObject row = BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.SpawnGameObjectByName("EmailListItem");
+            row.transform.SetParent(m_emailListParent);
+            row.transform.localScale = Vector3.one;
+            EmailListItem item = row.GetComponent<EmailListItem>();
+            item.m_email = GameBean.player_emailList[i];
+            item.Init();
+        }
+    }
+
+    public void CloseEmailList()
+    {
+        m_emailListParent.gameObject.SetActive(false);
     }
 
     /// <summary>

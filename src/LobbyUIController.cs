@@ -142,6 +142,21 @@ public class LobbyUIController : MonoBehaviour
         selectLevelUI.SetActive(false);
         menuUI.SetActive(true);
         dayMissionController.InitRedTip();
+        // Guide step 0: the first main menu. The menu's guide is the shop's (2); another one due
+        // leaves it shut, and the first of a run opens the first-login offer instead.
+        if (GameBean.talkingDataYinDaoStep == 0)
+        {
+            TalkingDataControl.onStep();
+        }
+        GuideController.Instance.OpenGuide(2);
+    }
+
+    /// <summary>
+    /// Settings button of the menu: the settings panel is the AudioController's.
+    /// </summary>
+    public void OpenSettingPanel()
+    {
+        AudioController.Instance.OpenSettingPanel();
     }
 
     public void BackToCover()
@@ -163,6 +178,7 @@ public class LobbyUIController : MonoBehaviour
         menuUI.SetActive(false);
         chengjiuUI.SetActive(true);
         dayMissionController.Init();
+        GuideController.Instance.OpenGuide(3);
     }
 
     public void backChengjiu()
@@ -342,6 +358,12 @@ public class LobbyUIController : MonoBehaviour
         menuMapController.s_menuMapContrl.openSelectLevel(selectLevelMoveTime);
         Invoke("SelectLevelMoveDone", selectLevelMoveTime);
         m_selectLevelControllerMemory.ShowZhang(m_selectLevelControllerMemory.tempZhangIndex);
+        // Guide step 1: the first level map, where the first guide (0) leads to a level.
+        if (GameBean.talkingDataYinDaoStep == 1)
+        {
+            TalkingDataControl.onStep();
+        }
+        GuideController.Instance.OpenGuide(0);
     }
 
     private void SelectLevelMoveDone()

@@ -133,4 +133,28 @@ public class SelectLevelController : MonoBehaviour
         m_lobbyUIControllerMemory.m_selectLevelControllerMemory = null;
         m_lobbyUIControllerMemory.m_lobbyProcessMemory.EndProcess();
     }
+
+    /// <summary>
+    /// Arena button of the menu: starts the arena (Level_LeiTaiSai) as StartLevel starts a level,
+    /// against one of the other bears at random, at the level of the player's bear.
+    /// </summary>
+    public void StartLeiTaiSai()
+    {
+        if (GameBean.player_Lv[GameBean.player_selectPlayerID] < 0)
+        {
+            GameBean.player_selectPlayerID = 0;
+        }
+        // A draw among the other bears: ids from the player's own on move up by one.
+        GameData.LTS_AI_ID = Random.Range(0, GameBean.player_Lv.Length - 1);
+        if (GameData.LTS_AI_ID >= GameBean.player_selectPlayerID)
+        {
+            GameData.LTS_AI_ID++;
+        }
+        GameData.LTS_AI_Lv = GameBean.player_Lv[GameBean.player_selectPlayerID];
+        UIActivity.isPlayZBS = false;
+        UIActivity.isPlayLeiTaiSai = true;
+
+        m_lobbyUIControllerMemory.m_selectLevelControllerMemory = null;
+        m_lobbyUIControllerMemory.m_lobbyProcessMemory.EndProcess();
+    }
 }

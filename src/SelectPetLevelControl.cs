@@ -44,9 +44,11 @@ public class SelectPetLevelControl : MonoBehaviour
     void Start()
     {
         // Already-owned pets (level above -1) and pets with no zhang slot remove themselves and
-        // their label.
+        // their label. Destroy waits for the end of the frame, so the script is also disabled:
+        // this frame's Update would run without the setup below.
         if (GameBean.player_petLv[petID] > -1 || GameData.DATA_PetBase[petID].zhang <= -1)
         {
+            enabled = false;
             Destroy(this.gameObject);
             Destroy(text.transform.parent.gameObject);
             return;
@@ -68,6 +70,7 @@ public class SelectPetLevelControl : MonoBehaviour
         else
         {
             Debug.LogError("设置宠物位置错误!!!");
+            enabled = false;
             Destroy(this.gameObject);
             Destroy(text.transform.parent.gameObject);
             return;

@@ -265,4 +265,11 @@ public abstract class GameTest : IDisposable
             rerun.Invoke(null, null);
         }
     }
+
+    /// <summary>From the lobby's cover to its menu: the cover's start, then frames until the bear has walked there.</summary>
+    protected static void OpenMenu()
+    {
+        Press(LobbyRoot, "Cover/Start");
+        Assert.True(EngineLoop.RunUntil(() => LobbyUIController.s_lobbyUIController.menuUI.activeSelf, 500), "the menu did not show");
+    }
 }

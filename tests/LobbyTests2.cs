@@ -4,7 +4,8 @@ using Xunit;
 
 /// <summary>
 /// J21 monthly-member gift, J23 daily missions, J24 activity chests, J25 achievements, J26 mail,
-/// J28 nickname, J44 lucky draw, J45 recommended bear and pet, J46 in-level award box, J47 guide.
+/// J28 nickname, J44 lucky draw, J45 recommended bear and pet, J46 in-level award box, J47 guide;
+/// the lobby's jobs through the buttons and rows of its prefabs.
 /// </summary>
 public class LobbyTests2 : GameTest
 {
@@ -38,7 +39,7 @@ public class LobbyTests2 : GameTest
     // ---- J23 ----
 
     [Fact]
-    public void J23_FinishedDailyMissionIsClaimedForGoldAndActivity()
+    public void J23_FinishedDailyMissionIsClaimedFromItsRowForGoldAndActivity()
     {
         StartGame();
         RunToLobby();
@@ -46,20 +47,22 @@ public class LobbyTests2 : GameTest
         DataDayMission mission = GameData.ToDayMissions[i];
         for (int n = 0; n < mission.targetNum; n++)
         {
-            GameDataController.s_gameDataController.AddDayMission(mission.type, 1);
+            GameDataController.s_gameDataController.AddDayMission(mission.type, 1); // as a level counts it
         }
         Assert.Equal(1, GameBean.beanDayMission[i].state);
         Assert.Equal(mission.name, AchievementTaskPrompt.Instance.t_desc.text);
+        OpenMenu();
+        Assert.True(At(LobbyRoot, "Menu/Tasks/redTip").activeSelf);
 
-        OpenTasksAndAchievements();
+        OpenTasks();
         int gold = GameBean.player_gold;
-        MissionRow(mission).GetComponentInChildren<ItemRenwuGetBtn>().clickAndGetRenwuReward();
+        Press(MissionRow(mission), "getBtnHolder/getBtn");
         EngineLoop.Run(60);
 
         Assert.Equal(2, GameBean.beanDayMission[i].state);
         Assert.Equal(gold + int.Parse(mission.rwardNum[0]), GameBean.player_gold);
         Assert.Equal(int.Parse(mission.rwardNum[1]), GameBean.player_huoyue);
-        Assert.Contains("\"player_huoyue\":\"" + GameBean.player_huoyue + "\"", Save());
+        Assert.Contains("\"player_huoyue\":\"" + GameBean.player_huoyue + "\"", PlayerPrefs.GetString("localbean"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -70,10 +73,11 @@ public class LobbyTests2 : GameTest
         RunToLobby();
         int i = TodayMissionPayingGold();
         DataDayMission mission = GameData.ToDayMissions[i];
-        OpenTasksAndAchievements();
+        OpenMenu();
+        OpenTasks();
         int gold = GameBean.player_gold;
 
-        MissionRow(mission).GetComponentInChildren<ItemRenwuGetBtn>().clickAndGetRenwuReward();
+        Press(MissionRow(mission), "getBtnHolder/getBtn");
         EngineLoop.Run(60);
 
         Assert.Equal(0, GameBean.beanDayMission[i].state);
@@ -95,34 +99,37 @@ public class LobbyTests2 : GameTest
         StartGame();
         RunToLobby();
         GameBean.player_huoyue = GameData.Data_ActiveValue[0].activeValue; // points of today's claimed missions
-        OpenTasksAndAchievements();
+        OpenMenu();
+        OpenTasks();
         Assert.Equal(1, GameBean.player_huoyueState[0]);
         DayMissionController missions = DayMissionController.s_dayMissionController;
         int gold = GameBean.player_gold, diamond = GameBean.player_diamond;
 
         // Not reached: the tip shows, nothing is paid.
-        missions.OpenActiveValRwardTips(missions.m_activeBtn[1].gameObject);
+        Press(LobbyRoot, "Chengjiu/DayMission/box2");
         EngineLoop.Run(60);
         Assert.True(missions.m_activeValRewardTips.activeSelf);
         Assert.Equal(0, GameBean.player_huoyueState[1]);
         Assert.Equal(gold, GameBean.player_gold);
-        missions.CloseActiveValRewarTips();
+        Press(LobbyRoot, "Chengjiu/DayMission/tips/Close");
+        Assert.False(missions.m_activeValRewardTips.activeSelf);
 
-        missions.OpenActiveValRwardTips(missions.m_activeBtn[0].gameObject);
+        Press(LobbyRoot, "Chengjiu/DayMission/box1");
         EngineLoop.Run(60);
 
         DataActiveValue chest = GameData.Data_ActiveValue[0];
         Assert.Equal(2, GameBean.player_huoyueState[0]);
+        Assert.True(At(LobbyRoot, "Chengjiu/DayMission/box1/done").activeSelf);
         Assert.Equal(gold + chest.awardNum[0], GameBean.player_gold);
         Assert.Equal(diamond + chest.awardNum[1], GameBean.player_diamond);
-        Assert.Contains("\"player_huoyueState\":\"2_0_0_0_0\"", Save());
+        Assert.Contains("\"player_huoyueState\":\"2_0_0_0_0\"", PlayerPrefs.GetString("localbean"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     // ---- J25 ----
 
     [Fact]
-    public void J25_AchievementIsEarnedAtItsTargetAndClaimed()
+    public void J25_AchievementIsEarnedAtItsTargetAndClaimedByItsRowsButton_AnUnearnedOneOffersNone()
     {
         StartGame();
         RunToLobby();
@@ -133,13 +140,16 @@ public class LobbyTests2 : GameTest
         Assert.Equal(1, GameBean.beanChengjiu[0].state);
         Assert.Equal(achievement.name, AchievementTaskPrompt.Instance.t_desc.text);
 
-        OpenTasksAndAchievements();
+        OpenMenu();
+        OpenTasks();
+        Assert.False(At(AchievementRow(GameData.DATA_Chengjiu[1]), "button/get").activeInHierarchy);
         int diamond = GameBean.player_diamond;
-        AchievementRow(achievement).GetReward();
+        Press(AchievementRow(achievement), "button/get");
 
         Assert.Equal(2, GameBean.beanChengjiu[0].state);
         Assert.Equal(diamond + achievement.awardNum, GameBean.player_diamond); // awardType 1: diamonds
-        Assert.Contains("\"player_diamond\":\"" + GameBean.player_diamond + "\"", Save());
+        Assert.False(At(AchievementRow(achievement), "button/get").activeInHierarchy);
+        Assert.Contains("\"player_diamond\":\"" + GameBean.player_diamond + "\"", PlayerPrefs.GetString("localbean"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -155,21 +165,22 @@ public class LobbyTests2 : GameTest
         gift.FujieList.Add(new EmailFujian(0, 50));
         GameBean.player_emailList.Add(plain); // the mailbox as the server fills it
         GameBean.player_emailList.Add(gift);
-        EmailListItem plainRow = MailRow(plain);
-        EmailListItem giftRow = MailRow(gift);
+        OpenMenu();
+        Press(LobbyRoot, "Menu/Mail");
+        Transform plainRow = MailRow("notice"), giftRow = MailRow("gift");
         EmailShowPanel panel = About.s_about.m_emailShowPanel;
         int gold = GameBean.player_gold;
 
-        plainRow.OpenEmailDescription();
+        Press(plainRow, "");
         Assert.Equal("notice", panel.m_title.text);
-        panel.Rward();
+        Press(LobbyRoot, "About/EmailDescription/rwardBtn");
         Assert.Contains(6, GameBean.alreadyRead);
         Assert.Contains(plain, GameBean.player_emailList);
         Assert.Equal(gold, GameBean.player_gold);
 
-        giftRow.OpenEmailDescription();
+        Press(giftRow, "");
         Assert.True(panel.m_rwardType[0].gameObject.activeSelf);
-        panel.Rward();
+        Press(LobbyRoot, "About/EmailDescription/rwardBtn");
 
         Assert.Equal(gold + 100, GameBean.player_gold); // RwardWithTypeID and Rward's own add: 50 twice
         Assert.DoesNotContain(gift, GameBean.player_emailList);
@@ -178,6 +189,8 @@ public class LobbyTests2 : GameTest
         Assert.False(About.s_about.m_emailDescriptionPanel.activeSelf);
         Assert.False(giftRow.gameObject.activeSelf); // back in the pool
         Assert.True(plainRow.gameObject.activeSelf);
+        Press(LobbyRoot, "About/EmailList/Close");
+        Assert.False(At(LobbyRoot, "About/EmailList").activeSelf);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -294,33 +307,34 @@ public class LobbyTests2 : GameTest
     // ---- J47 ----
 
     [Fact]
-    public void J47_BeginnerGuideTalksThenMovesToTheNextGuide()
+    public void J47_TheFirstMapsGuideLeadsToALevelAndTheFirstStepsAreCounted_TheMenusGuideWaitsItsTurn()
     {
         StartGame();
         RunToLobby();
         GuideController guide = GuideController.Instance;
-        guide.isGuide = true; // the guide switch of the lobby's guide object
         string[] talks = GameData.Data_GuideTalk[0].talks;
 
-        guide.OpenGuide(1); // not the player's current guide: nothing opens
+        OpenMenu(); // guide 2 (the menu's) is not the player's: nothing opens
         Assert.False(guide.guidePanel.activeSelf);
-        Assert.Equal(0, GameBean.curGuideId);
+        Assert.Equal(1, GameBean.talkingDataYinDaoStep);
 
-        guide.OpenGuide(0);
+        Press(LobbyRoot, "Menu/Adventure");
         EngineLoop.Run(60);
+        Assert.Equal(2, GameBean.talkingDataYinDaoStep);
         Assert.True(guide.guidePanel.activeSelf);
         Assert.Equal(talks[0], guide.talkDescription.text);
         for (int i = 1; i < talks.Length; i++)
         {
-            guide.NextStep();
+            Press(LobbyRoot, "Guide/panel/next");
             EngineLoop.Run(60);
             Assert.Equal(talks[i], guide.talkDescription.text);
         }
-        guide.NextStep();
+        Tap(At(LobbyRoot, "DataBeanSelectUI/map0/Map_0_0")); // the level the guide points at
 
         Assert.Equal(1, GameBean.curGuideId);
         Assert.False(guide.guidePanel.activeSelf);
-        Assert.Contains("\"curGuideId\":\"1\"", Save());
+        Assert.True(SelectLevelController.instince.m_levelInfoPanel.activeSelf);
+        Assert.Contains("\"curGuideId\":\"1\"", PlayerPrefs.GetString("localbean"));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -343,10 +357,10 @@ public class LobbyTests2 : GameTest
         return texts;
     }
 
-    /// <summary>The menu's task/achievement button (the 3D lobby turns to it), then frames until the screen is up.</summary>
-    static void OpenTasksAndAchievements()
+    /// <summary>The menu's task/achievement button, then frames until the screen is up.</summary>
+    static void OpenTasks()
     {
-        menuMapController.s_menuMapContrl.showChengjiuUI();
+        Press(LobbyRoot, "Menu/Tasks");
         Assert.True(EngineLoop.RunUntil(() => LobbyUIController.s_lobbyUIController.chengjiuUI.activeSelf, 200));
     }
 
@@ -362,39 +376,41 @@ public class LobbyTests2 : GameTest
         throw new Xunit.Sdk.XunitException("no mission of today pays gold");
     }
 
-    static ItemRenwuControl MissionRow(DataDayMission mission)
+    static Transform MissionRow(DataDayMission mission)
     {
         foreach (ItemRenwuControl row in LobbyUIController.s_lobbyUIController.renwuContent.GetComponentsInChildren<ItemRenwuControl>())
         {
             if (row.t_infor.text == mission.infor)
             {
-                return row;
+                return row.transform;
             }
         }
         throw new Xunit.Sdk.XunitException("no row for " + mission.infor);
     }
 
-    static ItemChengjiuControl AchievementRow(DataChengjiu achievement)
+    static Transform AchievementRow(DataChengjiu achievement)
     {
         foreach (ItemChengjiuControl row in LobbyUIController.s_lobbyUIController.chengjiuContent.GetComponentsInChildren<ItemChengjiuControl>())
         {
             if (row.t_name.text == achievement.name)
             {
-                return row;
+                return row.transform;
             }
         }
         throw new Xunit.Sdk.XunitException("no row for " + achievement.name);
     }
 
-    /// <summary>A mailbox row from the pool (EmailListItem.DesMe gives it back), as the mailbox lists a mail.</summary>
-    static EmailListItem MailRow(Email mail)
+    /// <summary>The mailbox's row of the mail with this title.</summary>
+    static Transform MailRow(string title)
     {
-        GameObject row = BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.SpawnGameObjectByName("EmailListItem");
-        row.transform.SetParent(About.s_about.m_emailListParent);
-        EmailListItem item = row.GetComponent<EmailListItem>();
-        item.m_email = mail;
-        item.Init();
-        return item;
+        foreach (EmailListItem row in About.s_about.m_emailListParent.GetComponentsInChildren<EmailListItem>())
+        {
+            if (row.m_title.text == title)
+            {
+                return row.transform;
+            }
+        }
+        throw new Xunit.Sdk.XunitException("no row for " + title);
     }
 
     /// <summary>The level map's level button and the info panel's start button, then frames until the level runs.</summary>

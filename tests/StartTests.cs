@@ -59,24 +59,23 @@ public class StartTests : GameTest
     {
         StartGame();
         RunToLobby();
-        LoginControl login = LobbyProcess.m_lobby.GetComponentInChildren<LoginControl>(true);
-        Assert.True(login.loginUI.activeSelf);
+        Assert.True(At(LobbyRoot, "Login/panel/day0/todayMark").activeSelf);
 
-        login.loginDay(); // day 1: 100 gold, added directly and again as a reward
+        Press(LobbyRoot, "Login/panel/claim"); // day 1: 100 gold, added directly and again as a reward
 
         Assert.Equal(200, GameBean.player_gold);
-        Assert.False(login.loginUI.activeSelf);
+        Assert.False(At(LobbyRoot, "Login/panel").activeSelf);
         GameBean.player_lastLoginTime = DateTime.Now.AddDays(-1).ToString(); // claimed yesterday
         StopGame();
         StartGame();
         RunToLobby();
-        login = LobbyProcess.m_lobby.GetComponentInChildren<LoginControl>(true);
 
         Assert.Equal(1, GameBean.player_loginCount);
-        Assert.True(login.loginUI.activeSelf);
-        login.loginDay(); // day 2: 200 gold, twice
+        Assert.True(At(LobbyRoot, "Login/panel/day0/claimed").activeSelf);
+        Assert.True(At(LobbyRoot, "Login/panel/day1/todayMark").activeSelf);
+        Press(LobbyRoot, "Login/panel/claim"); // day 2: 200 gold, twice
         Assert.Equal(600, GameBean.player_gold);
-        Assert.Contains("\"player_gold\":\"600\"", PlayerPrefs.GetString("localbean"));
+        Assert.Contains("\"player_gold\":\"600\"", Save);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -85,14 +84,15 @@ public class StartTests : GameTest
     {
         StartGame();
         RunToLobby();
-        LobbyProcess.m_lobby.GetComponentInChildren<LoginControl>(true).loginDay();
+        Press(LobbyRoot, "Login/panel/claim");
         StopGame();
         StartGame();
         RunToLobby();
 
         Assert.Equal(0, GameBean.isReward);
-        Assert.False(LobbyProcess.m_lobby.GetComponentInChildren<LoginControl>(true).loginUI.activeSelf);
+        Assert.False(At(LobbyRoot, "Login/panel").activeSelf);
         Assert.Equal(200, GameBean.player_gold);
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
