@@ -358,7 +358,14 @@ public class LobbyUIController : MonoBehaviour
         menuMapController.s_menuMapContrl.openSelectLevel(selectLevelMoveTime);
         Invoke("SelectLevelMoveDone", selectLevelMoveTime);
         m_selectLevelControllerMemory.ShowZhang(m_selectLevelControllerMemory.tempZhangIndex);
-        // Guide step 1: the first level map, where the first guide (0) leads to a level.
+        OpenMapGuide();
+    }
+
+    /// <summary>
+    /// Guide step 1: the first level map, where the first guide (0) leads to a level.
+    /// </summary>
+    private void OpenMapGuide()
+    {
         if (GameBean.talkingDataYinDaoStep == 1)
         {
             TalkingDataControl.onStep();
@@ -391,6 +398,7 @@ public class LobbyUIController : MonoBehaviour
         menuMapController.s_menuMapContrl.openSelectLevel(0);
         menuMapController.s_menuMapContrl.openSelectDone();
         m_selectLevelControllerMemory.ShowZhang(m_selectLevelControllerMemory.tempZhangIndex);
+        OpenMapGuide();
     }
 
     /// <summary>
