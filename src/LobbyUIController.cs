@@ -151,14 +151,6 @@ public class LobbyUIController : MonoBehaviour
         GuideController.Instance.OpenGuide(2);
     }
 
-    /// <summary>
-    /// Settings button of the menu: the settings panel is the AudioController's.
-    /// </summary>
-    public void OpenSettingPanel()
-    {
-        AudioController.Instance.OpenSettingPanel();
-    }
-
     public void BackToCover()
     {
         menuUI.SetActive(false);

@@ -252,7 +252,7 @@ public class LobbyTests : GameTest
         Transform settings = audio.transform;
         OpenMenu();
 
-        Press(LobbyRoot, "Menu/Settings");
+        Press(settings, "SettingBtn");
         Press(settings, "SettingPanel/MusicBtn");
         Press(settings, "SettingPanel/SoundBtn");
         Assert.False(audio.m_backGroundAudioSource.enabled);
@@ -266,7 +266,7 @@ public class LobbyTests : GameTest
         Assert.Null(audio.m_bearAudioSource.clip);
 
         Press(LobbyRoot, "Choose/Close");
-        Press(LobbyRoot, "Menu/Settings");
+        Press(settings, "SettingBtn");
         Press(settings, "SettingPanel/MusicBtn");
         Press(settings, "SettingPanel/SoundBtn");
         Assert.True(audio.m_backGroundAudioSource.enabled);
