@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -101,6 +102,10 @@ public class GameingUIController : MonoBehaviour
     /// Reason shown on the game over panel: 0 the bear died, 1 the time ran out.
     /// </summary>
     public GameObject[] gameOverReasons;
+    /// <summary>
+    /// 复活按钮 of the game over panel, shown after a death while revives are left.
+    /// </summary>
+    public GameObject b_resurgence;
 
     public GameObject p_succeed;
     public TiaoZhanInfoItem[] m_tiaozhanInfoItems;
@@ -420,12 +425,20 @@ public class GameingUIController : MonoBehaviour
         {
             GameingController.Instance.isShoutDown = false;
         }
+        // 争霸赛: the score is uploaded instead; the reply opens the contest's end.
+        if (UIActivity.isPlayZBS)
+        {
+            MySeverData.Instance().http_getNewScore(zbs_scores.ToString(), UIActivity.Instance.getCheck());
+            return;
+        }
         BackImage.gameObject.SetActive(true);
         p_gameOver.SetActive(true);
         for (int i = 0; i < gameOverReasons.Length; i++)
         {
             gameOverReasons[i].SetActive(i == type);
         }
+        GameingCacheController.GameDataCacheStruct data = GameingCacheController.Instance.gameDataMemory;
+        b_resurgence.SetActive(type == 0 && data.resurgenceCount < data.resurgenceCountMax);
         TalkingDataControl.onFailed((GameBean.zhangIndex + 1) + "_" + (GameBean.guanIndex + 1), type == 0 ? "die" : "timeout");
     }
 
@@ -436,6 +449,7 @@ public class GameingUIController : MonoBehaviour
     public void OpenSucceedPanel()
     {
         GameingCacheController.Instance.GameEnd();
+        SaveLevelResult();
         BackImage.gameObject.SetActive(true);
         p_succeed.SetActive(true);
         m_succeedGold.text = GameingCacheController.Instance.gameDataMemory.CurScore.ToString();
@@ -448,6 +462,84 @@ public class GameingUIController : MonoBehaviour
         {
             TuiJieController.Instance.Init(true);
         }
+    }
+
+    /// <summary>
+    /// The clear's lasting result: each challenge reached for the first time is marked and pays its
+    /// award, the level pays its own award on its first clear and gets its stars (the challenges
+    /// reached, at least 1), and the next level opens (the next chapter's first after a chapter's
+    /// last).
+    /// </summary>
+    private void SaveLevelResult()
+    {
+        BeanGuan guan = GameBean.beanZhang[GameBean.zhangIndex].guan[GameBean.guanIndex];
+        DataGuanZhang data = GameData.DATA_Zhang[GameBean.zhangIndex][GameBean.guanIndex];
+        List<int> types = new List<int>();
+        List<int> nums = new List<int>();
+        if (guan.state <= 0)
+        {
+            for (int i = 0; i < data.awardType.Length; i++)
+            {
+                types.Add(int.Parse(data.awardType[i]));
+                nums.Add(int.Parse(data.awardNum[i]));
+            }
+        }
+        int stars = 0;
+        for (int i = 0; i < data.tzTargetID.Length; i++)
+        {
+            if (GameingCacheController.Instance.isReched[i] && guan.tiaozhanState[i] == 0)
+            {
+                guan.tiaozhanState[i] = 1;
+                types.Add(int.Parse(data.tzAwardType[i]));
+                nums.Add(int.Parse(data.tzAwardNum[i]));
+            }
+            stars += guan.tiaozhanState[i];
+        }
+        guan.state = Mathf.Max(stars, 1);
+
+        List<BeanGuan> levels = GameBean.beanZhang[GameBean.zhangIndex].guan;
+        BeanGuan next = null;
+        if (GameBean.guanIndex + 1 < levels.Count)
+        {
+            next = levels[GameBean.guanIndex + 1];
+        }
+        else if (GameBean.zhangIndex + 1 < GameBean.beanZhang.Count)
+        {
+            next = GameBean.beanZhang[GameBean.zhangIndex + 1].guan[0];
+        }
+        if (next != null && next.state < 0)
+        {
+            next.state = 0;
+        }
+        GameDataController.s_gameDataController.localDataController.SaveLocalBean();
+        if (types.Count > 0)
+        {
+            GameDataController.s_gameDataController.StartCoroutine(GameDataController.s_gameDataController.RewardShow(types, nums, true, 0));
+        }
+    }
+
+    /// <summary>
+    /// 复活按钮 (free): the bear back at the last checkpoint (the birth point when none) with full HP,
+    /// the pet reset, the camera placed and the countdown going on.
+    /// </summary>
+    public void OnClickResurgence()
+    {
+        GameingCacheController.GameDataCacheStruct data = GameingCacheController.Instance.gameDataMemory;
+        data.resurgenceCount++;
+        data.bearCurHP = data.bearMaxHP;
+        GameingController level = GameingController.Instance;
+        MyBear bear = level.PlayerControllerMemory;
+        bear.transform.position = GameingCacheController.checkpoint != Vector3.zero ? GameingCacheController.checkpoint : ItemSceneController.Instance.birthOfPlace.transform.position;
+        bear.InitBear();
+        bear.enabled = true;
+        bear.setPlayerState(MyBear.ActionState.Idle);
+        level.PenguinControllerMemory.Reset();
+        level.CameraControllerMemory.initPos(bear.transform.position + new Vector3(0, GameBean.player_selectPlayerID != 2 ? 12 : 0, 35));
+        TalkingDataControl.onReborn((GameBean.zhangIndex + 1) + "_" + (GameBean.guanIndex + 1));
+        UpdateHp();
+        BackImage.gameObject.SetActive(false);
+        p_gameOver.SetActive(false);
+        level.JudgeIsShoutDown();
     }
 
     /// <summary>
@@ -506,6 +598,8 @@ public class GameingUIController : MonoBehaviour
     public void OnClickBackLobby()
     {
         EndLevel();
+        // The lobby opens on the level map.
+        menuMapController.isFirstInGame = 1;
         m_gameingProcess.m_mainController.ProcessControllerMemory.SetProcess((byte)BearProcessController.BearProcessState.lobby);
     }
 

@@ -98,9 +98,6 @@ public class ItemSceneController : MonoBehaviour
     public float screenHalfWidth = 20f;
     public float screenHalfHeight = 12f;
 
-    public float refreshTimeMax = 0.2f;
-    private float refreshTime;
-
     private void Awake()
     {
         Instance = this;
@@ -126,19 +123,9 @@ public class ItemSceneController : MonoBehaviour
         }
     }
 
-    private void Update()
-    {
-        refreshTime += Time.deltaTime;
-        if (refreshTime >= refreshTimeMax)
-        {
-            refreshTime = 0;
-            refreshItem();
-        }
-    }
-
     /// <summary>
-    /// Shows the items near the camera and hides the others at once; the camera calls it when it
-    /// moves faster than the regular refresh.
+    /// Shows the items near the camera and hides the others; the camera calls it while it follows a
+    /// fast move (a rolling stone, a trampoline, a slope) or looks at an organ.
     /// </summary>
     public void refreshItem()
     {

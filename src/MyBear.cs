@@ -962,6 +962,14 @@ public class MyBear : MyActor
             chijinbiEffect = null;
         }
 
+        else if (other.CompareTag("Scene_AddHP"))
+        {
+            // A dropped blood vial: its HP is its name; it goes back to the pool.
+            gameCache.Aspirine(float.Parse(other.name));
+            GameingController.Instance.GoldPooList.Remove(other.gameObject);
+            BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(other.gameObject);
+        }
+
         else if (other.CompareTag("Scene_dici"))
         {
             GameObject obj = BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.SpawnGameObjectByName("ShowText3d");

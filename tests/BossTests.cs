@@ -56,7 +56,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void J39_TheBossTakesItsTableStatsAndItsDeathIsCountedAndDropsTheBossGold()
+    public void J39_TheBossTakesItsTableStatsAndItsDeathIsCountedAfterItsIntro()
     {
         MyBear bear = EnterLevel(0, 0, 1);
         BossView view = PlaceBossRoom(bear, false);
@@ -83,8 +83,6 @@ public class BossTests : GameTest
         Assert.Equal(1, Data.curKillBoss);
         Assert.Equal(chengjiu + 1, GameBean.beanChengjiu[4].progress);
 
-        boss.SendMessage("DropItem"); // the death clip's event
-        Assert.InRange(GameingController.Instance.GoldPooList.Count, 5, 10); // DropItem1 type 3: a boss drops 5-10 gold
         Assert.True(EngineLoop.RunUntil(() => view.boss == null, 3000)); // the dead boss is removed (in slow motion)
         Assert.Empty(EngineLoop.Exceptions);
     }

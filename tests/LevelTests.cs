@@ -1,147 +1,76 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J32-J37: starting a level and playing in it.</summary>
+/// <summary>J32-J37: starting a level and playing in it, through the level UI's buttons.</summary>
 public class LevelTests : GameTest
 {
-    /// <summary>
-    /// From the lobby: the level's button on the chapter map, then the start button of its info panel;
-    /// runs frames until the level's process (gameing) is up and its (empty) scene has loaded.
-    /// </summary>
-    private static void EnterLevel(int zhang, int guan, int bear = 0)
+    [Fact]
+    public void J32_StartingALevelLoadsItsSceneSpawnsTheBearPetAndCameraAndPlacesTheBearAtTheBirthPoint()
     {
         StartGame();
         RunToLobby();
-        // The player owns that bear and has chosen it in the lobby, and has the power for a level.
-        if (GameBean.player_Lv[bear] < 0)
-        {
-            GameBean.player_Lv[bear] = 0;
-        }
-        GameBean.player_selectPlayerID = bear;
-        GameBean.player_power = GameBean.player_powerMax;
-        SelectLevelController.instince.SelectLevelItem("Map_" + zhang + "_" + guan, guan);
-        SelectLevelController.instince.StartLevel();
+        OpenLevelMap();
+        Tap(DataBeanSelectUI.s_dataBeanSelectUI.map[0].Find("Map_0_0").gameObject);
+        Press(LobbyRoot, "SelectLevel/levelInfo/Start");
         Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing
-            && Application.loadedLevelName != "", 500), "the level did not start");
-    }
-
-    /// <summary>The level scene's root object with its birth point (the scene itself is not written).</summary>
-    private static ItemSceneController CreateLevelScene(Vector3 birth)
-    {
-        GameObject scene = EngineLoop.CreateSceneObject("LevelScene", typeof(ItemSceneController));
-        ItemSceneController item = scene.GetComponent<ItemSceneController>();
-        item.birthOfPlace.transform.position = birth;
-        item.birthOfPlace_lts = null; // only the arena level has the rival's birth point
-        return item;
-    }
-
-    /// <summary>One enemy of the scene, from its pool prefab, under the scene's enemy parent.</summary>
-    private static T CreateEnemy<T>(string poolName, Vector3 position) where T : MyActor
-    {
-        GameObject enemy = BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.SpawnGameObjectByName(poolName);
-        enemy.transform.parent = ItemSceneController.Instance.enemyParent;
-        enemy.transform.position = position;
-        return enemy.GetComponentInChildren<T>();
-    }
-
-    /// <summary>A pickup of the scene: a trigger named "name_score" with the pickups' tag.</summary>
-    private static Collider CreatePickup(string name, Vector3 position)
-    {
-        GameObject item = EngineLoop.CreateSceneObject(name, typeof(SphereCollider));
-        item.tag = "Scene_AddScore";
-        item.transform.parent = ItemSceneController.Instance.transform;
-        item.transform.position = position;
-        ItemSceneController.Instance.SceneNearitemList.Add(item);
-        return item.GetComponent<Collider>();
-    }
-
-    /// <summary>The prop bar's button of a shop item: 0 grow, 1 invincible, 2 heal.</summary>
-    private static PropButton PropButtonOf(int id)
-    {
-        return CombatShop.Instance.propBtn[id].GetComponent<PropButton>();
-    }
-
-    private static TouchController Touch
-    {
-        get { return GameingUIController.Instance.TouchControllerMemory; }
-    }
-
-    private static MyBear Bear
-    {
-        get { return GameingController.Instance.PlayerControllerMemory; }
-    }
-
-    private static GameingCacheController.GameDataCacheStruct LevelData
-    {
-        get { return GameingCacheController.Instance.gameDataMemory; }
-    }
-
-    [Fact]
-    public void J32_StartingALevelLoadsItsSceneAndSpawnsTheBearPetAndCamera()
-    {
-        EnterLevel(0, 0);
+            && Application.loadedLevelName != "", 500));
 
         Assert.Equal("Level_0_0", Application.loadedLevelName);
         // zhang1 row 0: targets 0,1,3 with 0,20,5; bear 1 at level 0: hp 100, att 10.
-        Assert.Equal(1, LevelData.NeedPassLevel);
-        Assert.Equal(20, LevelData.NeedScore);
-        Assert.Equal(5, LevelData.NeedKillEnemyNum);
-        Assert.Equal(100f, LevelData.bearMaxHP);
-        Assert.Equal(100f, LevelData.bearCurHP);
-        Assert.Equal("Bear1(Clone)", Bear.gameObject.name);
-        Assert.Equal(10, Bear.getDamage());
+        Assert.Equal(1, Data.NeedPassLevel);
+        Assert.Equal(20, Data.NeedScore);
+        Assert.Equal(5, Data.NeedKillEnemyNum);
+        Assert.Equal(100f, Data.bearMaxHP);
+        MyBear bear = GameingController.Instance.PlayerControllerMemory;
+        Assert.Equal("Bear1(Clone)", bear.gameObject.name);
+        Assert.Equal(10, bear.getDamage());
         Assert.IsType<Pet1Controller>(GameingController.Instance.PenguinControllerMemory);
         Assert.Equal("Bear3dcamera", GameingController.Instance.camera3dObjectMemory.name);
 
-        // The scene's root object appears: the bear is put on its birth point.
-        CreateLevelScene(new Vector3(5, 2, 0));
-        EngineLoop.Step();
-        Assert.Equal(new Vector3(5, 2, 0), Bear.transform.position);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void J32_ASceneWithoutABirthPointLeavesTheBearWhereItWasSpawned()
-    {
-        EnterLevel(0, 0);
-        Vector3 spawned = Bear.transform.position;
-
-        ItemSceneController scene = CreateLevelScene(new Vector3(5, 2, 0));
+        // Mistake: a scene without a birth point leaves the bear where it was spawned until it has one.
+        ItemSceneController scene = EngineLoop.CreateSceneObject("Level_0_0", typeof(ItemSceneController)).GetComponent<ItemSceneController>();
         scene.birthOfPlace = null;
+        scene.birthOfPlace_lts = null; // only the arena's scene has the rival's birth point
+        Vector3 spawned = bear.transform.position;
         EngineLoop.Run(5);
-
-        Assert.Equal(spawned, Bear.transform.position);
+        Assert.Equal(spawned, bear.transform.position);
+        scene.birthOfPlace = new GameObject("Birth");
+        scene.birthOfPlace.transform.position = new Vector3(5, 2, 0);
+        EngineLoop.Step();
+        Assert.Equal(new Vector3(5, 2, 0), bear.transform.position);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J33_TheBearRunsJumpsAndItsBlowHitsAnEnemyInReach()
+    public void J33_TheBearRunsBothWaysJumpsAndItsBlowHitsAnEnemyInReach()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
+        MyBear bear = EnterLevel(0, 0, 1);
         // The opening animation (CG) ends, then the bear stands ready.
-        Assert.True(EngineLoop.RunUntil(() => Bear.state == MyBear.ActionState.Idle, 200));
+        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200));
 
-        Touch.RightButtonDown();
+        Hold(LevelRoot, "TouchController/Right");
         EngineLoop.Run(10);
-        Touch.MoveButtonUp();
+        Release(LevelRoot, "TouchController/Right");
         EngineLoop.Step();
-        float x = Bear.transform.position.x;
+        float x = bear.transform.position.x;
         Assert.True(x > 0.5f, "the bear did not run right: x = " + x);
-
-        float y = Bear.transform.position.y;
-        Touch.JumpButtonDown();
+        Hold(LevelRoot, "TouchController/Left");
         EngineLoop.Run(5);
-        Touch.JumpButtonUp();
-        Assert.True(Bear.transform.position.y > y + 0.5f);
+        Release(LevelRoot, "TouchController/Left");
+        Assert.True(bear.transform.position.x < x, "the bear did not run left");
 
-        Assert.True(EngineLoop.RunUntil(() => Bear.state == MyBear.ActionState.Idle, 200));
-        Enemy1 enemy = CreateEnemy<Enemy1>("Enemy1", Bear.transform.position + new Vector3(2, 0, 0));
+        float y = bear.transform.position.y;
+        Hold(LevelRoot, "TouchController/Jump");
+        EngineLoop.Run(5);
+        Release(LevelRoot, "TouchController/Jump");
+        Assert.True(bear.transform.position.y > y + 0.5f);
+
+        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200));
+        Enemy1 enemy = PlaceEnemy<Enemy1>("Enemy1", bear.transform.position + new Vector3(2 * bear.dir, 0, 0)); // in front
+        Hold(LevelRoot, "TouchController/Attack");
         EngineLoop.Step();
-        Touch.AttackButtonDown();
-        EngineLoop.Step();
-        Touch.AttackButtonUp();
-        ((Player2Controller)Bear).attack1(); // the attack clip's event at the blow
+        Release(LevelRoot, "TouchController/Attack");
+        ((Player2Controller)bear).attack1(); // the attack clip's event at the blow
         Assert.Equal(30 - 10, enemy.hp);
         Assert.Empty(EngineLoop.Exceptions);
     }
@@ -149,53 +78,48 @@ public class LevelTests : GameTest
     [Fact]
     public void J33_ABlowDoesNotHitAnEnemyBehindTheBearOrOutOfReach()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
-        Assert.True(EngineLoop.RunUntil(() => Bear.state == MyBear.ActionState.Idle, 200));
-        Enemy1 behind = CreateEnemy<Enemy1>("Enemy1", Bear.transform.position + new Vector3(-2, 0, 0));
-        Enemy1 far = CreateEnemy<Enemy1>("Enemy1", Bear.transform.position + new Vector3(8, 0, 0));
-        EngineLoop.Step();
+        MyBear bear = EnterLevel(0, 0, 1);
+        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200));
+        Enemy1 behind = PlaceEnemy<Enemy1>("Enemy1", bear.transform.position + new Vector3(-2, 0, 0));
+        Enemy1 far = PlaceEnemy<Enemy1>("Enemy1", bear.transform.position + new Vector3(8, 0, 0));
 
-        Touch.AttackButtonDown();
+        Hold(LevelRoot, "TouchController/Attack");
         EngineLoop.Step();
-        Touch.AttackButtonUp();
-        ((Player2Controller)Bear).attack1();
+        Release(LevelRoot, "TouchController/Attack");
+        ((Player2Controller)bear).attack1();
 
-        Assert.Equal(1, Bear.dir);
+        Assert.Equal(1, bear.dir);
         Assert.Equal(30, behind.hp);
         Assert.Equal(30, far.hp);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
-    public void J34_TouchingGoldAndAGemCountsThemAndTheGoldFliesIntoTheScore()
+    public void J34_GoldAndAGemPickedUpAfterTheOpeningAreCountedAndTheGoldFliesIntoTheScore()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
-        EngineLoop.Step();
-        Player2Controller bear = (Player2Controller)Bear;
-        Collider gold = CreatePickup("gold_20", new Vector3(1, 1, 0));
-        Collider gem = CreatePickup("gem_500", new Vector3(2, 1, 0));
+        MyBear bear = EnterLevel(0, 0, 1);
+        // After the opening the hint panel has hidden itself: the flying gold is not under it.
+        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200));
+        Assert.False(GameingUIController.Instance.m_tiaozhanTipPanel.gameObject.activeSelf);
+        Collider gold = PlaceTrigger("gold_20", "Scene_AddScore", bear.transform.position);
+        Collider gem = PlaceTrigger("gem_500", "Scene_AddScore", bear.transform.position);
 
-        // There is no physics world: the bear's trigger message comes as the engine would send it.
-        bear.OnTriggerEnter(gold);
-        bear.OnTriggerEnter(gem);
+        Touch(bear, gold);
+        Touch(bear, gem);
         EngineLoop.Step();
 
-        Assert.Equal(1, LevelData.GoldNum);
-        Assert.Equal(1, LevelData.CurGem);
+        Assert.Equal(1, Data.GoldNum);
+        Assert.Equal(1, Data.CurGem);
         Assert.True(gold == null && gem == null, "the pickups stay in the scene");
-        Assert.Empty(ItemSceneController.Instance.SceneNearitemList);
-        Assert.True(EngineLoop.RunUntil(() => LevelData.CurScore == 1, 1000), "the gold did not reach the score");
+        Assert.True(EngineLoop.RunUntil(() => Data.CurScore == 1, 300), "the gold did not reach the score");
+        Assert.Equal("1", GameingUIController.Instance.m_gold.text);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
     public void J35_ABossDropsGoldAndTheBearPicksItUpBackIntoThePool()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
-        EngineLoop.Step();
+        MyBear bear = EnterLevel(0, 0, 1);
 
         // DropItem1, type 3 (boss): 5 to 10 gold, always.
         GameingController.Instance.dropItem("Enemy", new Vector3(4, 0, 0), MyActor.enemyType.Boss);
@@ -204,8 +128,8 @@ public class LevelTests : GameTest
         Assert.All(drops, d => Assert.Equal("zuanshi_20", d.name));
 
         GameObject gold = drops[0];
-        ((Player2Controller)Bear).OnTriggerEnter(gold.GetComponent<Collider>());
-        Assert.Equal(1, LevelData.GoldNum);
+        Touch(bear, gold.GetComponent<Collider>());
+        Assert.Equal(1, Data.GoldNum);
         Assert.DoesNotContain(gold, drops);
         Assert.False(gold.activeSelf); // back in the pool, not destroyed
         Assert.True(gold != null);
@@ -213,107 +137,113 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J35_ABearLowOnHealthGetsNoGoldFromADrop()
+    public void J35_ABearLowOnHealthGetsBloodVialsNotGoldAndAVialHealsItsHP()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
-        EngineLoop.Step();
-        LevelData.bearCurHP = 10; // below BloodVial.DropValue 30 % of 100
+        MyBear bear = EnterLevel(0, 0, 1);
+        Data.bearCurHP = 10; // below BloodVial.DropValue 30 % of 100
+        System.Collections.Generic.List<GameObject> drops = GameingController.Instance.GoldPooList;
 
-        GameingController.Instance.dropItem("Enemy", new Vector3(4, 0, 0), MyActor.enemyType.Boss);
+        // At most a blood vial (30 %) per drop, never the boss's gold.
+        for (int i = 0; i < 100 && drops.Count < 2; i++)
+        {
+            GameingController.Instance.dropItem("Enemy", new Vector3(4, 0, 0), MyActor.enemyType.Boss);
+            Assert.All(drops, d => Assert.Equal("Scene_AddHP", d.tag));
+        }
+        GameObject vial = drops[0];
+        GameObject vial2 = drops[1];
 
-        // At most the blood vial (30 %), never the boss's gold.
-        Assert.InRange(GameingController.Instance.GoldPooList.Count, 0, 1);
-        Assert.All(GameingController.Instance.GoldPooList, d => Assert.Equal("Scene_AddHP", d.tag));
+        Touch(bear, vial.GetComponent<Collider>()); // BloodVial AddHP 20
+        Assert.Equal(30f, Data.bearCurHP);
+        Assert.False(vial.activeSelf); // back in the pool
+        Assert.DoesNotContain(vial, drops);
+
+        // Mistake: a vial at full HP is used up and heals nothing past the maximum.
+        Data.bearCurHP = Data.bearMaxHP;
+        EngineLoop.Run(5);
+        Touch(bear, vial2.GetComponent<Collider>());
+        Assert.Equal(Data.bearMaxHP, Data.bearCurHP);
+        Assert.Empty(drops);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
     public void J36_ScenePowerUpsDoubleTheAttackForTheirTimeAndAddLevelTime()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
-        EngineLoop.Step();
+        MyBear bear = EnterLevel(0, 0, 1);
         float time = GameingController.Instance.passlevelTime;
 
         // The scene's power-up items hand their id to the bear (SceneProp: 35 attack x2 for 10 s,
         // 36 +50 HP for 10 s, 37 +30 s of level time).
-        Bear.SetSceneProp(35);
-        Bear.SetSceneProp(36);
-        Bear.SetSceneProp(37);
-        Assert.Equal(20, Bear.getDamage());
-        Assert.Equal(150f, LevelData.bearMaxHP);
-        Assert.Equal(150f, LevelData.bearCurHP);
+        bear.SetSceneProp(35);
+        bear.SetSceneProp(36);
+        bear.SetSceneProp(37);
+        Assert.Equal(20, bear.getDamage());
+        Assert.Equal(150f, Data.bearMaxHP);
+        Assert.Equal(150f, Data.bearCurHP);
         Assert.Equal(time + 30, GameingController.Instance.passlevelTime);
 
         EngineLoop.Run(520); // 10.4 s
-        Assert.Equal(10, Bear.getDamage());
-        Assert.Equal(100f, LevelData.bearMaxHP);
-        Assert.Equal(100f, LevelData.bearCurHP);
+        Assert.Equal(10, bear.getDamage());
+        Assert.Equal(100f, Data.bearMaxHP);
+        Assert.Equal(100f, Data.bearCurHP);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
     public void J36_ASecondDoubleAttackWhileOneLastsDoesNotDoubleAgain()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
-        EngineLoop.Step();
+        MyBear bear = EnterLevel(0, 0, 1);
 
-        Bear.SetSceneProp(35);
+        bear.SetSceneProp(35);
         EngineLoop.Run(250); // 5 s
-        Bear.SetSceneProp(35);
-        Assert.Equal(20, Bear.getDamage());
+        bear.SetSceneProp(35);
+        Assert.Equal(20, bear.getDamage());
         EngineLoop.Run(400); // 8 s more: the second one started the 10 s again
-        Assert.Equal(20, Bear.getDamage());
+        Assert.Equal(20, bear.getDamage());
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
     public void J37_HealAndInvincibleFromThePropBar()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
-        EngineLoop.Step();
+        MyBear bear = EnterLevel(0, 0, 1);
         GameBean.player_propNum[1] = 1;
         GameBean.player_propNum[2] = 1;
-        Bear.UnderAttack(90);
-        Assert.Equal(10f, LevelData.bearCurHP);
+        bear.UnderAttack(90);
+        Assert.Equal(10f, Data.bearCurHP);
 
-        PropButtonOf(2).StartShoutDown();
+        Press(LevelRoot, "CombatShop/i_prop2");
         // shopItem 2: addValue 5 x gameBase hpBase 10.
-        Assert.Equal(60f, LevelData.bearCurHP);
+        Assert.Equal(60f, Data.bearCurHP);
         Assert.Equal(0, GameBean.player_propNum[2]);
 
-        PropButtonOf(1).StartShoutDown();
+        Press(LevelRoot, "CombatShop/i_prop1");
         Assert.Equal(0, GameBean.player_propNum[1]);
-        Assert.True(Bear.isSupperProp2);
+        Assert.True(bear.isSupperProp2);
         EngineLoop.Run(60); // the hit's own short invulnerability (1 s) is over
-        Bear.UnderAttack(30);
-        Assert.Equal(60f, LevelData.bearCurHP);
+        bear.UnderAttack(30);
+        Assert.Equal(60f, Data.bearCurHP);
         EngineLoop.Run(420); // shopItem 1: 8 s
-        Assert.False(Bear.isSupperProp2);
+        Assert.False(bear.isSupperProp2);
 
-        Assert.Equal(2, LevelData.usePorpNum);
+        Assert.Equal(2, Data.usePorpNum);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
     public void J37_NoHealAtFullHealthAndNoPropWithNoneLeft()
     {
-        EnterLevel(0, 0, 1);
-        CreateLevelScene(Vector3.zero);
-        EngineLoop.Step();
+        MyBear bear = EnterLevel(0, 0, 1);
         GameBean.player_propNum[0] = 0;
         GameBean.player_propNum[2] = 1;
 
-        PropButtonOf(2).StartShoutDown();
-        PropButtonOf(0).StartShoutDown();
+        Press(LevelRoot, "CombatShop/i_prop2");
+        Press(LevelRoot, "CombatShop/i_prop0");
 
         Assert.Equal(1, GameBean.player_propNum[2]);
         Assert.Equal(0, GameBean.player_propNum[0]);
-        Assert.False(Bear.isSupperProp);
-        Assert.Equal(0, LevelData.usePorpNum);
+        Assert.False(bear.isSupperProp);
+        Assert.Equal(0, Data.usePorpNum);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

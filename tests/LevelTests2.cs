@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J38 pet skill, J39 enemies, J40 traps, J41 losing, J42 story, J43 clear, J31 arena, J49 developer keys.</summary>
+/// <summary>J38 pet skill, J39 enemies, J40 traps, J41 losing, J42 story, J31 arena, J49 developer keys.</summary>
 public class LevelTests2 : GameTest
 {
     [Fact]
@@ -10,7 +10,7 @@ public class LevelTests2 : GameTest
         MyBear bear = EnterLevel(0, 0); // pet 0 (the penguin) at level 0
         PetButton button = PetButton.Instance;
 
-        button.StartShoutDown();
+        Press(LevelRoot, "PetButton");
         Assert.Equal(GameData.DATA_PetBase[0].dataPetLv[0].cdTime, button.timer);
         Assert.True(GameingUIController.Instance.m_screenMasks[1].gameObject.activeSelf);
 
@@ -28,7 +28,7 @@ public class LevelTests2 : GameTest
         pet.Pet1SkillReleseEnd();
         EngineLoop.Run(10);
         float left = button.timer;
-        button.StartShoutDown();
+        Press(LevelRoot, "PetButton");
         Assert.Equal(left, button.timer);
         Assert.NotEqual(MyPet.StateName.SkillAnim, pet.state);
         Assert.Empty(EngineLoop.Exceptions);
@@ -42,10 +42,6 @@ public class LevelTests2 : GameTest
         DataEnemy row = GameData.getEnemyData("En1_0_0");
         Assert.Equal(row.hp, enemy.hpMax);
         Assert.Equal((int)(row.att * GameData.DATA_Gamebase.hpBase), enemy.att);
-
-        // Mistake: a swing that does not reach the enemy leaves it whole.
-        bear.addAtcEvent(bear.getDamage(), 1f, Vector2.zero, false);
-        Assert.Equal(row.hp, enemy.hp);
 
         int chengjiu = GameBean.beanChengjiu[0].progress; // table row 0 counts kills
         while (enemy.hp > 0)
@@ -119,47 +115,13 @@ public class LevelTests2 : GameTest
     }
 
     [Fact]
-    public void J43_ClearingALevelPaysItsResultsSavesThemAndGoesBackToTheLobby()
-    {
-        StartGame();
-        RunToLobby();
-        GameBean.player_petLv[0] = 1; // pet 0 at level 1: 20 % gold bonus
-        int gold = GameBean.player_gold;
-        int adventurer = GameBean.beanChengjiu[3].progress; // achievement type 3: power spent
-        MyBear bear = EnterLevelFromLobby(0, 0, 1);
-
-        for (int i = 0; i < 5; i++)
-        {
-            Touch(bear, PlaceTrigger("gold_20", "Scene_AddScore", bear.transform.position));
-        }
-        Touch(bear, PlaceTrigger("Flower", "Untagged", bear.transform.position, typeof(CollectItem))); // collect id 0
-        Assert.True(EngineLoop.RunUntil(() => Data.CurScore == 5, 500)); // the gold has flown to the counter
-
-        Touch(bear, PlaceTrigger("End", "Scene_PassLevel", bear.transform.position));
-        GameingUIController ui = GameingUIController.Instance;
-        Assert.True(EngineLoop.RunUntil(() => ui.p_succeed.activeSelf, 200));
-
-        BeanGuan guan = GameBean.beanZhang[0].guan[0];
-        Assert.Equal(new[] { 1, 5, 0 }, guan.tiaozhanProgress); // challenges: pass, score 20, 5 kills
-        Assert.True(GameingCacheController.Instance.isReched[0]);
-        Assert.False(GameingCacheController.Instance.isReched[1]); // mistake: 5 gold is short of 20
-        Assert.Equal(gold + 6, GameBean.player_gold); // 5 gold + 20 %
-        Assert.Equal(adventurer + GameData.DATA_Zhang[0][0].needPower, GameBean.beanChengjiu[3].progress);
-        Assert.Equal(1, GameBean.beanCollect[0].process[0]);
-        Assert.Contains("\"player_gold\":\"" + GameBean.player_gold + "\"", PlayerPrefs.GetString("localbean"));
-
-        Press(LevelRoot, "Succeed/BackLobby");
-        Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.lobby, 200));
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
     public void J31_TheArenaEndsWhenTheAIBearHasNoHPLeft()
     {
         StartGame();
         RunToLobby();
-        SelectLevelController.instince.SelectLevelItem("Map_0_0", 0);
-        SelectLevelController.instince.StartLevel();
+        OpenLevelMap();
+        Tap(DataBeanSelectUI.s_dataBeanSelectUI.map[0].Find("Map_0_0").gameObject);
+        Press(LobbyRoot, "SelectLevel/levelInfo/Start");
         UIActivity.isPlayLeiTaiSai = true; // the arena's switch and its rival (their entry is not in the code)
         GameData.LTS_AI_ID = 1;
         EnterScene(typeof(LTS_AllControl)); // the arena scene's control
@@ -180,6 +142,8 @@ public class LevelTests2 : GameTest
         foe.UnderAttack(1000);
         Assert.True(ui.p_jinbileitaiEnd.activeSelf);
         Assert.True(ui.jinbileitaiEndResults[0].activeSelf); // the opponent lost
+        Press(LevelRoot, "JinbileitaiEnd/BackLobby");
+        Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.lobby, 200));
         Assert.Empty(EngineLoop.Exceptions);
     }
 

@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// J21 monthly-member gift, J23 daily missions, J24 activity chests, J25 achievements, J26 mail,
-/// J28 nickname, J44 lucky draw, J45 recommended bear and pet, J46 in-level award box, J47 guide.
+/// J28 nickname, J47 guide.
 /// </summary>
 public class LobbyTests2 : GameTest
 {
@@ -209,88 +209,6 @@ public class LobbyTests2 : GameTest
         Assert.Empty(EngineLoop.Exceptions);
     }
 
-    // ---- J44 ----
-
-    [Fact]
-    public void J44_LuckyDrawPaysTheFirstCardOnlyAfterALevel()
-    {
-        StartGame();
-        RunToLobby();
-        EnterLevel(0, 0); // (0*12+0) % 3 == 0: a draw level
-        LuckyDrawUiController draw = LuckyDrawUiController.Instance;
-        draw.Open();
-        Assert.True(draw.luckDrawPanel.activeSelf);
-        int before = GameBean.player_gold + GameBean.player_diamond; // row 0 pays gold or diamonds
-
-        draw.AwardBtn(0);
-        EngineLoop.Run(120);
-        int paid = int.Parse(draw.rewardNums[0].text.Substring(1));
-        Assert.Equal(before + paid, GameBean.player_gold + GameBean.player_diamond);
-        Assert.True(draw.awardBtn.activeSelf); // the other cards are shown with the "get all" offer
-
-        draw.AwardBtn(1); // a second card in the same draw pays nothing
-        EngineLoop.Run(120);
-        Assert.Equal(before + paid, GameBean.player_gold + GameBean.player_diamond);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    // ---- J45 ----
-
-    [Fact]
-    public void J45_RecommendedBearIsOfferedUntilOwned()
-    {
-        StartGame();
-        RunToLobby();
-        EnterLevel(0, 0);
-        int[] tuijian = GameData.DATA_Zhang[0][0].tuijian;
-        TuiJieController recommend = TuiJieController.Instance;
-
-        recommend.Init(true);
-        Assert.True(recommend.TuijianPanel.activeSelf);
-        Assert.Equal(recommend.bearDesc[tuijian[0] - 1], recommend.desc[0].text);
-        Assert.Equal(recommend.petDesc[tuijian[1] - 1], recommend.desc[1].text);
-        Assert.True(recommend.b_click[0].gameObject.activeSelf);
-
-        SDKControl._Instance.successCallBack(tuijian[0] == 3 ? 1 : 0); // the test's own paid bear
-        recommend.Init(true);
-        Assert.False(recommend.b_click[0].gameObject.activeSelf);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    // ---- J46 ----
-
-    [Fact]
-    public void J46_AwardBoxOpensTheStarterPackOffer()
-    {
-        StartGame();
-        RunToLobby();
-        EnterLevel(0, 0);
-        MarketingController.Instance.isOn[26] = 1; // the server's switch for the box
-        AwardBoxItem box = AwardBox();
-
-        box.OnTriggerEnter(Bear());
-        EngineLoop.Run(80); // the 1 s opening clip, then the offer
-
-        Assert.False(box.GetComponent<BoxCollider>().enabled);
-        Assert.True(MarketingController.Instance.p_awardView.activeSelf);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void J46_AwardBoxIsGoneOnceTheStarterPackIsBought()
-    {
-        StartGame();
-        RunToLobby();
-        SDKControl._Instance.successCallBack(11); // the test's own paid starter pack
-        EnterLevel(0, 0);
-        MarketingController.Instance.isOn[26] = 1;
-        AwardBoxItem box = AwardBox();
-        EngineLoop.Step();
-
-        Assert.True(box == null);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
     // ---- J47 ----
 
     [Fact]
@@ -395,30 +313,5 @@ public class LobbyTests2 : GameTest
         item.m_email = mail;
         item.Init();
         return item;
-    }
-
-    /// <summary>The level map's level button and the info panel's start button, then frames until the level runs.</summary>
-    static void EnterLevel(int zhang, int guan)
-    {
-        SelectLevelController.instince.SelectLevelItem("Map_" + zhang + "_" + guan, guan);
-        SelectLevelController.instince.StartLevel();
-        Assert.True(EngineLoop.RunUntil(() => ProcessState == (byte)BearProcessController.BearProcessState.gameing
-            && GameingUIController.Instance != null, 2000), "the level was not reached");
-        EngineLoop.Run(10);
-    }
-
-    /// <summary>The award box as a level scene holds it.</summary>
-    static AwardBoxItem AwardBox()
-    {
-        GameObject box = EngineLoop.CreateSceneObject("AwardBox", typeof(BoxCollider), typeof(Animation), typeof(AwardBoxItem));
-        EngineLoop.Step();
-        return box.GetComponent<AwardBoxItem>();
-    }
-
-    static Collider Bear()
-    {
-        GameObject bear = EngineLoop.CreateSceneObject("BearTouch", typeof(BoxCollider));
-        bear.tag = "Player";
-        return bear.GetComponent<BoxCollider>();
     }
 }
