@@ -90,8 +90,12 @@ public class LevelTests2 : GameTest
         GameingUIController ui = GameingUIController.Instance;
         ui.initCollectTips(); // the bear's opening animation has ended: the countdown starts
         Assert.True(GameingController.Instance.isShoutDown);
+        EngineLoop.Step();
+        Assert.Equal("01:59", ui.m_shoutDown.text); // zhang1 row 0: 120 s
+        Assert.True(ui.m_shoutDownBack.gameObject.activeInHierarchy);
         Assert.True(EngineLoop.RunUntil(() => ui.p_gameOver.activeSelf, 7000));
         Assert.True(ui.gameOverReasons[1].activeSelf); // time is up
+        Assert.False(At(LevelRoot, "GameOver/Revive").activeSelf); // a revive would have no time left
         Assert.False(GameingController.Instance.isShoutDown);
 
         Press(LevelRoot, "GameOver/Retry");
