@@ -36,6 +36,15 @@ public class LevelEndTests : GameTest, IDisposable
         Assert.True(EngineLoop.RunUntil(() => panel.activeSelf, 200));
     }
 
+    /// <summary>The contest's start (J29): from the menu, the activity's rankings and their enter button.</summary>
+    static void EnterContest()
+    {
+        if (LobbyUIController.s_lobbyUIController.selectLevelUI.activeSelf) Press(LobbyRoot, "SelectLevelUI/Back");
+        OpenMenu();
+        Press(LobbyRoot, "Menu/Shops/Activity");
+        Press(LobbyRoot, "UIActivity/paihang/enter");
+    }
+
     static void BackToLobby(string button)
     {
         Press(LevelRoot, button);
@@ -164,7 +173,7 @@ public class LevelEndTests : GameTest, IDisposable
         RunToLobby();
         GameBean.player_Lv[1] = 0;
         GameBean.player_selectPlayerID = 1;
-        UIActivity.Instance.enterGame(); // the contest's start (J29)
+        EnterContest();
         MyBear bear = EnterScene();
         GameingUIController ui = GameingUIController.Instance;
         Assert.True(EngineLoop.RunUntil(() => ui.zbs_scores > 0, 500), "the contest's score does not run");
@@ -179,7 +188,7 @@ public class LevelEndTests : GameTest, IDisposable
         BackToLobby("TiaozhanEnd/BackLobby");
         MySeverData.uds_historyScore = "100000";
         MySeverData.uds_myRank = "0";
-        UIActivity.Instance.enterGame();
+        EnterContest();
         bear = EnterScene();
         ui = GameingUIController.Instance;
         Die(bear, ui.p_tiaozhanEnd);

@@ -123,11 +123,8 @@ public class LevelTests2 : GameTest
     {
         StartGame();
         RunToLobby();
-        OpenLevelMap();
-        Tap(DataBeanSelectUI.s_dataBeanSelectUI.map[0].Find("Map_0_0").gameObject);
-        Press(LobbyRoot, "SelectLevel/levelInfo/Start");
-        UIActivity.isPlayLeiTaiSai = true; // the arena's switch and its rival (their entry is not in the code)
-        GameData.LTS_AI_ID = 1;
+        OpenMenu();
+        Press(LobbyRoot, "Menu/Arena");
         EnterScene(typeof(LTS_AllControl)); // the arena scene's control
         MyBear foe = GameingController.Instance.PlayerControllerMemory_lts;
         GameingUIController ui = GameingUIController.Instance;
@@ -187,8 +184,8 @@ public class LevelTests2 : GameTest
     public void J49_DeveloperKeysToggleTheCountdownAndReleaseTheGrowProp()
     {
         MyBear bear = EnterLevel(0, 0, 1);
-        GameingUIController.Instance.initCollectTips(); // the countdown starts
         GameingController level = GameingController.Instance;
+        Assert.True(EngineLoop.RunUntil(() => level.isShoutDown, 200), "the countdown did not start"); // after the bear's opening
 
         Input.SetKey(KeyCode.T, true);
         EngineLoop.Step();

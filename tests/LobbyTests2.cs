@@ -258,23 +258,6 @@ public class LobbyTests2 : GameTest
 
     // ---- helpers ----
 
-    static string Save()
-    {
-        return PlayerPrefs.GetString("localbean");
-    }
-
-    /// <summary>Texts of the prompts on screen (PromptOptionInfomationController.ShowPromptText).</summary>
-    static List<string> Prompts()
-    {
-        List<string> texts = new List<string>();
-        Transform parent = BearMainController.s_bearMainController.PromptOptionInfomationControllerMemory.transform.GetChild(0);
-        foreach (PromptItem item in parent.GetComponentsInChildren<PromptItem>())
-        {
-            texts.Add(item.m_description.text);
-        }
-        return texts;
-    }
-
     /// <summary>The menu's task/achievement button, then frames until the screen is up.</summary>
     static void OpenTasks()
     {

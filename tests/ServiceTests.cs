@@ -110,7 +110,8 @@ public class ServiceTests : GameTest, IDisposable
     {
         Menu(); // marketing is in use at the server
         GameBean.player_diamond = 50;
-        MarketingController.Instance.OpenPetPanel(1); // as the choose screen opens it for a locked pet
+        Press(LobbyRoot, "Menu/Pet");
+        Press(LobbyRoot, "Choose/Pets/Pet1"); // a locked pet: its panel
         Assert.Equal("100钻石", MarketingController.Instance.t_petPrice.text);
 
         Press(MainRoot, "PetView/Buy");
