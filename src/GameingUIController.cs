@@ -222,6 +222,8 @@ public class GameingUIController : MonoBehaviour
         }
         UpdateHp();
         UpdateIconInfo();
+        // The beginner guide of the first level (guide 1); any other guide due leaves it shut.
+        GuideController.Instance.OpenGuide(1);
         if (UIActivity.isPlayLeiTaiSai)
         {
             GameingCacheController.Instance.setLTS_AI_HP();

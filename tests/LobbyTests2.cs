@@ -253,6 +253,14 @@ public class LobbyTests2 : GameTest
         Assert.False(guide.guidePanel.activeSelf);
         Assert.True(SelectLevelController.instince.m_levelInfoPanel.activeSelf);
         Assert.Contains("\"curGuideId\":\"1\"", PlayerPrefs.GetString("localbean"));
+
+        Press(LobbyRoot, "SelectLevel/levelInfo/Start"); // the first level's guide (1)
+        EnterScene();
+        EngineLoop.Run(60); // the typewriter
+        Assert.True(GuideController.Instance.guidePanel.activeSelf);
+        Assert.Equal(GameData.Data_GuideTalk[1].talks[0], GuideController.Instance.talkDescription.text);
+        Press(LevelRoot, "Guide/panel/next");
+        Assert.Equal(2, GameBean.curGuideId);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
