@@ -17,12 +17,14 @@ public class LevelTests2 : GameTest
         Pet1Controller pet = (Pet1Controller)GameingController.Instance.PenguinControllerMemory;
         pet.Pet1ThrowBox(); // the skill animation's event
         Pet1BoxControl box = ItemSceneController.Instance.GetComponentInChildren<Pet1BoxControl>();
-        bear.dir = 1; // facing the box (bear 1 has no controller class that turns it)
+        bear.dir = 1; // facing the box
         box.transform.position = bear.transform.position + Vector3.right;
         Transform parent = BearMainController.s_bearMainController.InitObjParent.transform;
         int before = parent.childCount;
         bear.addAtcEvent(bear.getDamage(), 999, Vector2.zero, false); // the bear hits the box
         Assert.Equal(before + GameData.Data_Pet1Drop[0].dropNum, parent.childCount);
+        Touch(bear, parent.GetChild(parent.childCount - 1).GetComponentInChildren<Collider>()); // a dropped coin is picked up
+        Assert.Equal(1, Data.GoldNum);
 
         // Mistake: tapping again while the skill cools down does nothing.
         pet.Pet1SkillReleseEnd();
