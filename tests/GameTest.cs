@@ -286,3 +286,21 @@ public abstract class GameTest : IDisposable
         return null;
     }
 }
+
+/// <summary>A game test with the game's server stand-in running on a free port of this machine, the game's
+/// server setting (BEAR_SERVER_URL) pointing at it before the game starts.</summary>
+public abstract class ServerTest : GameTest, IDisposable
+{
+    protected ServerTest()
+    {
+        GameServer.Start(0);
+        Environment.SetEnvironmentVariable("BEAR_SERVER_URL", GameServer.Url);
+    }
+
+    public new void Dispose()
+    {
+        GameServer.Stop();
+        Environment.SetEnvironmentVariable("BEAR_SERVER_URL", null);
+        base.Dispose();
+    }
+}

@@ -7,21 +7,8 @@ using Xunit;
 /// the revive after a death, the contest's end, J44 lucky draw, J45 recommended bear and pet, J46
 /// in-level award box. The game's server stand-in runs (the contest's upload, the marketing switches).
 /// </summary>
-public class LevelEndTests : GameTest, IDisposable
+public class LevelEndTests : ServerTest
 {
-    public LevelEndTests()
-    {
-        GameServer.Start(0);
-        Environment.SetEnvironmentVariable("BEAR_SERVER_URL", GameServer.Url);
-    }
-
-    public new void Dispose()
-    {
-        GameServer.Stop();
-        Environment.SetEnvironmentVariable("BEAR_SERVER_URL", null);
-        base.Dispose();
-    }
-
     /// <summary>The bear reaches the level's end point; frames until the results show.</summary>
     static void ClearLevel(MyBear bear)
     {

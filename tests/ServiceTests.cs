@@ -11,21 +11,8 @@ using Xunit;
 /// and the first scene's offer popups. Billing answers unpaid; only the test's own call of
 /// SDKControl.successCallBack reports a payment.
 /// </summary>
-public class ServiceTests : GameTest, IDisposable
+public class ServiceTests : ServerTest
 {
-    public ServiceTests()
-    {
-        GameServer.Start(0);
-        Environment.SetEnvironmentVariable("BEAR_SERVER_URL", GameServer.Url);
-    }
-
-    public new void Dispose()
-    {
-        GameServer.Stop();
-        Environment.SetEnvironmentVariable("BEAR_SERVER_URL", null);
-        base.Dispose();
-    }
-
     /// <summary>Starts the game and runs to the lobby's menu.</summary>
     static void Menu()
     {
