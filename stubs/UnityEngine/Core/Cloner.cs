@@ -165,7 +165,7 @@ namespace UnityEngine
                 UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(t, true);
                 foreach (PersistentCall call in ev.persistentCalls)
                 {
-                    object arg = call.argument is Object ? CopyValue(call.argument, map, depth + 1) : call.argument;
+                    object arg = CopyValue(call.argument, map, depth + 1);
                     copy.persistentCalls.Add(new PersistentCall { target = (Object)CopyValue(call.target, map, depth + 1),
                         methodName = call.methodName, hasArgument = call.hasArgument, argument = ReferenceEquals(arg, Keep) ? call.argument : arg });
                 }
