@@ -22,7 +22,8 @@ public class SelectLevelController : MonoBehaviour
     public Text m_needPower;
 
     /// <summary>
-    /// Monthly-card claim button, shown while the card is bought and this month's gift is open.
+    /// Monthly card's one entry: shown while the card can be bought, or is bought and this month's
+    /// gift is open.
     /// </summary>
     public GameObject b_yueka;
 
@@ -40,7 +41,7 @@ public class SelectLevelController : MonoBehaviour
         tempZhangIndex = Mathf.Clamp(GameBean.zhangIndex, 0, Mathf.Max(GameBean.beanZhang.Count - 1, 0));
         isOpenLevelInfoPanel = false;
         m_levelInfoPanel.SetActive(false);
-        b_yueka.SetActive(GameBean.payYuekalibao == 1 && Shop.getYueDays());
+        b_yueka.SetActive(GameBean.payYuekalibao != 1 || Shop.getYueDays());
     }
 
     /// <summary>

@@ -155,32 +155,40 @@ public class ServiceTests : ServerTest
     }
 
     [Fact]
-    public void J19_MonthlyCardIsBoughtByThePaidCallbackAndClaimedFromTheMapOncePerMonth()
+    public void J19_MonthlyCardIsBoughtFromTheMapByThePaidCallbackAndClaimedOncePerMonth()
     {
-        Menu();
-        Press(LobbyRoot, "Menu/Shops/Yueka");
+        StartGame();
+        RunToLobby();
+        Assert.Null(LobbyRoot.Find("Menu/Shops/Yueka")); // the map's button is the card's one entry
+        OpenLevelMap();
+        Press(LobbyRoot, "SelectLevelUI/TopBar/Yueka");
         Assert.False(At(LobbyRoot, "Shop/yueka/claim").activeSelf);
         Press(LobbyRoot, "Shop/yueka/buy"); // billing id 12
         EngineLoop.Run(5);
         Assert.Equal(0, GameBean.payYuekalibao);
         SDKControl._Instance.successCallBack(12);
         Assert.Equal(1, GameBean.payYuekalibao);
-        StopGame();
-
-        // Next time the level map offers this month's gift.
-        StartGame();
-        RunToLobby();
-        OpenLevelMap();
         int gold = GameBean.player_gold;
         int diamonds = GameBean.player_diamond;
-        Press(LobbyRoot, "SelectLevelUI/TopBar/Yueka");
         Press(LobbyRoot, "Shop/yueka/claim");
         EngineLoop.Run(150);
         Assert.Equal(gold + 30000, GameBean.player_gold);
         Assert.Equal(diamonds + 3000, GameBean.player_diamond);
         Assert.False(At(LobbyRoot, "SelectLevelUI/TopBar/Yueka").activeSelf);
-        Assert.False(Shop.getYueDays()); // claimed this month: not again before the next
         Assert.Contains("\"payYuekalibao\":\"1\"", Save);
+
+        // Back in the lobby the same month the gift is not offered again; a claim of an earlier month opens it.
+        StopGame();
+        StartGame();
+        RunToLobby();
+        OpenLevelMap();
+        Assert.False(At(LobbyRoot, "SelectLevelUI/TopBar/Yueka").activeSelf);
+        GameBean.getYueka_Time = DateTime.Now.AddMonths(-1).ToString();
+        StopGame();
+        StartGame();
+        RunToLobby();
+        OpenLevelMap();
+        Assert.True(At(LobbyRoot, "SelectLevelUI/TopBar/Yueka").activeSelf);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
