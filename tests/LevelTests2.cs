@@ -150,6 +150,74 @@ public class LevelTests2 : GameTest
         Assert.Empty(EngineLoop.Exceptions);
     }
 
+    /// <summary>An arena barrel of the scene: two box colliders (BarrelItem toggles both), a rigidbody, LTS_Tong.</summary>
+    const string ArenaBarrel = @"{ ""name"": ""Tong"",
+      ""components"": [ ""BoxCollider"", ""BoxCollider"", ""Rigidbody"",
+        { ""type"": ""BarrelItem"", ""fields"": { ""attackDamage"": 20, ""m_rigidbody"": """", ""m_barrel"": ""Barrel"", ""m_barrelBrokenEffectObj"": ""Broken"" } },
+        ""LTS_Tong"" ],
+      ""children"": [ { ""name"": ""Barrel"" }, { ""name"": ""Broken"", ""active"": false } ] }";
+
+    /// <summary>bear lifts barrel: it stands in the bear's hands (physics hits nothing here, so the test
+    /// starts the lift that the attack button starts at a barrel ahead), then frames until it is held.</summary>
+    static void Lift(MyBear bear, BarrelItem barrel)
+    {
+        barrel.transform.position = bear.transform.position;
+        bear.m_boxAI = barrel;
+        bear.setPlayerState(MyBear.ActionState.Raise);
+        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.RaiseIdle, 100), "the lift did not end: " + bear.state);
+    }
+
+    [Fact]
+    public void J31_AThrownBarrelHurtsTheOtherBearOncePerThrowAndALethalHitEndsTheArena()
+    {
+        StartGame();
+        RunToLobby();
+        OpenMenu();
+        Press(LobbyRoot, "Menu/Arena");
+        MyBear bear = EnterScene(typeof(LTS_AllControl));
+        MyBear foe = GameingController.Instance.PlayerControllerMemory_lts;
+        GameingUIController ui = GameingUIController.Instance;
+        string file = System.IO.Path.Combine(DataPath, "Tong.json");
+        System.IO.File.WriteAllText(file, ArenaBarrel);
+        BarrelItem barrel = EngineLoop.LoadScene(file).GetComponent<BarrelItem>();
+        BarrelItem foeBarrel = EngineLoop.LoadScene(file).GetComponent<BarrelItem>();
+        foeBarrel.attackDamage = 9999;
+        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200)); // the opening clip ends
+        float max = Data.bearMaxHP_LTS;
+
+        // Mistake: a barrel that is not thrown hurts nobody.
+        Touch(barrel, foe.GetComponent<Collider>());
+        Assert.Equal(max, Data.bearCurHP_LTS);
+
+        Lift(bear, barrel);
+        Assert.Same(bear, barrel.GetComponent<LTS_Tong>().getBear());
+        Hold(LevelRoot, "TouchController/Attack");
+        EngineLoop.Step();
+        Release(LevelRoot, "TouchController/Attack");
+        Assert.Equal(MyThron.BoxState.IdleThrow, barrel.curState);
+        float hp = Data.bearCurHP;
+        Touch(barrel, bear.GetComponent<Collider>()); // Mistake: the bear that threw it is not hurt
+        Assert.Equal(hp, Data.bearCurHP);
+        Touch(barrel, foe.GetComponent<Collider>());
+        Assert.Equal(max - 20, Data.bearCurHP_LTS);
+        Assert.Equal((max - 20) / max, ui.m_jinbileitaiFoeHp.fillAmount, 3);
+        Assert.True(EngineLoop.RunUntil(() => !foe.isSuper, 500)); // its grace after a hit ends
+        Touch(barrel, foe.GetComponent<Collider>()); // Mistake: one throw hurts once
+        Assert.Equal(max - 20, Data.bearCurHP_LTS);
+
+        // The rival lifts and throws (its AI presses attack) a heavy barrel into the player's bear: the player lost.
+        Lift(foe, foeBarrel);
+        foe.Attack();
+        EngineLoop.Step();
+        foe.AttackEnd();
+        Assert.True(foeBarrel.curState == MyThron.BoxState.IdleThrow || foeBarrel.curState == MyThron.BoxState.RunThrow);
+        Touch(foeBarrel, bear.GetComponent<Collider>());
+        Assert.True(Data.bearCurHP <= 0);
+        Assert.True(ui.p_jinbileitaiEnd.activeSelf);
+        Assert.True(ui.jinbileitaiEndResults[1].activeSelf); // the player lost
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
     /// <summary>A story zone of a level's scene: script row 0 of talkscript, its bubble and skip button.</summary>
     const string TalkZone = @"{ ""name"": ""TalkZone"",
       ""components"": [ ""BoxCollider"", { ""type"": ""TalkControl"", ""fields"": {
