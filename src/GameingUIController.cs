@@ -360,6 +360,8 @@ public class GameingUIController : MonoBehaviour
     {
         m_tiaozhanTipPanel.IniFunc();
         GameingController.Instance.JudgeIsShoutDown();
+        // The combat panels (CombatUiItem) start parked off the screen and come in with the countdown.
+        GameingController.Instance.HideCombatUi(false, 0.3f, Ease.OutQuad);
     }
 
     /// <summary>

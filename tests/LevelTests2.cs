@@ -251,6 +251,27 @@ public class LevelTests2 : GameTest
     }
 
     [Fact]
+    public void J49_KeysKAndLHideAndShowTheCombatPanelsThatTheOpeningBringsIn()
+    {
+        EnterLevel(0, 0, 1);
+        RectTransform bar = At(LevelRoot, "CombatShop").GetComponent<RectTransform>();
+        Vector2 hidden = At(LevelRoot, "CombatShopHide").GetComponent<RectTransform>().anchoredPosition;
+        Vector2 shown = new Vector2(520, -250); // its place in the layout
+        Assert.Equal(hidden, bar.anchoredPosition); // parked off the screen until the bear's opening ends
+        Assert.True(EngineLoop.RunUntil(() => bar.anchoredPosition.Equals(shown), 300), "the prop bar did not come in");
+
+        Input.SetKey(KeyCode.K, true);
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.K, false);
+        Assert.True(EngineLoop.RunUntil(() => bar.anchoredPosition.Equals(hidden), 100), "K did not hide the prop bar");
+        Input.SetKey(KeyCode.L, true);
+        EngineLoop.Step();
+        Input.SetKey(KeyCode.L, false);
+        Assert.True(EngineLoop.RunUntil(() => bar.anchoredPosition.Equals(shown), 100), "L did not show the prop bar");
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
     public void J49_DeveloperKeysToggleTheCountdownAndReleaseTheGrowProp()
     {
         MyBear bear = EnterLevel(0, 0, 1);
