@@ -59,6 +59,33 @@ public class BearTests : GameTest
         Assert.Empty(EngineLoop.Exceptions);
     }
 
+    /// <summary>Each bear lifts a barrel ahead of it over its head (its hold point, at its lift speed), throws it
+    /// with the attack button, and the thrown barrel hurts the enemy it meets and breaks.</summary>
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    public void ABearLiftsABarrelAndThrowsItAtAnEnemy(int id)
+    {
+        MyBear bear = EnterLevel(0, 0, id);
+        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200)); // the opening clip ends
+        BarrelItem barrel = PlaceBarrel();
+        Lift(bear, barrel);
+        Assert.Equal(bear.raiseBox2.position, barrel.transform.position);
+
+        Hold(LevelRoot, "TouchController/Attack");
+        EngineLoop.Step();
+        Release(LevelRoot, "TouchController/Attack");
+        Assert.Equal(MyThron.BoxState.IdleThrow, barrel.curState);
+        Enemy1 enemy = PlaceEnemy<Enemy1>("Enemy1", barrel.transform.position);
+        Touch(barrel, enemy.GetComponent<Collider>());
+        Assert.True(enemy.hp < enemy.hpMax);
+        Assert.False(barrel.m_barrel.activeSelf); // broken
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
     /// <summary>Each pet (owned and chosen) comes into the level, and the level is left through the pause panel.</summary>
     [Theory]
     [InlineData(0)]

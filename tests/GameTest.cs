@@ -232,6 +232,31 @@ public abstract class GameTest : IDisposable
         return go.GetComponent<Collider>();
     }
 
+    /// <summary>A barrel of the level's scene: two box colliders (BarrelItem toggles both), a rigidbody, and LTS_Tong
+    /// as the arena's barrels carry it.</summary>
+    protected BarrelItem PlaceBarrel()
+    {
+        string file = Path.Combine(DataPath, "Tong.json");
+        File.WriteAllText(file, @"{ ""name"": ""Tong"",
+          ""components"": [ ""BoxCollider"", ""BoxCollider"", ""Rigidbody"",
+            { ""type"": ""BarrelItem"", ""fields"": { ""attackDamage"": 20, ""m_rigidbody"": """", ""m_barrel"": ""Barrel"", ""m_barrelBrokenEffectObj"": ""Broken"" } },
+            ""LTS_Tong"" ],
+          ""children"": [ { ""name"": ""Barrel"" }, { ""name"": ""Broken"", ""active"": false } ] }");
+        BarrelItem barrel = EngineLoop.LoadScene(file).GetComponent<BarrelItem>();
+        EngineLoop.Step(); // its Start
+        return barrel;
+    }
+
+    /// <summary>bear lifts barrel, which stands just ahead of it (physics hits nothing here, so the test starts the
+    /// lift that the attack button starts at a barrel ahead), then frames until the bear holds it.</summary>
+    protected static void Lift(MyBear bear, BarrelItem barrel)
+    {
+        barrel.transform.position = bear.transform.position + new Vector3(bear.dir * 1.5f, 0, 0);
+        bear.m_boxAI = barrel;
+        bear.setPlayerState(MyBear.ActionState.Raise);
+        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.RaiseIdle, 100), "the lift did not end: " + bear.state);
+    }
+
     /// <summary>The engine reports that a and b touch: OnTriggerEnter on both.</summary>
     protected static void Touch(Component a, Collider b)
     {

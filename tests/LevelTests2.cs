@@ -150,23 +150,6 @@ public class LevelTests2 : GameTest
         Assert.Empty(EngineLoop.Exceptions);
     }
 
-    /// <summary>An arena barrel of the scene: two box colliders (BarrelItem toggles both), a rigidbody, LTS_Tong.</summary>
-    const string ArenaBarrel = @"{ ""name"": ""Tong"",
-      ""components"": [ ""BoxCollider"", ""BoxCollider"", ""Rigidbody"",
-        { ""type"": ""BarrelItem"", ""fields"": { ""attackDamage"": 20, ""m_rigidbody"": """", ""m_barrel"": ""Barrel"", ""m_barrelBrokenEffectObj"": ""Broken"" } },
-        ""LTS_Tong"" ],
-      ""children"": [ { ""name"": ""Barrel"" }, { ""name"": ""Broken"", ""active"": false } ] }";
-
-    /// <summary>bear lifts barrel: it stands in the bear's hands (physics hits nothing here, so the test
-    /// starts the lift that the attack button starts at a barrel ahead), then frames until it is held.</summary>
-    static void Lift(MyBear bear, BarrelItem barrel)
-    {
-        barrel.transform.position = bear.transform.position;
-        bear.m_boxAI = barrel;
-        bear.setPlayerState(MyBear.ActionState.Raise);
-        Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.RaiseIdle, 100), "the lift did not end: " + bear.state);
-    }
-
     [Fact]
     public void J31_AThrownBarrelHurtsTheOtherBearOncePerThrowAndALethalHitEndsTheArena()
     {
@@ -177,10 +160,8 @@ public class LevelTests2 : GameTest
         MyBear bear = EnterScene(typeof(LTS_AllControl));
         MyBear foe = GameingController.Instance.PlayerControllerMemory_lts;
         GameingUIController ui = GameingUIController.Instance;
-        string file = System.IO.Path.Combine(DataPath, "Tong.json");
-        System.IO.File.WriteAllText(file, ArenaBarrel);
-        BarrelItem barrel = EngineLoop.LoadScene(file).GetComponent<BarrelItem>();
-        BarrelItem foeBarrel = EngineLoop.LoadScene(file).GetComponent<BarrelItem>();
+        BarrelItem barrel = PlaceBarrel();
+        BarrelItem foeBarrel = PlaceBarrel();
         foeBarrel.attackDamage = 9999;
         Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200)); // the opening clip ends
         float max = Data.bearMaxHP_LTS;
