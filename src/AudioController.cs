@@ -576,9 +576,12 @@ public class AudioController : MonoBehaviour
     /// <param name="volume"></param>
     public void SetBackGroundSoundVolume(float volume)
     {
-        // Replaces the assigned clip with the menu music without calling Play, so the new clip
+        // Assigns the menu music only when no clip is set, without calling Play, so the new clip
         // only sounds when Play is called.
-        this.m_backGroundAudioSource.clip = this.m_bg_menuClip;
+        if (this.m_backGroundAudioSource.clip == null)
+        {
+            this.m_backGroundAudioSource.clip = this.m_bg_menuClip;
+        }
         this.m_backGroundAudioSource.volume = volume;
     }
 
