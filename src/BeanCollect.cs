@@ -36,14 +36,16 @@ public class BeanCollect{
 		return state;
 	}
 	/// <summary>
-	/// Joins entries with "_", e.g. [1,0,1] gives "1_0_1". An empty list makes Substring throw.
+	/// Joins entries with "_", e.g. [1,0,1] gives "1_0_1". An empty list gives an empty string.
 	/// </summary>
 	private string poricessToJson(){
 		string txt = string.Empty;
 		for(int i = 0;i<process.Count;++i){
 			txt = txt+process[i]+"_";
 		}
-		txt = txt.Substring(0,txt.Length-1);
+		if(txt.Length>0){
+			txt = txt.Substring(0,txt.Length-1);
+		}
 		return txt;
 	}
 	public string ToJson(){
