@@ -39,10 +39,10 @@ public class Boss1Ball : MonoBehaviour
 		transform.DORotate( new Vector3(0,0,-9999), 20, RotateMode.Fast).SetEase(Ease.Linear);
 		
 		float angle = FUNC.getAngle(transform.position.x, transform.position.y, vec.x, vec.y+1);
-		// The step per frame is worked out once from the launch frame's deltaTime, so flight speed
-		// depends on frame rate. The target is aimed 1 unit above the saved position.
-		vec2.x = FUNC.getX_(angle, speed*Time.deltaTime);
-		vec2.y = FUNC.getY_(angle, speed*Time.deltaTime);
+		// The velocity per second is worked out once and scaled by each frame's deltaTime in Update.
+		// The target is aimed 1 unit above the saved position.
+		vec2.x = FUNC.getX_(angle, speed);
+		vec2.y = FUNC.getY_(angle, speed);
 
 		Destroy(gameObject, destroyTime);
 	}
@@ -50,7 +50,7 @@ public class Boss1Ball : MonoBehaviour
 
 	public void Update()
 	{
-		transform.position = new Vector3(transform.position.x+vec2.x, transform.position.y+vec2.y, 0);
+		transform.position = new Vector3(transform.position.x+vec2.x*Time.deltaTime, transform.position.y+vec2.y*Time.deltaTime, 0);
 	}
 	
 	//结束效果.要移除子弹
