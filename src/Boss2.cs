@@ -805,6 +805,7 @@ public class Boss2 : MyEnemy
                 unAttChangedColor();
             }
         }
+        updateBaozouState();
     }
 
     /// <summary>
@@ -868,6 +869,10 @@ public class Boss2 : MyEnemy
     /// </summary>
     public override void UnderAttackBySkill()
     {
+        if (hp <= 0)
+        {
+            return;
+        }
         velocity.y = 3f;
         int att = 0;
         switch (CurEnemyType)
