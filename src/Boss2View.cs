@@ -151,7 +151,7 @@ public class Boss2View : MonoBehaviour
                 break;
             case 7:
                 // State 7 is only entered when the player leaves the trigger, which can also
-                // happen in the middle of the cutscene or the fight.
+                // happen in the middle of the cutscene.
                 waitTime += Time.deltaTime;
                 if (waitTime >= waitTimeMax)
                 {
@@ -194,7 +194,7 @@ public class Boss2View : MonoBehaviour
 	}
 
 	public void OnTriggerExit(Collider other) {
-		if(other.CompareTag("Player")){
+		if(other.CompareTag("Player") && state != 6){
             this.state = 7;
             this.cam.isBossWar = false;
 			this.cam.target = mPlayer.transform;
