@@ -267,7 +267,7 @@ public class Boss3 : MyEnemy
 
 		if(hp>0)
 		{
-			if(buffTime > 0)
+			if(buffTime > 0 && state != StateName.UnderAttackByPetSkill)
 			{
 				buffTime -= Time.deltaTime;
 				velocity.x = 0;
@@ -614,6 +614,7 @@ public class Boss3 : MyEnemy
 	public void setState(StateName statename)
 	{
 		this.state = statename;
+		isAttFire = false;
 		this.setAnimation(statename);
         switch (statename)
         {
@@ -814,7 +815,7 @@ public class Boss3 : MyEnemy
 
 	public override void UnderAttackBySkill()
 	{
-		
+		if(hp<=0)return;
 		this.velocity.y = 3f;
 		
 		int damage = 0;
