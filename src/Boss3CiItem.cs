@@ -33,7 +33,7 @@ public class Boss3CiItem : MonoBehaviour {
             rebornTime += Time.deltaTime;
             if (rebornTime >= rebornTimeMax)
             {
-                state = 0;
+                state = 1;
                 rebornTime = 0;
                 transform.position = initPoint;
                 // Grows from zero scale at the start point instead of appearing at once.
