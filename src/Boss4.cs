@@ -1030,6 +1030,9 @@ public class Boss4 : MyEnemy
     // 奥义
     public override void UnderAttackBySkill()
     {
+        if (hp <= 0)
+            return;
+
         velocity.y = 3;
 
         int tempDamageMax = 0;
@@ -1061,8 +1064,10 @@ public class Boss4 : MyEnemy
     // 碰撞玩家的面板属性减低
     public override void UnderAtcByPetSkill()
     {
-        // Any current action is interrupted, including burrow states, which are then resumed from
-        // Idle once the stun ends.
+        // Any current action is interrupted, except the burrow states, during which the stun is
+        // ignored.
+        if (isGround)
+            return;
         setState(StateName.UnderAttackByPetSkill);
     }
 
