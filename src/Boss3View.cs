@@ -182,8 +182,9 @@ public class Boss3View : MonoBehaviour {
         if (other.CompareTag("Player"))
         {
             // State 7 finishes by going to 8, and state 8 has no case, so the arena does not run
-            // again.
-            state = 7;
+            // again. The fight (state 6) goes on, so the boss's death still reopens the doors.
+            if (state != 6)
+                state = 7;
             cam.isBossWar = false;
             myPlayer.isFightBoss3 = false;
             cam.target = myPlayer.transform;

@@ -194,8 +194,9 @@ public class Boss4View : MonoBehaviour
 	{
 		if(other.CompareTag("Player"))
 		{
-			// Leaving at any point jumps to state 7, abandoning whatever step was running.
-			state = 7;
+			// Leaving at any point other than the fight jumps to state 7, abandoning whatever step was running.
+			if(state != 6)
+				state = 7;
 			cam.isBossWar = false;
 			cam.target = mPlayer.transform;
 		}

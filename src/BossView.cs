@@ -176,8 +176,9 @@ public class BossView : MonoBehaviour
 	{
 		if(other.CompareTag("Player"))
 		{
-			// Leaving at any point jumps to state 7, abandoning the current step.
-			state = 7;
+			// Leaving at any point other than the fight jumps to state 7, abandoning the current step.
+			if(state != 6)
+				state = 7;
 			cam.isBossWar = false;
 			cam.target = mPlayer.transform;
 		}

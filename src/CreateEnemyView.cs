@@ -116,9 +116,10 @@ public class CreateEnemyView : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
-            // Leaving sends the state to 7, which restores the camera after waitTimeMax and then
-            // moves to 8.
-            state = 7;
+            // Leaving outside the fight sends the state to 7, which restores the camera after
+            // waitTimeMax and then moves to 8.
+            if (state != 6)
+                state = 7;
             cam.isBossWar = false;
             cam.target = BearMainController.s_bearMainController.GameingControllerMemory.PlayerControllerMemory.transform;
         }

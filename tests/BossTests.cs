@@ -72,6 +72,9 @@ public class BossTests : GameTest
         view.OnTriggerEnter(bear.GetComponent<Collider>()); // the bear walks into the boss room
         Assert.True(EngineLoop.RunUntil(() => boss.isFightBoss, 2000), "the intro did not end");
         Assert.False(bear.isScriptControl);
+        OrganBase door = view.door[0].GetComponent<OrganBase>();
+        Assert.False(door.isActivation); // shut for the fight
+        view.OnTriggerExit(bear.GetComponent<Collider>()); // the bear jumps out of the room mid-fight
 
         int chengjiu = GameBean.beanChengjiu[4].progress; // achievement type 4 counts bosses
         bear.transform.position = boss.transform.position + Vector3.left * 2; // the bear walks up to the boss
@@ -84,6 +87,8 @@ public class BossTests : GameTest
         Assert.Equal(chengjiu + 1, GameBean.beanChengjiu[4].progress);
 
         Assert.True(EngineLoop.RunUntil(() => view.boss == null, 3000)); // the dead boss is removed (in slow motion)
+        EngineLoop.Step();
+        Assert.True(door.isActivation); // the door opens again
         Assert.Empty(EngineLoop.Exceptions);
     }
 
