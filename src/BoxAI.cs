@@ -369,9 +369,9 @@ public class BoxAI : Sceneitem
                 break;
             case MyThron.BoxState.IdleThrow:
 
-                // The gravity step here ignores frame time: with the default gravity of 65 it
-                // subtracts 1.3 per frame, so the fall speed depends on frame rate.
-                m_velocity.y -= 0.02f * m_gravity;
+                // The gravity step here scales with frame time: with the default gravity of 65 it
+                // subtracts 1.3 per frame at 50 fps.
+                m_velocity.y -= Time.deltaTime * m_gravity;
 
                 if (controller.isGrounded)
                 {
@@ -398,6 +398,7 @@ public class BoxAI : Sceneitem
 
     public override void Die()
     {
+        m_hp = 0;
         AudioController.Instance.PlayGameSound(AudioController.Instance.m_kill_barrelClip);
 
         BrokeEffect();
