@@ -76,6 +76,11 @@ public class BoxAI : Sceneitem
         }
     }
 
+    private void OnDestroy()
+    {
+        MyActor.atcEvent -= UnderAttackByBear;
+    }
+
     /// <summary>
     /// Runs in LateUpdate so the rotation and the z = 0 clamp override any other movement this
     /// frame. This keeps the crate on the 2D plane.

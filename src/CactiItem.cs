@@ -90,6 +90,11 @@ public class CactiItem : Sceneitem
         Run();
     }
 
+    private void OnDestroy()
+    {
+        MyActor.atcEvent -= new MyActor.atcDelegate(UnderAttackByBear);
+    }
+
     /// <summary>
     /// Only hits within range dis count; with isDir the bear must face the item, e.g. item to the
     /// bear's left (num -1) needs bearDir 1.

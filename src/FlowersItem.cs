@@ -11,6 +11,11 @@ public class FlowersItem : Sceneitem
         MyActor.atcEvent += new MyActor.atcDelegate(UnderAttackByBear);
     }
 
+    private void OnDestroy()
+    {
+        MyActor.atcEvent -= new MyActor.atcDelegate(UnderAttackByBear);
+    }
+
     public override void UnderAttackByBear(int atkNum, float dis, Vector2 attPower, bool isDir)
     {
         if (m_hp <= 0 || m_isDie)
