@@ -33,8 +33,8 @@ public class ClimbControl : MonoBehaviour
         if (other.CompareTag("Player") && GameBean.player_selectPlayerID == 1)
         {
             num--;
-            player.isClimb = false;
-            if (player.state == MyBear.ActionState.ClimbIdle || player.state == MyBear.ActionState.ClimbLeft || player.state == MyBear.ActionState.ClimbRight)
+            player.isClimb = num > 0;
+            if (num == 0 && (player.state == MyBear.ActionState.ClimbIdle || player.state == MyBear.ActionState.ClimbLeft || player.state == MyBear.ActionState.ClimbRight))
             {
                 // Leaving the zone mid-climb makes the bear fall.
                 player.setPlayerState(MyBear.ActionState.JumpDown);
