@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Base pet entry; dataPetLv is filled from the level table by init.
@@ -36,16 +37,16 @@ public class DataPetBase   {
 			pet.upgradPriceType = cols[1].Split(',');
 			pet.upgradPriceValue = cols[2].Split(',');
 			pet.skillType = int.Parse(cols[3]);
-			pet.cdTime = float.Parse(cols[4]);
-			pet.buffTime = float.Parse(cols[5]);
+			pet.cdTime = float.Parse(cols[4], CultureInfo.InvariantCulture);
+			pet.buffTime = float.Parse(cols[5], CultureInfo.InvariantCulture);
 			// Columns 6/7 and 8/9 are interleaved type/value pairs, so each array takes one from
 			// each pair.
 			pet.passiveSkillType = new string[2];
 			pet.skillValues = new float[2];
 			pet.passiveSkillType[0] = cols[6];
 			pet.passiveSkillType[1] = cols[8];
-			pet.skillValues[0] = float.Parse(cols[7]);
-			pet.skillValues[1] = float.Parse(cols[9]);
+			pet.skillValues[0] = float.Parse(cols[7], CultureInfo.InvariantCulture);
+			pet.skillValues[1] = float.Parse(cols[9], CultureInfo.InvariantCulture);
 			dataPetLv.Add(pet);
 		}
 	}

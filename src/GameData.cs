@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 public class GameData {
 	public static readonly string path="Data/";
 	public static DataBase DATA_Gamebase=new DataBase();                     //游戏基础数据
@@ -296,10 +297,8 @@ public class GameData {
 			thiss.priceType=int.Parse( cur[2] );
 			thiss.price=int.Parse( cur[3] );
 			thiss.haveMax=int.Parse( cur[4] );
-			// float.Parse follows the current culture, so a decimal point in the table depends on
-			// the device locale.
-			thiss.cdTime=float.Parse( cur[5] );
-			thiss.buffTime=float.Parse( cur[6] );
+			thiss.cdTime=float.Parse( cur[5], CultureInfo.InvariantCulture );
+			thiss.buffTime=float.Parse( cur[6], CultureInfo.InvariantCulture );
 			thiss.infor=cur[7];
 			thiss.buyNum=int.Parse( cur[8] );
 			thiss.addValue=int.Parse( cur[9] );
@@ -459,9 +458,9 @@ public class GameData {
 			string[] thsi=datas[i+1].Trim().Split('\t');
 			Data_BloodVial=new BloodVial();
 			Data_BloodVial.ID=int.Parse( thsi[0] );
-			Data_BloodVial.DropProbility=float.Parse( thsi[1] );
-			Data_BloodVial.AddHP=float.Parse( thsi[2] );
-			Data_BloodVial.DropValue=float.Parse( thsi[3] );
+			Data_BloodVial.DropProbility=float.Parse( thsi[1], CultureInfo.InvariantCulture );
+			Data_BloodVial.AddHP=float.Parse( thsi[2], CultureInfo.InvariantCulture );
+			Data_BloodVial.DropValue=float.Parse( thsi[3], CultureInfo.InvariantCulture );
 		}
 	}
 	
@@ -473,7 +472,7 @@ public class GameData {
 			string[] thsi=datas[i+1].Trim().Split('\t');
 			DataOrgan tiss=new DataOrgan();
 			tiss.key=thsi[0];
-			tiss.att=float.Parse(thsi[1]);
+			tiss.att=float.Parse(thsi[1], CultureInfo.InvariantCulture);
 			Data_Organ.Add(tiss.key,tiss);
 		}
 	}
@@ -487,7 +486,7 @@ public class GameData {
 			DataEnemy tiss=new DataEnemy();
 			tiss.key=thsi[0];
 			tiss.hp=int.Parse(thsi[1]);
-			tiss.att=float.Parse(thsi[2]);
+			tiss.att=float.Parse(thsi[2], CultureInfo.InvariantCulture);
 			Data_Enemy.Add(tiss.key,tiss);
 		}
 	}
@@ -513,8 +512,8 @@ public class GameData {
 			tiss.id=int.Parse(thsi[0]);
 			tiss.name=thsi[1];
 			tiss.description=thsi[2];
-			tiss.buffTime=float.Parse(thsi[3]);
-			tiss.buffValue=float.Parse(thsi[4]);
+			tiss.buffTime=float.Parse(thsi[3], CultureInfo.InvariantCulture);
+			tiss.buffValue=float.Parse(thsi[4], CultureInfo.InvariantCulture);
 			Data_SceneProp.Add(tiss);
 		}
 	}
@@ -683,7 +682,7 @@ public class GameData {
 			da=thsi[6].Split(',');
 			tiss.waitTime=new float[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.waitTime[i0]=float.Parse(da[i0]);
+				tiss.waitTime[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
 			}
 			da=thsi[7].Split(',');
 			tiss.animation=new string[da.Length];
@@ -693,13 +692,13 @@ public class GameData {
 			da=thsi[8].Split(',');
 			tiss.animationTime=new float[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.animationTime[i0]=float.Parse(da[i0]);
+				tiss.animationTime[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
 			}
 			
 			da=thsi[9].Split(',');
 			tiss.moveSpeed=new float[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.moveSpeed[i0]=float.Parse(da[i0]);
+				tiss.moveSpeed[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
 			}
 			
 			
