@@ -26,7 +26,7 @@ public class DataZhang   {
 			str += values[i] + "_";
 		}
 		// Drops the trailing underscore added after the last element.
-		return str.Substring(0, str.Length - 1);
+		return str.Length == 0 ? str : str.Substring(0, str.Length - 1);
 	}
 
 	private string collectItemIDToJson() {
