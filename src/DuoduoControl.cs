@@ -44,14 +44,14 @@ public class DuoduoControl : MonoBehaviour
                 velocity.x = speed * dir;
                 break;
             case State.Idle:
-                velocity = Vector2.zero;
+                velocity.x = 0;
                 break;
             case State.FenNu:
             case State.Tiao:
             case State.ZhuanQuan:
                 // One-shot animations hold the character in place and fall back to Idle once the
                 // clip stops playing.
-                velocity = Vector2.zero;
+                velocity.x = 0;
                 if (!m_animation.isPlaying)
                 {
                     setState(State.Idle);
