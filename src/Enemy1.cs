@@ -70,6 +70,10 @@ public class Enemy1 : MyEnemy
     int bearDir = 1;
     GameObject m_mesh;
     Vector2 tempHP = Vector2.zero;
+    bool ctrlSaved = false;
+    float ctrlHeight;
+    float ctrlRadius;
+    Vector3 ctrlCenter;
     #endregion
     // Use this for initialization
     void Awake()
@@ -82,6 +86,16 @@ public class Enemy1 : MyEnemy
 
         gameObject.layer = TagLayerManager.Layer_Enemy;
         controller = GetComponent<CharacterController>();
+        if (!ctrlSaved)
+        {
+            ctrlHeight = controller.height;
+            ctrlRadius = controller.radius;
+            ctrlCenter = controller.center;
+            ctrlSaved = true;
+        }
+        controller.height = ctrlHeight;
+        controller.radius = ctrlRadius;
+        controller.center = ctrlCenter;
 
         controller.enabled = true;
         UnderAttackEffectGameObject.SetActive(false);
@@ -107,7 +121,10 @@ public class Enemy1 : MyEnemy
         m_material = transform.GetChild(1).renderer.material;
         m_mesh = transform.GetChild(1).gameObject;
 
+        state = StateName.Idle;
         setState(StateName.Idle);
+        atcEvent -= UnderAttack;
+        m_playerController = null;
 
         isDestroy = false;
     }
