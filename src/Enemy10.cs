@@ -44,6 +44,23 @@ public class Enemy10: MyEnemy
     private GameingCacheController gameCache;
     public void OnEnable()
     {
+        // A pooled clone comes back in Die; restore its life and body before it starts again.
+        if (state == StateName.Die)
+        {
+            state = StateName.IdleGround;
+            hp = (int)hpMax;
+            sliderHp.value = hp / hpMax;
+            sliderHp2.value = hp / hpMax;
+            isDieFly = false;
+            controller.enabled = true;
+            controller.height = m_ctrlHeight;
+            controller.radius = m_ctrlRadius;
+            controller.center = m_ctrlCenter;
+            if (m_playerController != null)
+            {
+                MyActor.atcEvent += UnderAttack;
+            }
+        }
         setState(StateName.IdleGround);
     }
 
@@ -57,11 +74,17 @@ public class Enemy10: MyEnemy
     }
 
     private GameObject m_mesh;
+    private float m_ctrlHeight;
+    private float m_ctrlRadius;
+    private Vector3 m_ctrlCenter;
     void Awake()
     {
         tag = "Enemy";
         gameObject.layer = TagLayerManager.Layer_Enemy;
         controller = GetComponent<CharacterController>();
+        m_ctrlHeight = controller.height;
+        m_ctrlRadius = controller.radius;
+        m_ctrlCenter = controller.center;
         initAnimationSpeed();
         // Stats are looked up by a key built from the prefix and the current chapter and stage
         // indices, e.g. "En10_" with indices 2 and 3 gives "En10_2_3".
@@ -268,6 +291,21 @@ public class Enemy10: MyEnemy
                 break;
             case StateName.UnderAttack:
                 if (!playerAnimation.isPlaying)
+                {
+                    setState(StateName.Idle);
+                }
+                break;
+            case StateName.Die:
+                ItemSceneController.Instance.SceneNearitemList.Remove(transform.parent.gameObject);
+                if (sliderHp2.value <= 0)
+                {
+                    isDead = true;
+                }
+                dieMove();
+                break;
+            case StateName.UnderAttackByPetSkill:
+                buffTime -= Time.deltaTime;
+                if (buffTime <= 0)
                 {
                     setState(StateName.Idle);
                 }
