@@ -62,6 +62,11 @@ public class Enemy13 : MyEnemy
 
     private int bearDir = 1;
 
+    private bool controllerSizeSaved = false;
+    private float controllerHeight;
+    private float controllerRadius;
+    private Vector3 controllerCenter;
+
     void Awake()
     {
         InitFunc();
@@ -72,6 +77,19 @@ public class Enemy13 : MyEnemy
         tag = "Enemy";
         gameObject.layer = TagLayerManager.Layer_Enemy;
         controller = GetComponent<CharacterController>();
+        if (!controllerSizeSaved)
+        {
+            controllerHeight = controller.height;
+            controllerRadius = controller.radius;
+            controllerCenter = controller.center;
+            controllerSizeSaved = true;
+        }
+        else
+        {
+            controller.height = controllerHeight;
+            controller.radius = controllerRadius;
+            controller.center = controllerCenter;
+        }
         controller.enabled = true;
         resetIdleTime();
         resetRunTime();
