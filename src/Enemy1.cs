@@ -800,12 +800,15 @@ public class Enemy1 : MyEnemy
     public void OnDestroy()
     {
         // Only non-clone enemies reset here, because pooled clones keep their references for
-        // reuse.
+        // reuse; a clone still leaves the attack event.
         if (!isClone)
         {
             Reset();
         }
-       
+        else
+        {
+            atcEvent -= UnderAttack;
+        }
     }
 
     public void Reset()

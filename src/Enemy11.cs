@@ -715,7 +715,7 @@ sliderHp.rectTransform().anchoredPosition.y, 0);
         }
         else
         {
-            
+            atcEvent -= UnderAttack;
         }
 
     }

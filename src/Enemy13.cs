@@ -759,6 +759,7 @@ public class Enemy13 : MyEnemy
         }
         else
         {
+            atcEvent -= UnderAttack;
         }
     }
 

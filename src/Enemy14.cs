@@ -821,6 +821,7 @@ public class Enemy14 : MyEnemy
         }
         else
         {
+            MyActor.atcEvent -= UnderAttack;
         }
     }
     #endregion
