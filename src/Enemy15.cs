@@ -44,11 +44,18 @@ public class Enemy15 : MyEnemy
 
 	private Vector2 tempHP = Vector2.zero;
 
+	private float controllerHeight;
+	private float controllerRadius;
+	private Vector3 controllerCenter;
+
 	private void Awake()
 	{
 		base.tag = "Enemy";
 		base.gameObject.layer = TagLayerManager.Layer_Enemy;
 		this.controller = base.GetComponent<CharacterController>();
+		this.controllerHeight = this.controller.height;
+		this.controllerRadius = this.controller.radius;
+		this.controllerCenter = this.controller.center;
 		this.resetIdleTime();
 		this.resetRunTime();
 		this.initAnimationSpeed();
@@ -684,6 +691,22 @@ public class Enemy15 : MyEnemy
 		// object.
 		if (this.isClone)
 		{
+			this.hp = (int)this.hpMax;
+			this.sliderHp.value = 1f;
+			this.sliderHp2.value = 1f;
+			this.isDieFly = false;
+			this.isAtt = false;
+			this.isMoveToPlayer = false;
+			this.readyAttTime = 0f;
+			this.m_mesh.SetActive(true);
+			this.controller.height = this.controllerHeight;
+			this.controller.radius = this.controllerRadius;
+			this.controller.center = this.controllerCenter;
+			this.controller.enabled = true;
+			this.state = Enemy15.StateName.Idle;
+			this.setState(Enemy15.StateName.Idle);
+			// Cleared so the next Update fetches the player again and resubscribes to hits.
+			this.m_playerController = null;
 			GameingController.Instance.EnemyCloneList.Remove(base.transform.parent.gameObject);
 			BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(base.transform.parent.gameObject);
 			Debug.Log(GameingController.Instance.GoldPooList.Count);
