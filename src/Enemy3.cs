@@ -172,7 +172,7 @@ public class Enemy3 : MyEnemy
                 {
                     aiState = 2;
                 }
-                else if (!MyTools.collisions(centerPosition.position, nearBox, m_playerController.transform.position))
+                else if (!MyTools.collisions(centerPosition.position, nearBox, m_playerController.transform.position) && aiState == 2)
                 {
                     if (aiState == 2)
                     { aiState = 1; waitTime = 0; }
