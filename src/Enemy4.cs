@@ -388,6 +388,7 @@ public class Enemy4 : MyEnemy
             case StateName.UnderAttack:
                 velocity.x = enmeyUnAttSpeed;
                 velocity.x *= -dir;
+                buffTime -= Time.deltaTime;
 
 
                 // Knockback continues until the hurt clip finishes; while a pet buff is active the
@@ -399,7 +400,7 @@ public class Enemy4 : MyEnemy
                 }
                 break;
             case StateName.UnderAttackByPetSkill:
-                // buffTime is only counted down in this state; when it runs out, any effect turned
+                // buffTime is counted down in this state and during knockback; when it runs out, any effect turned
                 // on for the selected pet is switched off.
                 buffTime -= Time.deltaTime;
                 if (buffTime <= 0)
