@@ -63,12 +63,19 @@ public class Enemy5 : MyEnemy
 
     Vector2 tempHP = Vector2.zero;
 
+    float controllerHeight;
+    float controllerRadius;
+    Vector3 controllerCenter;
+
     void Awake()
     {
         tag = "Enemy";
         gameObject.layer = TagLayerManager.Layer_Enemy;
 
         controller = GetComponent<CharacterController>();
+        controllerHeight = controller.height;
+        controllerRadius = controller.radius;
+        controllerCenter = controller.center;
 
         resetIdleTime();
         resetRunTime();
@@ -731,6 +738,18 @@ public class Enemy5 : MyEnemy
         // are cleared first so a reused clone starts clean.
         if (isClone)
         {
+            // A reused clone starts alive again and subscribes anew on its first frame.
+            state = StateName.Idle;
+            setState(StateName.Idle);
+            hp = (int)hpMax;
+            sliderHp.value = hp / hpMax;
+            sliderHp2.value = hp / hpMax;
+            isDieFly = false;
+            controller.enabled = true;
+            controller.height = controllerHeight;
+            controller.radius = controllerRadius;
+            controller.center = controllerCenter;
+            m_playerController = null;
             GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);
             BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(transform.parent.gameObject);
             Debug.Log(GameingController.Instance.GoldPooList.Count);
