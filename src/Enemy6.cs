@@ -12,8 +12,8 @@ public class Enemy6 : MyEnemy
 
 	public string enemyname = "En6_";
 	/// <summary>
-	/// setState returns early once state is Die, so Die is terminal: later hits, skill effects and
-	/// attack timers cannot pull the enemy back into another state.
+	/// setState returns early once state is Die, so Die is terminal until a pooled clone is reset in
+	/// delete: later hits, skill effects and attack timers cannot pull the enemy back into another state.
 	/// </summary>
 	StateName state = StateName.Idle;
 	public float attRadius = 1.6f;
@@ -50,12 +50,18 @@ public class Enemy6 : MyEnemy
 	private bool isFlash;
 	private int flashCount;
 	private bool isMoveToPlayer;
+	private float ctrlHeight;
+	private float ctrlRadius;
+	private Vector3 ctrlCenter;
 
 	private void Awake()
 	{
 		this.tag = "Enemy";
 		this.gameObject.layer = TagLayerManager.Layer_Enemy;
 		this.controller = this.GetComponent<CharacterController>();
+		this.ctrlHeight = this.controller.height;
+		this.ctrlRadius = this.controller.radius;
+		this.ctrlCenter = this.controller.center;
 		this.resetIdleTime();
 		this.resetRunTime();
 		this.initAnimationSpeed();
@@ -740,6 +746,19 @@ public class Enemy6 : MyEnemy
 		if (isClone)
 		{
 			GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);
+			m_mesh.SetActive(true);
+			isDieFly = false;
+			isMoveToPlayer = false;
+			this.controller.height = this.ctrlHeight;
+			this.controller.radius = this.ctrlRadius;
+			this.controller.center = this.ctrlCenter;
+			this.controller.enabled = true;
+			this.hp = GameData.getEnemyData(this.enemyname + GameBean.zhangIndex + "_" + GameBean.guanIndex).hp;
+			this.sliderHp.value = this.hp / this.hpMax;
+			this.sliderHp2.value = this.hp / this.hpMax;
+			this.state = StateName.Idle;
+			this.setState(this.state);
+			m_playerController = null;
 			BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(transform.parent.gameObject);
 			Debug.Log(GameingController.Instance.GoldPooList.Count);
 		}
