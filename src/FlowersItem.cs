@@ -51,8 +51,9 @@ public class FlowersItem : Sceneitem
                     return;
                 }
             }
-            // Loot and effect run before hp drops, and nothing checks hp afterward; the m_hp guard
-            // above only stops later hits once hp reaches zero.
+            // Loot and effect run before hp drops, and nothing checks hp afterward; m_isDie is set
+            // first so the guard above stops later hits.
+            m_isDie = true;
             Shake();
             playEffect();
             m_hp -= atkNum;
