@@ -322,7 +322,7 @@ public class GameBean
 
 	/// <summary>
 	/// Pieces 13-15 and 21 are JSON arrays written without quotes; every other value is a quoted
-	/// string. powerDate is written as ticks. nickName goes in as it is, with no escaping.
+	/// string. powerDate is written as ticks. nickName has its quotes and backslashes escaped.
 	/// </summary>
 	public string ToJson()
 	{
@@ -342,7 +342,7 @@ public class GameBean
 		                       player_isBuyBear3,player_buyGoldCount,player_buyPowerCount,
 		                       renwuToJson(),alreadyRewardEmailListToJson(),player_isFirstLogin
 		                       ,curGuideId,powerDate.Ticks,talkingDataYinDaoStep,zhangIndex,guanIndex,alreadyEmailistToJson(),payMoni_res,payMoni_player,payMoni_item,
-		                       awardBoxlistToJson(),payXinshoulibao,nickName,payYuekalibao,getYueka_Time,baoyueLingqu);
+		                       awardBoxlistToJson(),payXinshoulibao,nickName.Replace("\\", "\\\\").Replace("\"", "\\\""),payYuekalibao,getYueka_Time,baoyueLingqu);
 		return "{" + result + "}";
 	}
 	#endregion
@@ -362,7 +362,7 @@ public class GameBean
 		DateTime newDate = System.Convert.ToDateTime (date1);
 		DateTime oldDate = System.Convert.ToDateTime(date2);   
 
-		System.TimeSpan cha = oldDate.Subtract(newDate);
+		System.TimeSpan cha = oldDate.Date.Subtract(newDate.Date);
 		int days = cha.Days;
 	
 		return days;

@@ -219,6 +219,13 @@ public class LobbyTests2 : GameTest
         Assert.Equal("Tom", GameBean.nickName);
         Assert.Contains("\"nickName\":\"Tom\"", PlayerPrefs.GetString("localbean"));
         Assert.True(Prompted("昵称修改成功！"));
+
+        typed.text = "Tom \"Bear\"";
+        Press(LobbyRoot, "UIActivity/paihang/changeName");
+        StopGame();
+        StartGame();
+        RunToLobby();
+        Assert.Equal("Tom \"Bear\"", GameBean.nickName); // the save with the quoted name still loads
         Assert.Empty(EngineLoop.Exceptions);
     }
 

@@ -76,6 +76,13 @@ public class StartTests : GameTest
         Press(LobbyRoot, "Login/panel/claim"); // day 2: 200 gold, twice
         Assert.Equal(600, GameBean.player_gold);
         Assert.Contains("\"player_gold\":\"600\"", Save);
+
+        GameBean.player_lastLoginTime = DateTime.Now.Date.AddSeconds(-1).ToString(); // claimed late last night, under 24 hours ago
+        StopGame();
+        StartGame();
+        RunToLobby();
+        Assert.Equal(2, GameBean.player_loginCount);
+        Assert.True(At(LobbyRoot, "Login/panel/day2/todayMark").activeSelf);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
