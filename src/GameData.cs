@@ -169,7 +169,7 @@ public class GameData {
 		for(int i=0;i<curs.Length;i++){
 			// Consecutive spaces produce empty entries; these are skipped so that "" never enters
 			// the list, since "" would match every text in isMinGan.
-			if(!string.IsNullOrEmpty( curs[i] ) ){
+			if(!string.IsNullOrEmpty( curs[i].Trim() ) ){
 				dataMinGanCi.Add( curs[i].Trim() );
 			}
 		}
