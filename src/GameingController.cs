@@ -187,10 +187,10 @@ public class GameingController : MonoBehaviour
                 m_playerObj.transform.position = ItemSceneController.Instance.birthOfPlace.transform.position;
                 
                 //斜四的
-                if (ItemSceneController.Instance.birthOfPlace_lts != null)
+                if (UIActivity.isPlayLeiTaiSai && ItemSceneController.Instance.birthOfPlace_lts != null)
                 {
-                    // The rival is placed only when the scene has a second birth point; without
-                    // one it keeps its spawn position.
+                    // The arena's rival is placed only when the scene has a second birth point;
+                    // without one it keeps its spawn position.
                     m_playerObj_lts.transform.position = ItemSceneController.Instance.birthOfPlace_lts.transform.position;
                 }
                 
@@ -336,11 +336,10 @@ public class GameingController : MonoBehaviour
     private GameObject creatNewBear(int bearID)
     {
         string bearName = "Bear" + (int)(bearID + 1);
-        // Writes to m_playerObj_lts on every call, so after the human bear is created this field
-        // holds that bear until the rival overwrites it.
-        m_playerObj_lts = Instantiate(Resources.Load("Prefabs/Gameing/" + bearName, typeof(GameObject))) as GameObject;
+        // The new bear is kept in a local; the caller stores it in the matching field.
+        GameObject bearObj = Instantiate(Resources.Load("Prefabs/Gameing/" + bearName, typeof(GameObject))) as GameObject;
         //角色控制器 初始化
-        m_controllerTemp = m_playerObj_lts.GetComponent<CharacterController>();
+        m_controllerTemp = bearObj.GetComponent<CharacterController>();
         // Every bear gets the same CharacterController shape from the main controller, whatever
         // the prefab holds.
         m_controllerTemp.slopeLimit = BearMainController.s_bearMainController.SlopeLimit;
@@ -348,10 +347,10 @@ public class GameingController : MonoBehaviour
         m_controllerTemp.center = BearMainController.s_bearMainController.Center;
         m_controllerTemp.height = BearMainController.s_bearMainController.Height;
         m_controllerTemp.radius = BearMainController.s_bearMainController.Radius;
-        m_playerObj_lts.transform.parent = (BearMainController.s_bearMainController.InitObjParent.transform);
-        m_playerObj_lts.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+        bearObj.transform.parent = (BearMainController.s_bearMainController.InitObjParent.transform);
+        bearObj.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 
-        return m_playerObj_lts;
+        return bearObj;
     }
     public void GameEnd()
     {
