@@ -155,7 +155,7 @@ public class GuideHightLightObjectController : MonoBehaviour
 				MyTools.SetObjectLayer(heightLight1[a], orginLayer[a]);
 				// Reparenting back only happens when the last shown step was a 3D step, using that
 				// step's saved parent.
-				if (data != null && data.heightLightIs3D[curSetNum] == "1")
+				if (data != null && data.heightLightIs3D[curSetNum] == "1" && heightLight1[a].transform.parent == ShowParent)
 				{
 						heightLight1[a].transform.parent = originParent1[a];						
 				}
