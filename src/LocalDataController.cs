@@ -110,15 +110,16 @@ public class LocalDataController : MonoBehaviour
 
             fileVos = (IList)upGroudInfo["fileVOs"];
 
-
-            PlayerPrefs.SetString("upGroudVersion", upGroudInfo["newVer"].ToString());
-            PlayerPrefs.Save();
-
             downLoadMaxCount = fileVos.Count;          
 
             if (downLoadMaxCount > 0)
             {
                 StartCoroutine(DownLoadFile(fileVos));
+            }
+            else
+            {
+                PlayerPrefs.SetString("upGroudVersion", upGroudInfo["newVer"].ToString());
+                PlayerPrefs.Save();
             }
         }
     }
@@ -150,6 +151,11 @@ public class LocalDataController : MonoBehaviour
 			if (list.Count > 0)
 			{
 				StartCoroutine(DownLoadFile(list));
+			}
+			else
+			{
+				PlayerPrefs.SetString("upGroudVersion", upGroudInfo["newVer"].ToString());
+				PlayerPrefs.Save();
 			}
 		}
 	}
