@@ -111,6 +111,7 @@ public class LuckyDrawUiController : MonoBehaviour
         isCanClick = true;
         itemIsOpen.Clear();
         randomLuckDrawId.Clear();
+        randomLuckDrawId2.Clear();
 
         //必须随机出6组未领取的奖励，如果随机到的物品都是已领取的，会重新随机这一项
         int typeRandom;
@@ -153,8 +154,7 @@ public class LuckyDrawUiController : MonoBehaviour
                 }
             }
             randomLuckDrawId.Add(iii);
-            // randomLuckDrawId2 is never cleared in Open, so items from earlier openings can stay
-            // in it and be drawn for display.
+            // randomLuckDrawId2 is cleared at the start of Open, so it holds only this opening's items.
             randomLuckDrawId2.Add(iii);
         }
 
