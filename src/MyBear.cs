@@ -1065,7 +1065,10 @@ public class MyBear : MyActor
             tengmanIsCanMove = false;
             // The vine collider turned off by tengmanJump is turned back on when the bear leaves,
             // so the vine can be grabbed again.
-            tengmanBoxCollider.enabled = true;
+            if (tengmanBoxCollider != null)
+            {
+                tengmanBoxCollider.enabled = true;
+            }
             isTengman = false;
         }
         else if (other.CompareTag("Scene_DiaoHuan"))
@@ -1181,7 +1184,7 @@ public class MyBear : MyActor
                 if (!isRun35)
                 {
                     // The doubling runs only on first pickup, because a repeat pickup only
-                    // refreshes bufftime35; the timer end restores the level base damage instead
+                    // refreshes bufftime35; the timer end recomputes the undoubled damage instead
                     // of halving.
                     atcDamage *= 2;
                     bufftime35 = propData.buffTime;
@@ -1197,13 +1200,13 @@ public class MyBear : MyActor
             case 36:
                 if (!isRun36)
                 {
-                    // Max and current HP are saved before the bonus so Run36 can restore both
-                    // exactly when it ends. Damage taken while the bonus lasts is undone by that
-                    // restore.
+                    // Max and current HP are saved before the bonus so Run36 can restore the max
+                    // when it ends; current HP is then capped at that max.
                     bearMaxHpTemp = (int)GameingCacheController.Instance.gameDataMemory.bearMaxHP;
                     bearcurHpTemp = (int)GameingCacheController.Instance.gameDataMemory.bearCurHP;
                     // Example: with max 100, current 80 and buffValue 50, the values become 150
-                    // and 130, then return to 100 and 80 when the timer runs out.
+                    // and 130, then max returns to 100 and current is capped at 100 when the
+                    // timer runs out.
                     GameingCacheController.Instance.gameDataMemory.bearMaxHP += propData.buffValue;
                     GameingCacheController.Instance.gameDataMemory.bearCurHP += propData.buffValue;
                     GameingUIController.Instance.hpUiContr.SetHpUI((int)GameingCacheController.Instance.gameDataMemory.bearCurHP);
@@ -1289,9 +1292,9 @@ public class MyBear : MyActor
                     }
                 }
                 goldPoolList.Clear();
-                // goldPoolList then points at the controller's own pool list, so the Clear on the
-                // next tick empties the controller's pool.
-                goldPoolList = GameingController.Instance.GoldPooList;
+                // goldPoolList then holds a copy of the controller's pool list, so the Clear on the
+                // next tick leaves the controller's pool intact.
+                goldPoolList = new List<GameObject>(GameingController.Instance.GoldPooList);
                 for (int i = 0; i < GameingController.Instance.GoldPooList.Count; i++)
                 {
                     pet3CollectGold = GameingController.Instance.GoldPooList[i].GetComponent<pet3CollectGold>();
@@ -1324,9 +1327,9 @@ public class MyBear : MyActor
             {
                 GameingController.Instance.PlayerControllerMemory.isSupperProp2 = false;
                 Debug.Log("无敌持续时间结束");
-                // Run34 also resets atcDamage to the level base, which ends any doubling from prop
-                // 35 that is still running and drops the pet 3 bonus set in InitBear.
-                atcDamage = GameData.DATA_PlayerBase[GameBean.player_selectPlayerID].dataPlayerLv[GameBean.player_Lv[GameBean.player_selectPlayerID]].att;
+                // Run34 also recomputes atcDamage, keeping any doubling from prop 35 that is
+                // still running and the pet 3 bonus set in InitBear.
+                atcDamage = GetAtcDamage(isRun35);
                 SetPropEvent(34);
                 isRun34 = false;
             }
@@ -1340,7 +1343,7 @@ public class MyBear : MyActor
             bufftime35 -= Time.deltaTime;
             if (bufftime35 <= 0)
             {
-                atcDamage = GameData.DATA_PlayerBase[GameBean.player_selectPlayerID].dataPlayerLv[GameBean.player_Lv[GameBean.player_selectPlayerID]].att;
+                atcDamage = GetAtcDamage(false);
                 SetPropEvent(35);
                 isRun35 = false;
             }
@@ -1354,13 +1357,13 @@ public class MyBear : MyActor
             bufftime36 -= Time.deltaTime;
             if (bufftime36 <= 0)
             {
-                // Same reset as Run34; ending the HP bonus also clears any damage doubling and pet
-                // 3 bonus still in force.
-                atcDamage = GameData.DATA_PlayerBase[GameBean.player_selectPlayerID].dataPlayerLv[GameBean.player_Lv[GameBean.player_selectPlayerID]].att;
+                // Same recompute as Run34; damage doubling and the pet 3 bonus still in force are
+                // kept.
+                atcDamage = GetAtcDamage(isRun35);
                 isRun36 = false;
-                // The saved pre-bonus values are written back; this can raise current HP above
-                // what it fell to during the bonus.
+                // The saved pre-bonus max is written back and current HP is capped at it.
                 GameingCacheController.Instance.gameDataMemory.bearMaxHP = bearMaxHpTemp;
+                bearcurHpTemp = (int)Mathf.Min(GameingCacheController.Instance.gameDataMemory.bearCurHP, bearMaxHpTemp);
                 GameingCacheController.Instance.gameDataMemory.bearCurHP = bearcurHpTemp;
                 GameingUIController.Instance.hpUiContr.SetHpUI(bearcurHpTemp);
                 SetPropEvent(36);
@@ -1371,6 +1374,15 @@ public class MyBear : MyActor
     private void Run37()
     {
 
+    }
+
+    private int GetAtcDamage(bool withDouble)
+    {
+        int damage = GameData.DATA_PlayerBase[GameBean.player_selectPlayerID].dataPlayerLv[GameBean.player_Lv[GameBean.player_selectPlayerID]].att;
+        if (GameBean.player_selectPetID == 3) {
+            damage = (int)MyTools.PetPassiveSkillsValus(damage);
+        }
+        return withDouble ? damage * 2 : damage;
     }
 
     public void SetPropEvent(int id)

@@ -186,6 +186,12 @@ public class LevelTests : GameTest
         Assert.Equal(10, bear.getDamage());
         Assert.Equal(100f, Data.bearMaxHP);
         Assert.Equal(100f, Data.bearCurHP);
+
+        bear.SetSceneProp(34); // invincible for 10 s
+        EngineLoop.Run(250);
+        bear.SetSceneProp(35);
+        EngineLoop.Run(270); // the invincibility ends, the double attack lasts
+        Assert.Equal(20, bear.getDamage());
         Assert.Empty(EngineLoop.Exceptions);
     }
 

@@ -24,6 +24,7 @@ namespace UnityEngine
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 
         public static int Max(int a, int b) => a > b ? a : b;
+        public static float Min(float a, float b) => a < b ? a : b;
 
         public static int Clamp(int value, int min, int max) => value < min ? min : (value > max ? max : value);
         public static float Clamp(float value, float min, float max) => value < min ? min : (value > max ? max : value);
