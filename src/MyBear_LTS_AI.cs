@@ -48,6 +48,15 @@ public class MyBear_LTS_AI {
 
 	private RaycastHit[] hit;
 
+	private Coroutine aiCoroutine;
+
+	private void stopOwnCoroutine(){
+		if(aiCoroutine != null){
+			LTS_AllControl.instance.StopCoroutine (aiCoroutine);
+			aiCoroutine = null;
+		}
+	}
+
 	public MyBear_LTS_AI(MyBear bear){
 		this.bear = bear;
 		ai_Type = AI_TYPE.type_startWait;
@@ -58,9 +67,8 @@ public class MyBear_LTS_AI {
 	/// 有人物攻击当前熊。。
 	/// </summary>
 	public void UnderAttack(){
-		// This stops every coroutine on the shared LTS_AllControl instance, not just this bear's,
-		// so any other coroutine started there is cut off too.
-		LTS_AllControl.instance.StopAllCoroutines ();
+		// This stops only the coroutine this AI started on the shared LTS_AllControl instance.
+		stopOwnCoroutine ();
 		resetBearState ();
 	}
 
@@ -189,7 +197,7 @@ public class MyBear_LTS_AI {
 		case AI_TYPE.type_jump2:
 			// type_jump2 does its work in the coroutine; its Update case is empty and the
 			// coroutine returns to idle itself.
-			LTS_AllControl.instance.StartCoroutine(setDo_jump2());
+			aiCoroutine = LTS_AllControl.instance.StartCoroutine(setDo_jump2());
 			break;
 		case AI_TYPE.type_attack:
 			bear.Attack();
@@ -227,12 +235,12 @@ public class MyBear_LTS_AI {
 			return;
 
 		}
-		LTS_AllControl.instance.StopAllCoroutines ();
+		stopOwnCoroutine ();
 		resetBearState ();
 		// type_idel_avoidDiCi has no Update case, so the AI does nothing until setDo_moveTo
 		// returns it to idle.
 		setAI_STATE (AI_TYPE.type_idel_avoidDiCi);
-		LTS_AllControl.instance.StartCoroutine (setDo_moveTo (x));
+		aiCoroutine = LTS_AllControl.instance.StartCoroutine (setDo_moveTo (x));
 	}
 
 	/// <summary>
@@ -586,9 +594,7 @@ public class MyBear_LTS_AI {
 					step = 2;
 				}
 			}
-			// This always sets step 2, so the checks above have no effect and the bear stops at
-			// once, facing right, wherever it is.
-			step = 2;
+			// Once the jump point is reached, the bear stops and faces right.
 			if(step ==2){
 				bear.moveX = 0;
 				bear.setDir(1);
@@ -597,7 +603,7 @@ public class MyBear_LTS_AI {
 		case 2:
 			//落地后开始 跳起
 			if(bear.m_controller.isGrounded){
-				LTS_AllControl.instance.StartCoroutine(setDo_jump2Layer());
+				aiCoroutine = LTS_AllControl.instance.StartCoroutine(setDo_jump2Layer());
 				// Step 3 has no case, so the method stays idle until the coroutine changes the
 				// state.
 				step = 3;

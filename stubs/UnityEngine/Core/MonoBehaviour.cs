@@ -18,6 +18,11 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (ReferenceEquals(routine.m_owner, this)) routine.m_done = true;
+        }
+
         public void StopAllCoroutines()
         {
             EngineLoop.StopCoroutines(this, null);
