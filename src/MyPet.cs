@@ -269,6 +269,7 @@ public class MyPet : MonoBehaviour {
 			// Touching ground ends flight, so a grounded pet never stays in Fly.
 			if(m_character.isGrounded){
 				velocity.y=0;
+				gravity=gravityMax;
 				setStateBase(StateName.Idle);
 			}
 			break;
