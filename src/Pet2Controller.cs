@@ -132,6 +132,7 @@ public class Pet2Controller : MyPet {
 			return ;
 		}
 		if( ItemSceneController.Instance.OrganList.Count<=0){
+			GameingController.Instance.CameraControllerMemory.effectCam3d.gameObject.SetActive (false);
 			return;
 		}
 		for(int i=0;i<ItemSceneController.Instance.OrganList.Count;i++)
