@@ -86,6 +86,8 @@ public class Pet3Controller : MyPet {
 
 		// No collectibles left means no arrows and no timer.
 		if (ItemSceneController.Instance.m_shouJiParent.childCount == 0) {
+			GameingController.Instance.CameraControllerMemory.effectCam3d.gameObject.SetActive (false);
+			GameingController.Instance.CameraControllerMemory.m_bearEffectPlay.petSkill [2].SetActive (false);
 			return;
 		}
 		Pet3SkillUiController.Instance.ShowSkillArray ();
