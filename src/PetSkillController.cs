@@ -170,8 +170,8 @@ public class PetSkillController : MonoBehaviour
 
                 break;
             case skillState.End:
-                // Each pet restores a different set of objects; pets 3 and 4 do not set the state
-                // back to None here, and pet 3 leaves that to runType when the camera path ends.
+                // Each pet restores a different set of objects; pet 3 does not set the state
+                // back to None here, and leaves that to runType when the camera path ends.
                 switch (GameBean.player_selectPetID)
                 {
                     case 0:
@@ -188,11 +188,12 @@ public class PetSkillController : MonoBehaviour
                         SetPetSkillState(skillState.None);
                         if (GameBean.player_selectPetID == 0)
                         {
-                            // The on-screen query runs again, so enemies that moved off screen
-                            // during the skill keep the skill effect layer.
-                            enemyList = ItemSceneController.Instance.getEnemysInScreen();
+                            // The list kept from Ready is reused, so enemies that moved off screen
+                            // during the skill are restored as well.
+                            if (enemyList == null) enemyList = ItemSceneController.Instance.getEnemysInScreen();
                             for (int i = 0; i < enemyList.Count; i++)
                             {
+                                if (enemyList[i] == null) continue;
                                 foreach (Transform t in enemyList[i].GetComponentsInChildren<Transform>())
                                 {
                                     t.gameObject.layer = TagLayerManager.Layer_Enemy;
@@ -240,6 +241,10 @@ public class PetSkillController : MonoBehaviour
                         m_gameingProcess.m_gameingUIControllerMemory.OpenScreen(1f, 0f, 0);
                         m_effectCam.gameObject.SetActive(false);
                         timer = 0f;
+                        m_gameingProcess.m_gameingControllerMemory.PlayerControllerMemory.skillEnd();
+                        m_gameingProcess.m_gameingControllerMemory.PlayerControllerMemory.gameObject.SetActive(true);
+                        m_gameingProcess.m_gameingControllerMemory.PenguinControllerMemory.gameObject.SetActive(true);
+                        SetPetSkillState(skillState.None);
                         m_gameingProcess.m_gameingControllerMemory.CameraControllerMemory.m_bearEffectPlay.petSkill[petid].gameObject.SetActive(false);
                         break;
                 }
