@@ -1286,11 +1286,14 @@ public class Player3Controller : MyBear
 					this.m_jumpButtonDown = false;
 					this.setPlayerState(MyBear.ActionState.Jump1_0);
 					// The box is only touched after the state change. setPlayerState does not
-					// clear m_boxAI for Jump1_0, so it is still valid at this point.
-					this.m_boxAI.m_velocity = Vector2.zero;
-					this.m_boxAI.SetBoxState(MyThron.BoxState.None);
-					this.m_boxAI.transform.parent = ItemSceneController.Instance.transform;
-					this.m_boxAI = null;
+					// clear m_boxAI for Jump1_0, but a released move button may already have.
+					if (this.m_boxAI != null)
+					{
+						this.m_boxAI.m_velocity = Vector2.zero;
+						this.m_boxAI.SetBoxState(MyThron.BoxState.None);
+						this.m_boxAI.transform.parent = ItemSceneController.Instance.transform;
+						this.m_boxAI = null;
+					}
 				}
 				else
 				{
