@@ -1557,10 +1557,9 @@ public class Player5Controller:MyBear {
 		// Auto-aim: among enemies on screen, on the facing side and within shootY vertically, the
 		// nearest is chosen. Without one, the bullet simply faces left or right.
 		if (isGetTarget () && ItemSceneController.Instance.getEnemysInScreen ().Count > 0) {
-						target = ItemSceneController.Instance.getEnemysInScreen () [0].transform;
 						for (int i = 0; i < ItemSceneController.Instance.getEnemysInScreen().Count; i ++) {
 								float distance = Vector3.Distance (this.transform.position, ItemSceneController.Instance.getEnemysInScreen () [i].transform.position);
-								float distance1 = Vector3.Distance (this.transform.position, target.position);
+								float distance1 = target == null ? float.MaxValue : Vector3.Distance (this.transform.position, target.position);
 								float distanceYZhou = Mathf.Abs (this.transform.position.y - ItemSceneController.Instance.getEnemysInScreen () [i].transform.position.y);
 								if (distanceYZhou > shootY) {
 										continue;
