@@ -150,9 +150,6 @@ public class PlayerInfoController
                     tempMessage += "伤害加成系数 " + m_playerInfoStructController.m_playerInfoController.bearList[bearIndex].bearSkillStrctList[bearSkillIndex].bearSkillLevelStructList[SkillLevelIndex].coefficient + "\n";
                     tempMessage += "升级花销 " + m_playerInfoStructController.m_playerInfoController.bearList[bearIndex].bearSkillStrctList[bearSkillIndex].bearSkillLevelStructList[SkillLevelIndex].upgradeCost + "\n";
 
-                    skillLevel = new PlayerInfoStructController.BearSkillLevelStruct();
-                    skillLevel.levelNum = 999;
-                    m_playerInfoStructController.m_playerInfoController.bearList[bearIndex].bearSkillStrctList[bearSkillIndex].bearSkillLevelStructList[SkillLevelIndex] = skillLevel;
                 }
 
             }
