@@ -34,7 +34,7 @@ public class PromptItem : MonoBehaviour
 	            alph -= 0.02f;
 	        }
 	        m_description.color = new Color(m_description.color.r, m_description.color.g, m_description.color.b, alph);
-	        m_descriptionBack.color = new Color(m_description.color.r, m_description.color.g, m_description.color.b, alph);
+	        m_descriptionBack.color = new Color(m_descriptionBack.color.r, m_descriptionBack.color.g, m_descriptionBack.color.b, alph);
 
 	    }
 	}
