@@ -371,14 +371,14 @@ public class TalkControl : MonoBehaviour
                 switch (data.talkScripts[index])
                 {
                     case "right":
-                        myBoss3.setDir(1);
-                        myBoss3.setState(Boss3.StateName.Run);
+                        myBoss4.setDir(1);
+                        myBoss4.setState(Boss4.StateName.Run);
 
                         break;
 
                     case "left":
-                        myBoss3.setDir(-1);
-                        myBoss3.setState(Boss3.StateName.Run);
+                        myBoss4.setDir(-1);
+                        myBoss4.setState(Boss4.StateName.Run);
 
                         break;
 
@@ -389,7 +389,7 @@ public class TalkControl : MonoBehaviour
                         break;
 
                     case "stop":
-                        myBoss3.setState(Boss3.StateName.Idle);
+                        myBoss4.setState(Boss4.StateName.Idle);
                         break;
 
                 }
