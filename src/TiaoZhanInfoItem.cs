@@ -38,7 +38,7 @@ public class TiaoZhanInfoItem : MonoBehaviour {
 	public void SetValue(float max,float cur,string _targetInfo,int _rewardType,int _rewardNum){
 		m_targetInfo.text = _targetInfo;
 		m_finishImage.gameObject.SetActive(false);	
-		m_slider.value = 0f / max;
+		m_slider.value = cur / max;
 
 		// The reward type indexes TypeSprites directly, so it must be a valid index into that
 		// array.
