@@ -29,6 +29,7 @@ public class TiaozhanTipPanel : MonoBehaviour
     /// </summary>
     public void IniFunc()
     {
+        isOpenCollectTipPanel = false;
         for (int i = 0; i < 3; i++)
         {
             CollectTypeImages[i].gameObject.SetActive(false);
@@ -41,7 +42,7 @@ public class TiaozhanTipPanel : MonoBehaviour
             CollectTypeImages[i].gameObject.SetActive(false);
             _collectID = _l[i];
             CollectTypeImages[i].sprite = RwardTypeSpritControl.s_rwardTypeSpriiteControl.CollectTypes[_collectID];
-            int BianhuaID = 0;
+            int BianhuaID = -1;
             for (int j = 0; j < GameData.DATA_Collect[_collectID].getGuanID.Length; j++)
             {
                 if (GameBean.guanIndex == int.Parse(GameData.DATA_Collect[_collectID].getGuanID[j]))
@@ -52,18 +53,21 @@ public class TiaozhanTipPanel : MonoBehaviour
 
             Debug.Log("收集物ID: " + _collectID);
 
-            if (BianhuaID >= 0 && _collectID < GameBean.beanCollect.Count && BianhuaID < GameBean.beanCollect[_collectID].process[BianhuaID] && GameBean.beanCollect[_collectID].process[BianhuaID] == 0)
+            if (BianhuaID >= 0 && _collectID < GameBean.beanCollect.Count && BianhuaID < System.Linq.Enumerable.Count(GameBean.beanCollect[_collectID].process) && GameBean.beanCollect[_collectID].process[BianhuaID] == 0)
             {
                 CollectTypeImages[i].gameObject.SetActive(true);
                 isOpenCollectTipPanel = true;
             }
         }
 
-        // isOpenCollectTipPanel is never reset, so once it is true the panel is activated on later
-        // calls too. alreay then hides it again in the same call.
+        // isOpenCollectTipPanel is reset at the start of each call. When nothing is hinted,
+        // alreay hides the panel again in the same call.
         gameObject.SetActive(isOpenCollectTipPanel);
-        m_gameingUIController.PopTargetTipPanel();
-        alreay();
+        if (!isOpenCollectTipPanel)
+        {
+            m_gameingUIController.PopTargetTipPanel();
+            alreay();
+        }
     }
 
     public void CloseTipPanel()

@@ -98,8 +98,10 @@ public class LevelTests : GameTest
     public void J34_GoldAndAGemPickedUpAfterTheOpeningAreCountedAndTheGoldFliesIntoTheScore()
     {
         MyBear bear = EnterLevel(0, 0, 1);
-        // After the opening the hint panel has hidden itself: the flying gold is not under it.
+        // After the opening the hint panel shows the level's collectibles; once closed, the flying gold is not under it.
         Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200));
+        Assert.True(GameingUIController.Instance.m_tiaozhanTipPanel.gameObject.activeSelf);
+        Press(LevelRoot, "TiaozhanTipPanel/Close");
         Assert.False(GameingUIController.Instance.m_tiaozhanTipPanel.gameObject.activeSelf);
         Collider gold = PlaceTrigger("gold_20", "Scene_AddScore", bear.transform.position);
         Collider gem = PlaceTrigger("gem_500", "Scene_AddScore", bear.transform.position);
