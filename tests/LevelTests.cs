@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J32-J37: starting a level and playing in it, through the level UI's buttons.</summary>
-public class LevelTests : GameTest
+public partial class LevelTests : GameTest
 {
     [Fact]
     public void J32_StartingALevelLoadsItsSceneSpawnsTheBearPetAndCameraAndPlacesTheBearAtTheBirthPoint()

@@ -6,7 +6,7 @@ using Xunit;
 /// Lobby jobs J5-J15 and the arena's entry, each from the lobby that RunToLobby() reaches, through
 /// the buttons and taps that its prefab binds.
 /// </summary>
-public class LobbyTests : GameTest
+public partial class LobbyTests : GameTest
 {
     static LobbyUIController UI { get { return LobbyUIController.s_lobbyUIController; } }
     static menuMapController Map { get { return menuMapController.s_menuMapContrl; } }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J38 pet skill, J39 enemies, J40 traps, J41 losing, J42 story, J31 arena, J49 developer keys.</summary>
-public class LevelTests2 : GameTest
+public partial class LevelTests : GameTest
 {
     [Fact]
     public void J38_PetSkillThrowsALootBoxThatDropsTheTableAmountAndThenCoolsDown()

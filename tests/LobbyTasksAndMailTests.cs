@@ -6,7 +6,7 @@ using Xunit;
 /// J21 monthly-member gift, J23 daily missions, J24 activity chests, J25 achievements, J26 mail,
 /// J28 nickname, J47 guide; the lobby's jobs through the buttons and rows of its prefabs.
 /// </summary>
-public class LobbyTests2 : GameTest
+public partial class LobbyTests : GameTest
 {
     // ---- J21 ----
 
