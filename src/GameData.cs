@@ -179,11 +179,11 @@ public class GameData {
 	//加载游戏基础表格
 	private void loadDataBase(string[] datas){
 		// Only the second line is read. The first is a header, like in every other table.
-		string[] thsi = datas[1].Trim().Split('\t');
-		DATA_Gamebase.powerMax=int.Parse( thsi[0] );
-		DATA_Gamebase.powerCDTIme=int.Parse( thsi[1] );
-		DATA_Gamebase.buyPowerPrice= thsi[2].Split(',');
-		DATA_Gamebase.hpBase=int.Parse( thsi[3] );
+		string[] cur = datas[1].Trim().Split('\t');
+		DATA_Gamebase.powerMax=int.Parse( cur[0] );
+		DATA_Gamebase.powerCDTIme=int.Parse( cur[1] );
+		DATA_Gamebase.buyPowerPrice= cur[2].Split(',');
+		DATA_Gamebase.hpBase=int.Parse( cur[3] );
 	}
 	//加载Up锁定表格
 	private void loadDataPlayerBase(string[] datas){
@@ -194,15 +194,15 @@ public class GameData {
 		// last columns are blank throws on indexing.
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataPlayerBase thiss = new DataPlayerBase();
-			thiss.id=int.Parse( cur[0] );
-			thiss.name=cur[1];
-			thiss.priceType=int.Parse( cur[2] );
-			thiss.priceValue=cur[3];
-			thiss.infor=cur[4];
-			thiss.character=cur[5];
-			thiss.init();
-			DATA_PlayerBase.Add(thiss);
+			DataPlayerBase item = new DataPlayerBase();
+			item.id=int.Parse( cur[0] );
+			item.name=cur[1];
+			item.priceType=int.Parse( cur[2] );
+			item.priceValue=cur[3];
+			item.infor=cur[4];
+			item.character=cur[5];
+			item.init();
+			DATA_PlayerBase.Add(item);
 		}
 	}
 	
@@ -211,29 +211,29 @@ public class GameData {
 		DATA_PetBase.Clear();
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataPetBase thiss = new DataPetBase();
-			thiss.id=int.Parse( cur[0] );
-			thiss.name=cur[1];
-			thiss.priceType=int.Parse( cur[2] );
-			thiss.priceValue=int.Parse( cur[3] );
-			thiss.infor=cur[4];
-			thiss.character=cur[5];
-			thiss.zhang=int.Parse( cur[6] );
-			thiss.guan=int.Parse( cur[7] );
-			thiss.unlockInfor=cur[8];
-			thiss.init();
-			DATA_PetBase.Add(thiss);
+			DataPetBase item = new DataPetBase();
+			item.id=int.Parse( cur[0] );
+			item.name=cur[1];
+			item.priceType=int.Parse( cur[2] );
+			item.priceValue=int.Parse( cur[3] );
+			item.infor=cur[4];
+			item.character=cur[5];
+			item.zhang=int.Parse( cur[6] );
+			item.guan=int.Parse( cur[7] );
+			item.unlockInfor=cur[8];
+			item.init();
+			DATA_PetBase.Add(item);
 		}
 	}
 	//  加载技能表格
 	private void loadDataPetSkillType(string[] datas){
 		Data_PetSkillType.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi = datas[i+1].Trim().Split('\t');
-			DataPetSkillType thiss=new DataPetSkillType();
-			thiss.id=int.Parse( thsi[0] );
-			thiss.info=thsi[1];
-			Data_PetSkillType.Add(thiss);
+			string[] cur = datas[i+1].Trim().Split('\t');
+			DataPetSkillType item=new DataPetSkillType();
+			item.id=int.Parse( cur[0] );
+			item.info=cur[1];
+			Data_PetSkillType.Add(item);
 		}
 	}
 	
@@ -242,18 +242,18 @@ public class GameData {
 		DATA_ShopGold.Clear();
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataShopGold thiss = new DataShopGold();
-			thiss.id=int.Parse( cur[0] );
-			thiss.name=cur[1];
-			thiss.buyGoldPriceType=int.Parse( cur[3] );
-			thiss.buyGoldNum=int.Parse( cur[5] );
-			thiss.buyGoldPriceNum=int.Parse( cur[4] );
-			thiss.buyCount=int.Parse( cur[6] );
-			thiss.buyPowerNum=int.Parse( cur[7] );
-			thiss.buyPowerPriceType=int.Parse( cur[8] );
-			thiss.buyPowerPriceNum=int.Parse( cur[9] );
-			thiss.infor=cur[4];
-			DATA_ShopGold.Add(thiss);
+			DataShopGold item = new DataShopGold();
+			item.id=int.Parse( cur[0] );
+			item.name=cur[1];
+			item.buyGoldPriceType=int.Parse( cur[3] );
+			item.buyGoldNum=int.Parse( cur[5] );
+			item.buyGoldPriceNum=int.Parse( cur[4] );
+			item.buyCount=int.Parse( cur[6] );
+			item.buyPowerNum=int.Parse( cur[7] );
+			item.buyPowerPriceType=int.Parse( cur[8] );
+			item.buyPowerPriceNum=int.Parse( cur[9] );
+			item.infor=cur[4];
+			DATA_ShopGold.Add(item);
 		}
 	}
 	//加载金币商城表格
@@ -261,14 +261,14 @@ public class GameData {
 		Data_ShopGold2.Clear();
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataShopGold2 thiss = new DataShopGold2();
-			thiss.id=int.Parse( cur[0] );
-			thiss.name=cur[1];
-			thiss.price=int.Parse( cur[2] );
-			thiss.buyNum=int.Parse( cur[3] );
-			thiss.giveNum=int.Parse( cur[4] );
-			thiss.needRMB=int.Parse( cur[7] );
-			Data_ShopGold2.Add(thiss);
+			DataShopGold2 item = new DataShopGold2();
+			item.id=int.Parse( cur[0] );
+			item.name=cur[1];
+			item.price=int.Parse( cur[2] );
+			item.buyNum=int.Parse( cur[3] );
+			item.giveNum=int.Parse( cur[4] );
+			item.needRMB=int.Parse( cur[7] );
+			Data_ShopGold2.Add(item);
 		}
 	}
 	//加载Up商品表格
@@ -276,14 +276,14 @@ public class GameData {
 		DATA_ShopDiamond.Clear();
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataShopDiamond thiss = new DataShopDiamond();
-			thiss.id=int.Parse( cur[0] );
-			thiss.name=cur[1];
-			thiss.price=int.Parse( cur[2] );
-			thiss.buyNum=int.Parse( cur[3] );
-			thiss.giveNum=int.Parse( cur[4] );
-			thiss.needRMB=int.Parse( cur[7] );
-			DATA_ShopDiamond.Add(thiss);
+			DataShopDiamond item = new DataShopDiamond();
+			item.id=int.Parse( cur[0] );
+			item.name=cur[1];
+			item.price=int.Parse( cur[2] );
+			item.buyNum=int.Parse( cur[3] );
+			item.giveNum=int.Parse( cur[4] );
+			item.needRMB=int.Parse( cur[7] );
+			DATA_ShopDiamond.Add(item);
 		}
 	}
 	//加载Up商品表格
@@ -291,18 +291,18 @@ public class GameData {
 		DATA_ShopItem.Clear();
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataShopItem thiss = new DataShopItem();
-			thiss.id=int.Parse( cur[0] );
-			thiss.name=cur[1];
-			thiss.priceType=int.Parse( cur[2] );
-			thiss.price=int.Parse( cur[3] );
-			thiss.haveMax=int.Parse( cur[4] );
-			thiss.cdTime=float.Parse( cur[5], CultureInfo.InvariantCulture );
-			thiss.buffTime=float.Parse( cur[6], CultureInfo.InvariantCulture );
-			thiss.infor=cur[7];
-			thiss.buyNum=int.Parse( cur[8] );
-			thiss.addValue=int.Parse( cur[9] );
-			DATA_ShopItem.Add(thiss);
+			DataShopItem item = new DataShopItem();
+			item.id=int.Parse( cur[0] );
+			item.name=cur[1];
+			item.priceType=int.Parse( cur[2] );
+			item.price=int.Parse( cur[3] );
+			item.haveMax=int.Parse( cur[4] );
+			item.cdTime=float.Parse( cur[5], CultureInfo.InvariantCulture );
+			item.buffTime=float.Parse( cur[6], CultureInfo.InvariantCulture );
+			item.infor=cur[7];
+			item.buyNum=int.Parse( cur[8] );
+			item.addValue=int.Parse( cur[9] );
+			DATA_ShopItem.Add(item);
 		}
 	}
 	
@@ -311,28 +311,28 @@ public class GameData {
 		DATA_ZhangBase.Clear();
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataZhang thiss = new DataZhang();
-			thiss.id=int.Parse( cur[0] );
-			thiss.name=cur[1];
-			thiss.collectItemID=cur[2].Split(',');
-			thiss.collectAwardType=cur[3].Split(',');
-			thiss.collectAwardNum=cur[4].Split(',');
-			thiss.boxOpenNeedStar1=int.Parse( cur[5] );
-			thiss.boxOpenNeedStar2=int.Parse( cur[6] );
-			thiss.boxOpenNeedStar3=int.Parse( cur[7] );
-			thiss.boxAwardType1=cur[8].Split(',');
-			thiss.boxAwardType2=cur[9].Split(',');
-			thiss.boxAwardType3=cur[10].Split(',');
-			thiss.boxAwardNum1=cur[11].Split(',');
-			thiss.boxAwardNum2=cur[12].Split(',');
-			thiss.boxAwardNum3=cur[13].Split(',');
-			DATA_ZhangBase.Add(thiss);
+			DataZhang item = new DataZhang();
+			item.id=int.Parse( cur[0] );
+			item.name=cur[1];
+			item.collectItemID=cur[2].Split(',');
+			item.collectAwardType=cur[3].Split(',');
+			item.collectAwardNum=cur[4].Split(',');
+			item.boxOpenNeedStar1=int.Parse( cur[5] );
+			item.boxOpenNeedStar2=int.Parse( cur[6] );
+			item.boxOpenNeedStar3=int.Parse( cur[7] );
+			item.boxAwardType1=cur[8].Split(',');
+			item.boxAwardType2=cur[9].Split(',');
+			item.boxAwardType3=cur[10].Split(',');
+			item.boxAwardNum1=cur[11].Split(',');
+			item.boxAwardNum2=cur[12].Split(',');
+			item.boxAwardNum3=cur[13].Split(',');
+			DATA_ZhangBase.Add(item);
 		}
 	}
 	//加载关卡表
 	private void loadDataZhang(string[] datas){
 		// Builds one chapter's levels and appends it. The caller clears DATA_Zhang first.
-		List<DataGuanZhang> thiss=new List<DataGuanZhang>();
+		List<DataGuanZhang> item=new List<DataGuanZhang>();
 		for(int i=0;i<datas.Length-1;i++){
 			string[] curs=datas[i+1].Trim().Split('\t');
 			DataGuanZhang curd=new DataGuanZhang();
@@ -350,9 +350,9 @@ public class GameData {
 			curd.tuijian=new int[2];
 			curd.tuijian[0]=int.Parse(curs[9].Split(',')[0]);
 			curd.tuijian[1]=int.Parse(curs[9].Split(',')[1]);
-			thiss.Add(curd);
+			item.Add(curd);
 		}
-		DATA_Zhang.Add(thiss);
+		DATA_Zhang.Add(item);
 	}
 	
 	//加载挑战表格
@@ -360,10 +360,10 @@ public class GameData {
 		DATA_TiaoZhan.Clear();
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataTiaoZhan thiss = new DataTiaoZhan();
-			thiss.id=int.Parse( cur[0] );
-			thiss.infor=cur[1];
-			DATA_TiaoZhan.Add(thiss);
+			DataTiaoZhan item = new DataTiaoZhan();
+			item.id=int.Parse( cur[0] );
+			item.infor=cur[1];
+			DATA_TiaoZhan.Add(item);
 		}
 	}
 	
@@ -372,28 +372,28 @@ public class GameData {
 		DATA_Collect.Clear();
 		for (int i=0; i<datas.Length-1;i++){
 			string[] cur=datas[i+1].Trim().Split('\t');
-			DataCollect thiss=new DataCollect();
-			thiss.id=int.Parse( cur[0] );
-			thiss.name=cur[1];
-			thiss.num=int.Parse( cur[2] );
-			thiss.getZhangID=int.Parse( cur[3] );
-			thiss.getGuanID=cur[4].Split(',');
-			DATA_Collect.Add(thiss);
+			DataCollect item=new DataCollect();
+			item.id=int.Parse( cur[0] );
+			item.name=cur[1];
+			item.num=int.Parse( cur[2] );
+			item.getZhangID=int.Parse( cur[3] );
+			item.getGuanID=cur[4].Split(',');
+			DATA_Collect.Add(item);
 		}
 	}
 	//加载成就表格
 	private void loadDataChengjiu(string[] datas){
 		DATA_Chengjiu.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
+			string[] cur=datas[i+1].Trim().Split('\t');
 			DataChengjiu curs=new DataChengjiu();
-			curs.id=int.Parse( thsi[0] );
-			curs.name=thsi[1];
-			curs.type=int.Parse( thsi[2] );
-			curs.num=int.Parse( thsi[3] );
-			curs.awardType=int.Parse( thsi[4] );
-			curs.awardNum=int.Parse( thsi[5] );
-			curs.infor=thsi[6];
+			curs.id=int.Parse( cur[0] );
+			curs.name=cur[1];
+			curs.type=int.Parse( cur[2] );
+			curs.num=int.Parse( cur[3] );
+			curs.awardType=int.Parse( cur[4] );
+			curs.awardNum=int.Parse( cur[5] );
+			curs.infor=cur[6];
 			DATA_Chengjiu.Add(curs);
 		}
 	}
@@ -401,16 +401,16 @@ public class GameData {
 	private void loadDataDayMission(string[] datas){
 		DATA_DayMission.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
+			string[] cur=datas[i+1].Trim().Split('\t');
 			DataDayMission curm=new DataDayMission();
-			curm.id=int.Parse( thsi[0] );
-			curm.type=int.Parse( thsi[1] );
-			curm.infor=thsi[2];
-			curm.rwardType=thsi[3].Split(',');
-			curm.rwardNum=thsi[4].Split(',');
-			curm.targetNum=int.Parse( thsi[5] );
-			curm.gotoUiId=int.Parse( thsi[6] );
-			curm.name=thsi[7];
+			curm.id=int.Parse( cur[0] );
+			curm.type=int.Parse( cur[1] );
+			curm.infor=cur[2];
+			curm.rwardType=cur[3].Split(',');
+			curm.rwardNum=cur[4].Split(',');
+			curm.targetNum=int.Parse( cur[5] );
+			curm.gotoUiId=int.Parse( cur[6] );
+			curm.name=cur[7];
 			DATA_DayMission.Add(curm);
 		}
 	}
@@ -419,10 +419,10 @@ public class GameData {
 	private void loadDataDayMissionConlrol(string[] datas){
 		DATA_DayMissionControl.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
+			string[] cur=datas[i+1].Trim().Split('\t');
 			DataDayMissionControl curm=new DataDayMissionControl();
-			curm.id=int.Parse( thsi[0] );
-			string[] t=thsi[1].Split(',');
+			curm.id=int.Parse( cur[0] );
+			string[] t=cur[1].Split(',');
 			curm.missionDIST[0]=int.Parse(t[0]);
 			curm.missionDIST[1]=int.Parse(t[1]);
 			DATA_DayMissionControl.Add(curm);
@@ -432,7 +432,7 @@ public class GameData {
 	//加载奖励表
 	private void loadDataDropItem(string[] datas){
 		//每次加载一关的奖励表格
-		List<DataDropItem> thiss=new List<DataDropItem>();
+		List<DataDropItem> item=new List<DataDropItem>();
 		for(int i=0;i<datas.Length-1;i++){
 			string[] curs=datas[i+1].Trim().Split('\t');
 			DataDropItem curd=new DataDropItem();
@@ -446,21 +446,21 @@ public class GameData {
 			curd.EnmeyTypeID=int.Parse( curs[7] );
 			curd.EnemyNum=int.Parse( curs[8] );
 			curd.EnemyProbability=int.Parse( curs[9] );
-			thiss.Add(curd);
+			item.Add(curd);
 		}
-		Data_DropItemZhang.Add(thiss);
+		Data_DropItemZhang.Add(item);
 	}
 	
 	//加载血瓶表格
 	private void loadBloodVial(string[] datas){
 		// Each row replaces Data_BloodVial, so only the last row remains in effect.
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
+			string[] cur=datas[i+1].Trim().Split('\t');
 			Data_BloodVial=new BloodVial();
-			Data_BloodVial.ID=int.Parse( thsi[0] );
-			Data_BloodVial.DropProbility=float.Parse( thsi[1], CultureInfo.InvariantCulture );
-			Data_BloodVial.AddHP=float.Parse( thsi[2], CultureInfo.InvariantCulture );
-			Data_BloodVial.DropValue=float.Parse( thsi[3], CultureInfo.InvariantCulture );
+			Data_BloodVial.ID=int.Parse( cur[0] );
+			Data_BloodVial.DropProbility=float.Parse( cur[1], CultureInfo.InvariantCulture );
+			Data_BloodVial.AddHP=float.Parse( cur[2], CultureInfo.InvariantCulture );
+			Data_BloodVial.DropValue=float.Parse( cur[3], CultureInfo.InvariantCulture );
 		}
 	}
 	
@@ -469,11 +469,11 @@ public class GameData {
 		// Hashtable.Add throws on a duplicate key, so organ keys in column 0 must be unique.
 		Data_Organ.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			DataOrgan tiss=new DataOrgan();
-			tiss.key=thsi[0];
-			tiss.att=float.Parse(thsi[1], CultureInfo.InvariantCulture);
-			Data_Organ.Add(tiss.key,tiss);
+			string[] cur=datas[i+1].Trim().Split('\t');
+			DataOrgan item=new DataOrgan();
+			item.key=cur[0];
+			item.att=float.Parse(cur[1], CultureInfo.InvariantCulture);
+			Data_Organ.Add(item.key,item);
 		}
 	}
 	
@@ -482,24 +482,24 @@ public class GameData {
 		// Enemy keys must be unique for the same reason as the organ table.
 		Data_Enemy.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			DataEnemy tiss=new DataEnemy();
-			tiss.key=thsi[0];
-			tiss.hp=int.Parse(thsi[1]);
-			tiss.att=float.Parse(thsi[2], CultureInfo.InvariantCulture);
-			Data_Enemy.Add(tiss.key,tiss);
+			string[] cur=datas[i+1].Trim().Split('\t');
+			DataEnemy item=new DataEnemy();
+			item.key=cur[0];
+			item.hp=int.Parse(cur[1]);
+			item.att=float.Parse(cur[2], CultureInfo.InvariantCulture);
+			Data_Enemy.Add(item.key,item);
 		}
 	}
 	//登录奖励表格
 	private void loadDataLogin(string[] datas){
 		Data_Login.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			DataLogin tiss=new DataLogin();
-			tiss.dayID=int.Parse(thsi[0]);
-			tiss.type=thsi[1];
-			tiss.num=thsi[2];
-			Data_Login.Add(tiss);
+			string[] cur=datas[i+1].Trim().Split('\t');
+			DataLogin item=new DataLogin();
+			item.dayID=int.Parse(cur[0]);
+			item.type=cur[1];
+			item.num=cur[2];
+			Data_Login.Add(item);
 		}
 	}
 	//奖励品道具表
@@ -507,14 +507,14 @@ public class GameData {
 		//先清空
 		Data_SceneProp.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			DataSceneProp tiss=new DataSceneProp();
-			tiss.id=int.Parse(thsi[0]);
-			tiss.name=thsi[1];
-			tiss.description=thsi[2];
-			tiss.buffTime=float.Parse(thsi[3], CultureInfo.InvariantCulture);
-			tiss.buffValue=float.Parse(thsi[4], CultureInfo.InvariantCulture);
-			Data_SceneProp.Add(tiss);
+			string[] cur=datas[i+1].Trim().Split('\t');
+			DataSceneProp item=new DataSceneProp();
+			item.id=int.Parse(cur[0]);
+			item.name=cur[1];
+			item.description=cur[2];
+			item.buffTime=float.Parse(cur[3], CultureInfo.InvariantCulture);
+			item.buffValue=float.Parse(cur[4], CultureInfo.InvariantCulture);
+			Data_SceneProp.Add(item);
 		}
 	}
 	
@@ -522,25 +522,25 @@ public class GameData {
 	private void loadDataDayMissionActive(string[] datas){
 		Data_ActiveValue.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			DataActiveValue tiss=new DataActiveValue();
-			tiss.id=int.Parse(thsi[0]);
-			tiss.activeValue=int.Parse(thsi[1]);
+			string[] cur=datas[i+1].Trim().Split('\t');
+			DataActiveValue item=new DataActiveValue();
+			item.id=int.Parse(cur[0]);
+			item.activeValue=int.Parse(cur[1]);
 			// Columns 2 and 3 are comma lists parsed to ints. They are paired by position, so
 			// awardType[k] goes with awardNum[k].
 			string[] da=null;
-			da=thsi[2].Split(',');
+			da=cur[2].Split(',');
 			
-			tiss.awardType=new int[da.Length];
+			item.awardType=new int[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.awardType[i0]=int.Parse(da[i0]);
+				item.awardType[i0]=int.Parse(da[i0]);
 			}
-			da=thsi[3].Split(',');
-			tiss.awardNum=new int[da.Length];
+			da=cur[3].Split(',');
+			item.awardNum=new int[da.Length];
 			for(int i1=0;i1<da.Length;i1++){
-				tiss.awardNum[i1]=int.Parse(da[i1]);
+				item.awardNum[i1]=int.Parse(da[i1]);
 			}
-			Data_ActiveValue.Add(tiss);
+			Data_ActiveValue.Add(item);
 		}
 	}
 
@@ -552,18 +552,18 @@ public class GameData {
 		Data_LuckDraw.Clear();
 		for(int i=0;i<datas.Length;i++){
 			// A blank line would still produce an entry, with arrays of length 0.
-			string[] thsi=datas[i].Trim().Split('\t');
-			LuckDraw tiss=new LuckDraw();
-			tiss.id=new int[thsi.Length-1];
-			tiss.min=new int[thsi.Length-1];
-			tiss.max=new int[thsi.Length-1];
+			string[] cur=datas[i].Trim().Split('\t');
+			LuckDraw item=new LuckDraw();
+			item.id=new int[cur.Length-1];
+			item.min=new int[cur.Length-1];
+			item.max=new int[cur.Length-1];
 			
-			for(int i0=1;i0<thsi.Length;i0++){
-				tiss.id[i0-1]=int.Parse( thsi[i0].Split(',')[0] );
-				tiss.min[i0-1]=int.Parse( thsi[i0].Split(',')[1] );
-				tiss.max[i0-1]=int.Parse( thsi[i0].Split(',')[2] );
+			for(int i0=1;i0<cur.Length;i0++){
+				item.id[i0-1]=int.Parse( cur[i0].Split(',')[0] );
+				item.min[i0-1]=int.Parse( cur[i0].Split(',')[1] );
+				item.max[i0-1]=int.Parse( cur[i0].Split(',')[2] );
 			}
-			Data_LuckDraw.Add(tiss);
+			Data_LuckDraw.Add(item);
 		}
 	}
 	private void loadDataLuckyDrawTimes(string[] datas){
@@ -573,37 +573,37 @@ public class GameData {
 	private void loadDataGuideTalk(string[] datas){
 		Data_GuideTalk.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			GuideTalkData tiss=new GuideTalkData();
-			tiss.id=int.Parse(thsi[0]);
-			string[] da=thsi[1].Split(',');
-			tiss.isShowObject=new string[da.Length];
+			string[] cur=datas[i+1].Trim().Split('\t');
+			GuideTalkData item=new GuideTalkData();
+			item.id=int.Parse(cur[0]);
+			string[] da=cur[1].Split(',');
+			item.isShowObject=new string[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.isShowObject[i0]=da[i0];
+				item.isShowObject[i0]=da[i0];
 			}
-			da=thsi[2].Split(',');
-			tiss.isShowDuoD=new string[da.Length];
+			da=cur[2].Split(',');
+			item.isShowDuoD=new string[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.isShowDuoD[i0]=da[i0];
+				item.isShowDuoD[i0]=da[i0];
 			}
-			da=thsi[3].Split(',');
-			tiss.duoDuoEntryTime=new string[da.Length];
+			da=cur[3].Split(',');
+			item.duoDuoEntryTime=new string[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.duoDuoEntryTime[i0]=da[i0];
+				item.duoDuoEntryTime[i0]=da[i0];
 			}
-			da=thsi[4].Split(',');
-			tiss.heightLightIs3D=new string[da.Length];
+			da=cur[4].Split(',');
+			item.heightLightIs3D=new string[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.heightLightIs3D[i0]=da[i0];
+				item.heightLightIs3D[i0]=da[i0];
 			}
 			
 			// Talk lines are split on '|' rather than ',', so the text may contain commas.
-			da=thsi[5].Split('|');
-			tiss.talks=new string[da.Length];
+			da=cur[5].Split('|');
+			item.talks=new string[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.talks[i0]=da[i0];
+				item.talks[i0]=da[i0];
 			}
-			Data_GuideTalk.Add(tiss);
+			Data_GuideTalk.Add(item);
 		}
 	}
 	
@@ -611,12 +611,12 @@ public class GameData {
 	private void loadDataPet1BoxDrop(string[] datas){
 		Data_Pet1Drop.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			Pet1BoxDropData tiss=new Pet1BoxDropData();
-			tiss.desc=thsi[0];
-			tiss.probability=int.Parse(thsi[1]);
-			tiss.dropNum=int.Parse(thsi[2]);
-			Data_Pet1Drop.Add(tiss);
+			string[] cur=datas[i+1].Trim().Split('\t');
+			Pet1BoxDropData item=new Pet1BoxDropData();
+			item.desc=cur[0];
+			item.probability=int.Parse(cur[1]);
+			item.dropNum=int.Parse(cur[2]);
+			Data_Pet1Drop.Add(item);
 		}
 	}
 
@@ -624,11 +624,11 @@ public class GameData {
 	private void loadDataGG(string[] datas){
 		Data_GuoguanTuijian.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			DataGGTuijian tiss=new DataGGTuijian();
-			tiss.zhang=int.Parse(thsi[0]);
-			tiss.guan=int.Parse(thsi[1]);
-			Data_GuoguanTuijian.Add(tiss);
+			string[] cur=datas[i+1].Trim().Split('\t');
+			DataGGTuijian item=new DataGGTuijian();
+			item.zhang=int.Parse(cur[0]);
+			item.guan=int.Parse(cur[1]);
+			Data_GuoguanTuijian.Add(item);
 		}
 	}
 	
@@ -639,9 +639,9 @@ public class GameData {
 		Data_Talk=null;
 		Data_Talk=new string[datas.Length-1];
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
+			string[] cur=datas[i+1].Trim().Split('\t');
 			// Only column 1 is kept. Data_Talk[i] is the text of file line i+1.
-			Data_Talk[i]=thsi[1];
+			Data_Talk[i]=cur[1];
 		}
 	}
 	
@@ -649,60 +649,60 @@ public class GameData {
 	private void loadDataTalkScript(string[] datas){
 		Data_TalkScript.Clear();
 		for(int i=0;i<datas.Length-1;i++){
-			string[] thsi=datas[i+1].Trim().Split('\t');
-			DataTalkScript tiss=new DataTalkScript();
-			tiss.id=int.Parse(thsi[0]);
-			string[] da=thsi[1].Split(',');
-			tiss.actID=new int[da.Length];
+			string[] cur=datas[i+1].Trim().Split('\t');
+			DataTalkScript item=new DataTalkScript();
+			item.id=int.Parse(cur[0]);
+			string[] da=cur[1].Split(',');
+			item.actID=new int[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.actID[i0]=int.Parse(da[i0]);
+				item.actID[i0]=int.Parse(da[i0]);
 			}
 			
-			da=thsi[2].Split(',');
-			tiss.tagertID=new int[da.Length];
+			da=cur[2].Split(',');
+			item.tagertID=new int[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.tagertID[i0]=int.Parse(da[i0]);
+				item.tagertID[i0]=int.Parse(da[i0]);
 			}
 			
-			da=thsi[3].Split(',');
-			tiss.talkID=new int[da.Length];
+			da=cur[3].Split(',');
+			item.talkID=new int[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.talkID[i0]=int.Parse(da[i0]);
+				item.talkID[i0]=int.Parse(da[i0]);
 			}
-			da=thsi[4].Split(',');
-			tiss.isMoveCam=new int[da.Length];
+			da=cur[4].Split(',');
+			item.isMoveCam=new int[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.isMoveCam[i0]=int.Parse(da[i0]);
+				item.isMoveCam[i0]=int.Parse(da[i0]);
 			}
-			da=thsi[5].Split(',');
-			tiss.talkScripts=new string[da.Length];
+			da=cur[5].Split(',');
+			item.talkScripts=new string[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.talkScripts[i0]=da[i0];
+				item.talkScripts[i0]=da[i0];
 			}
-			da=thsi[6].Split(',');
-			tiss.waitTime=new float[da.Length];
+			da=cur[6].Split(',');
+			item.waitTime=new float[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.waitTime[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
+				item.waitTime[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
 			}
-			da=thsi[7].Split(',');
-			tiss.animation=new string[da.Length];
+			da=cur[7].Split(',');
+			item.animation=new string[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.animation[i0]=da[i0];
+				item.animation[i0]=da[i0];
 			}
-			da=thsi[8].Split(',');
-			tiss.animationTime=new float[da.Length];
+			da=cur[8].Split(',');
+			item.animationTime=new float[da.Length];
 			for(int i0=0;i0<da.Length;i0++){
-				tiss.animationTime[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
-			}
-			
-			da=thsi[9].Split(',');
-			tiss.moveSpeed=new float[da.Length];
-			for(int i0=0;i0<da.Length;i0++){
-				tiss.moveSpeed[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
+				item.animationTime[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
 			}
 			
+			da=cur[9].Split(',');
+			item.moveSpeed=new float[da.Length];
+			for(int i0=0;i0<da.Length;i0++){
+				item.moveSpeed[i0]=float.Parse(da[i0], CultureInfo.InvariantCulture);
+			}
 			
-			Data_TalkScript.Add(tiss);
+			
+			Data_TalkScript.Add(item);
 		}
 	}
 	
