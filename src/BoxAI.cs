@@ -42,7 +42,6 @@ public class BoxAI : Sceneitem
     public BoxCollider[] m_boxCollider;
 
     public MeshRenderer m_mesh;
-    private float kkk;
 
     Color originColor;
 
@@ -97,7 +96,6 @@ public class BoxAI : Sceneitem
         }
         transform.rotation = Quaternion.Euler(0, 0, 0);
         transform.position = new Vector3(transform.position.x, transform.position.y, 0);
-        kkk = Time.deltaTime;
         run();
     }
    

@@ -206,7 +206,6 @@ public class LocalDataController : MonoBehaviour
         if (BearMainController.s_bearMainController.isConnect)
         {
             Contant.setURL(Contant.serverUrl);
-            DateTime ttt = System.DateTime.Now;
 
             serverbeanStr = FHttp.pushLocalBean(GameBean.player_gold.ToString(),
                     GameBean.player_Lv[0].ToString(),
