@@ -82,8 +82,8 @@ public class Boss3View : MonoBehaviour {
                 if (cam.getMoveFinish())
                 {
                     state = 4;
-                    Boss3 bb = boss.GetComponent<Boss3>();
-                    bb.setState(Boss3.StateName.ShowAtt);
+                    Boss3 boss3 = boss.GetComponent<Boss3>();
+                    boss3.setState(Boss3.StateName.ShowAtt);
                 }
                 break;
             case 4:
@@ -101,9 +101,9 @@ public class Boss3View : MonoBehaviour {
                 if (cam.getMoveFinish())
                 {
                     state = 6;
-                    Boss3 bb = boss.GetComponent<Boss3>();
-                    bb.setState(Boss3.StateName.Idle);
-                    bb.isFightBoss = true;
+                    Boss3 boss3 = boss.GetComponent<Boss3>();
+                    boss3.setState(Boss3.StateName.Idle);
+                    boss3.isFightBoss = true;
                     // Player control returns only after the camera settles on the arena view.
                     BearCameraController.isCamLookOrgan = false;
                     myPlayer.isScriptControl = false;

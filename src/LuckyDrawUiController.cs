@@ -121,41 +121,41 @@ public class LuckyDrawUiController : MonoBehaviour
         {
             // randomLuckDrawId and randomLuckDrawId2 hold the same arrays. randomLuckDrawId2 is
             // consumed by setPanelData, while randomLuckDrawId keeps all six for payout.
-            int[] iii = new int[2];//奖励内容
+            int[] reward = new int[2];//奖励内容
             int val = MyTools.GetRandomSequence1(0, GameData.Data_LuckDraw[i].id.Length, 1)[0];//本次随机到的id
-            iii[0] = GameData.Data_LuckDraw[i].id[val];
-            iii[1] = MyTools.GetRandomSequence1(GameData.Data_LuckDraw[i].min[val], GameData.Data_LuckDraw[i].max[val], 1)[0];//对应的数量
+            reward[0] = GameData.Data_LuckDraw[i].id[val];
+            reward[1] = MyTools.GetRandomSequence1(GameData.Data_LuckDraw[i].min[val], GameData.Data_LuckDraw[i].max[val], 1)[0];//对应的数量
             if (i == 1)//添加小熊
             {
-                int iiii = GetBearPet(iii[0], val, 1);
-                if (iiii == -1)//当奖励池里没有未获得的熊了，奖品换成消除道具
+                int bearPetId = GetBearPet(reward[0], val, 1);
+                if (bearPetId == -1)//当奖励池里没有未获得的熊了，奖品换成消除道具
                 {
                     val = MyTools.GetRandomSequence1(0, GameData.Data_LuckDraw[6].id.Length, 1)[0];
-                    iii[0] = GameData.Data_LuckDraw[6].id[val];//本次随机到的id
-                    iii[1] = MyTools.GetRandomSequence1(GameData.Data_LuckDraw[6].min[val], GameData.Data_LuckDraw[6].max[val], 1)[0];//对应的数量
+                    reward[0] = GameData.Data_LuckDraw[6].id[val];//本次随机到的id
+                    reward[1] = MyTools.GetRandomSequence1(GameData.Data_LuckDraw[6].min[val], GameData.Data_LuckDraw[6].max[val], 1)[0];//对应的数量
                 }
                 else
                 {
-                    iii[0] = iiii;
+                    reward[0] = bearPetId;
                 }
             }
             if (i == 2)//添加皮肤
             {
-                int iiii = GetBearPet(iii[0], val, 2);
-                if (iiii == -1)//当皮肤池里没有未解锁的皮肤了，解奖品换成消除道具
+                int bearPetId = GetBearPet(reward[0], val, 2);
+                if (bearPetId == -1)//当皮肤池里没有未解锁的皮肤了，解奖品换成消除道具
                 {
                     val = MyTools.GetRandomSequence1(0, GameData.Data_LuckDraw[6].id.Length, 1)[0];
-                    iii[0] = GameData.Data_LuckDraw[6].id[val];//本次随机到的id
-                    iii[1] = MyTools.GetRandomSequence1(GameData.Data_LuckDraw[6].min[val], GameData.Data_LuckDraw[6].max[val], 1)[0];//对应的数量
+                    reward[0] = GameData.Data_LuckDraw[6].id[val];//本次随机到的id
+                    reward[1] = MyTools.GetRandomSequence1(GameData.Data_LuckDraw[6].min[val], GameData.Data_LuckDraw[6].max[val], 1)[0];//对应的数量
                 }
                 else
                 {
-                    iii[0] = iiii;
+                    reward[0] = bearPetId;
                 }
             }
-            randomLuckDrawId.Add(iii);
+            randomLuckDrawId.Add(reward);
             // randomLuckDrawId2 is cleared at the start of Open, so it holds only this opening's items.
-            randomLuckDrawId2.Add(iii);
+            randomLuckDrawId2.Add(reward);
         }
 
         for (int i = 0; i < randomLuckDrawId.Count; i++)
