@@ -880,7 +880,7 @@ public class Boss3 : MyEnemy
 	}
 	public void att3Fire()
 	{
-		GameObject go = (GameObject)GameObject.Instantiate(snowball)as GameObject;
+		GameObject go = GameObject.Instantiate(snowball) as GameObject;
 		go.transform.position = this.att3Pos.position;
 		Boss3Ball bc = go.GetComponent<Boss3Ball>();
 		bc.init(this.m_playerController,this.dir,this.att);
@@ -942,7 +942,7 @@ public class Boss3 : MyEnemy
 
 	public void showBossInfor()
 	{
-		GameObject item = (GameObject)GameObject.Instantiate(showSpine)as GameObject;
+		GameObject item = GameObject.Instantiate(showSpine) as GameObject;
 		BossShow bs = item.GetComponent<BossShow>();
 		bs.boss = this;
 

@@ -621,7 +621,7 @@ public class Enemy10: MyEnemy
         {
             // Clones go back to the spawn pool through their parent object, and others are
             // destroyed. The parent is the root of the enemy either way.
-            GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject as GameObject);
+            GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);
             BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.
             DespawnObject(transform.parent.gameObject);
 

@@ -303,7 +303,7 @@ public class MyBear_LTS_AI {
 	private IEnumerator setDo_moveTo(float x){
 		// Direction is fixed once at the start; the loop only checks for passing x in that
 		// direction.
-		if(((Component)bear).transform.position.x>x){
+		if(bear.transform.position.x>x){
 			bear.setDir(-1);
 			bear.moveX = -1;
 		}else{
@@ -312,9 +312,9 @@ public class MyBear_LTS_AI {
 		}
 		bool isMove = true;
 		while(isMove){
-			if(bear.dir == -1 && ((Component)bear).transform.position.x<=x){
+			if(bear.dir == -1 && bear.transform.position.x<=x){
 				isMove = false;
-			}else if(bear.dir == 1 && ((Component)bear).transform.position.x>=x){
+			}else if(bear.dir == 1 && bear.transform.position.x>=x){
 				isMove = false;
 			}
 			// If the bear is pushing but barely moving (under 0.1 per second), it is taken as
@@ -378,10 +378,10 @@ public class MyBear_LTS_AI {
 		switch (step) {
 		case 0:
 			//移动到随机箱子的位置
-			if(tager_Tong.transform.position.x>((Component)bear).transform.position.x){
+			if(tager_Tong.transform.position.x>bear.transform.position.x){
 				bear.setDir(1);
 				bear.moveX = 1;
-			}else if(tager_Tong.transform.position.x<((Component)bear).transform.position.x){
+			}else if(tager_Tong.transform.position.x<bear.transform.position.x){
 				bear.setDir(-1);
 				bear.moveX = -1;
 			}
@@ -477,11 +477,11 @@ public class MyBear_LTS_AI {
 						waitTime = 0;
 					}
 					//射线检测。地刺这个是避开 地刺3 的。。
-					ray.origin = ((Component)bear).transform.position+Vector3.up*2+Vector3.left*2;
+					ray.origin = bear.transform.position+Vector3.up*2+Vector3.left*2;
 					ray.direction = Vector3.left;
 					hit = Physics.RaycastAll (ray, 5);
 					for (int i = 0; i < hit.Length; i++) {
-						if(((Component)hit[i].transform).tag == "Lts_daoju"){
+						if(hit[i].transform.tag == "Lts_daoju"){
 							if(UnityEngine.Random.Range(0, 100000) % 100<50){
 								bear.JumpButtonDown();
 								bear.JumpButtonUp();
@@ -499,12 +499,12 @@ public class MyBear_LTS_AI {
 		case 2:
 			bool isOverWater = false;
 
-			ray.origin = ((Component)bear).transform.position+Vector3.up*2+Vector3.left*2;
+			ray.origin = bear.transform.position+Vector3.up*2+Vector3.left*2;
 
 			ray.direction = Vector3.left;
 			hit = Physics.RaycastAll (ray, 5);
 			for (int i = 0; i < hit.Length; i++) {
-				if(((Component)hit[i].transform).tag == "Lts_daoju"){
+				if(hit[i].transform.tag == "Lts_daoju"){
 					step = 3;
 					isOverWater = true;
 					break;
@@ -570,11 +570,11 @@ public class MyBear_LTS_AI {
 		switch (step) {
 		case 0:
 			//移动到 箱子弹跳块中间
-			if(((Component)bear).transform.position.x>v3_jump2Layer.x+0.1f){
+			if(bear.transform.position.x>v3_jump2Layer.x+0.1f){
 				bear.setDir(-1);
 				bear.moveX = -1;
 				step = 1;
-			}else if(((Component)bear).transform.position.x<v3_jump2Layer.x-0.1f){
+			}else if(bear.transform.position.x<v3_jump2Layer.x-0.1f){
 				bear.setDir(1);
 				bear.moveX = 1;
 				step = 1;
@@ -585,12 +585,12 @@ public class MyBear_LTS_AI {
 		case 1:
 			//抵达目标点
 			if(bear.dir == -1){
-				if(((Component)bear).transform.position.x<=v3_jump2Layer.x){
+				if(bear.transform.position.x<=v3_jump2Layer.x){
 					step = 2;
 				}
 			}
 			if(bear.dir == 1){
-				if(((Component)bear).transform.position.x>=v3_jump2Layer.x){
+				if(bear.transform.position.x>=v3_jump2Layer.x){
 					step = 2;
 				}
 			}

@@ -81,7 +81,7 @@ public class MyEnemy :MyActor  {
 			return;
 		}
 		// Faces the player toward the enemy before dealing damage.
-		if(((Component)m_playerController).transform.position.x<gameObject.transform.position.x){
+		if(m_playerController.transform.position.x<gameObject.transform.position.x){
 			m_playerController.setDir(1);
 		}else{
 			m_playerController.setDir(-1);
