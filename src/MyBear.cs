@@ -1581,12 +1581,9 @@ public class MyBear : MyActor
 
     public void InitBear()
     {
-        // The base damage comes from the selected character at its level. Prop timers reset to
-        // this same value when they end.
-        atcDamage = GameData.DATA_PlayerBase[GameBean.player_selectPlayerID].dataPlayerLv[GameBean.player_Lv[GameBean.player_selectPlayerID]].att;
-        if (GameBean.player_selectPetID == 3) {
-            atcDamage = (int)MyTools.PetPassiveSkillsValus(atcDamage);
-        }
+        // The base damage comes from the selected character at its level, with pet 3's bonus;
+        // prop timers work it out the same way when they end.
+        atcDamage = GetAtcDamage(false);
         isFightBoss3 = false;
         isHua = false;
         isSuper = false;
