@@ -70,14 +70,11 @@ public class Enemy1 : MyEnemy
     int bearDir = 1;
     GameObject m_mesh;
     Vector2 tempHP = Vector2.zero;
-    bool ctrlSaved = false;
-    float ctrlHeight;
-    float ctrlRadius;
-    Vector3 ctrlCenter;
     #endregion
     // Use this for initialization
     void Awake()
     {
+        saveControllerSize();
         InitFunc();
     }
     public override void InitFunc()
@@ -86,16 +83,7 @@ public class Enemy1 : MyEnemy
 
         gameObject.layer = TagLayerManager.Layer_Enemy;
         controller = GetComponent<CharacterController>();
-        if (!ctrlSaved)
-        {
-            ctrlHeight = controller.height;
-            ctrlRadius = controller.radius;
-            ctrlCenter = controller.center;
-            ctrlSaved = true;
-        }
-        controller.height = ctrlHeight;
-        controller.radius = ctrlRadius;
-        controller.center = ctrlCenter;
+        restoreControllerSize();
 
         controller.enabled = true;
         UnderAttackEffectGameObject.SetActive(false);

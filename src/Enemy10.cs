@@ -53,9 +53,7 @@ public class Enemy10: MyEnemy
             sliderHp2.value = hp / hpMax;
             isDieFly = false;
             controller.enabled = true;
-            controller.height = m_ctrlHeight;
-            controller.radius = m_ctrlRadius;
-            controller.center = m_ctrlCenter;
+            restoreControllerSize();
             if (m_playerController != null)
             {
                 MyActor.atcEvent += UnderAttack;
@@ -74,17 +72,12 @@ public class Enemy10: MyEnemy
     }
 
     private GameObject m_mesh;
-    private float m_ctrlHeight;
-    private float m_ctrlRadius;
-    private Vector3 m_ctrlCenter;
     void Awake()
     {
         tag = "Enemy";
         gameObject.layer = TagLayerManager.Layer_Enemy;
         controller = GetComponent<CharacterController>();
-        m_ctrlHeight = controller.height;
-        m_ctrlRadius = controller.radius;
-        m_ctrlCenter = controller.center;
+        saveControllerSize();
         initAnimationSpeed();
         // Stats are looked up by a key built from the prefix and the current chapter and stage
         // indices, e.g. "En10_" with indices 2 and 3 gives "En10_2_3".

@@ -62,13 +62,9 @@ public class Enemy13 : MyEnemy
 
     private int bearDir = 1;
 
-    private bool controllerSizeSaved = false;
-    private float controllerHeight;
-    private float controllerRadius;
-    private Vector3 controllerCenter;
-
     void Awake()
     {
+        saveControllerSize();
         InitFunc();
     }
 
@@ -77,19 +73,7 @@ public class Enemy13 : MyEnemy
         tag = "Enemy";
         gameObject.layer = TagLayerManager.Layer_Enemy;
         controller = GetComponent<CharacterController>();
-        if (!controllerSizeSaved)
-        {
-            controllerHeight = controller.height;
-            controllerRadius = controller.radius;
-            controllerCenter = controller.center;
-            controllerSizeSaved = true;
-        }
-        else
-        {
-            controller.height = controllerHeight;
-            controller.radius = controllerRadius;
-            controller.center = controllerCenter;
-        }
+        restoreControllerSize();
         controller.enabled = true;
         resetIdleTime();
         resetRunTime();

@@ -44,18 +44,12 @@ public class Enemy15 : MyEnemy
 
 	private Vector2 tempHP = Vector2.zero;
 
-	private float controllerHeight;
-	private float controllerRadius;
-	private Vector3 controllerCenter;
-
 	private void Awake()
 	{
 		base.tag = "Enemy";
 		base.gameObject.layer = TagLayerManager.Layer_Enemy;
 		this.controller = base.GetComponent<CharacterController>();
-		this.controllerHeight = this.controller.height;
-		this.controllerRadius = this.controller.radius;
-		this.controllerCenter = this.controller.center;
+		this.saveControllerSize();
 		this.resetIdleTime();
 		this.resetRunTime();
 		this.initAnimationSpeed();
@@ -699,9 +693,7 @@ public class Enemy15 : MyEnemy
 			this.isMoveToPlayer = false;
 			this.readyAttTime = 0f;
 			this.m_mesh.SetActive(true);
-			this.controller.height = this.controllerHeight;
-			this.controller.radius = this.controllerRadius;
-			this.controller.center = this.controllerCenter;
+			this.restoreControllerSize();
 			this.controller.enabled = true;
 			this.state = Enemy15.StateName.Idle;
 			this.setState(Enemy15.StateName.Idle);

@@ -63,19 +63,13 @@ public class Enemy5 : MyEnemy
 
     Vector2 tempHP = Vector2.zero;
 
-    float controllerHeight;
-    float controllerRadius;
-    Vector3 controllerCenter;
-
     void Awake()
     {
         tag = "Enemy";
         gameObject.layer = TagLayerManager.Layer_Enemy;
 
         controller = GetComponent<CharacterController>();
-        controllerHeight = controller.height;
-        controllerRadius = controller.radius;
-        controllerCenter = controller.center;
+        saveControllerSize();
 
         resetIdleTime();
         resetRunTime();
@@ -746,9 +740,7 @@ public class Enemy5 : MyEnemy
             sliderHp2.value = hp / hpMax;
             isDieFly = false;
             controller.enabled = true;
-            controller.height = controllerHeight;
-            controller.radius = controllerRadius;
-            controller.center = controllerCenter;
+            restoreControllerSize();
             m_playerController = null;
             GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);
             BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(transform.parent.gameObject);

@@ -50,18 +50,13 @@ public class Enemy6 : MyEnemy
 	private bool isFlash;
 	private int flashCount;
 	private bool isMoveToPlayer;
-	private float ctrlHeight;
-	private float ctrlRadius;
-	private Vector3 ctrlCenter;
 
 	private void Awake()
 	{
 		this.tag = "Enemy";
 		this.gameObject.layer = TagLayerManager.Layer_Enemy;
 		this.controller = this.GetComponent<CharacterController>();
-		this.ctrlHeight = this.controller.height;
-		this.ctrlRadius = this.controller.radius;
-		this.ctrlCenter = this.controller.center;
+		this.saveControllerSize();
 		this.resetIdleTime();
 		this.resetRunTime();
 		this.initAnimationSpeed();
@@ -749,9 +744,7 @@ public class Enemy6 : MyEnemy
 			m_mesh.SetActive(true);
 			isDieFly = false;
 			isMoveToPlayer = false;
-			this.controller.height = this.ctrlHeight;
-			this.controller.radius = this.ctrlRadius;
-			this.controller.center = this.ctrlCenter;
+			this.restoreControllerSize();
 			this.controller.enabled = true;
 			this.hp = GameData.getEnemyData(this.enemyname + GameBean.zhangIndex + "_" + GameBean.guanIndex).hp;
 			this.sliderHp.value = this.hp / this.hpMax;

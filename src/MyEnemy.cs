@@ -35,6 +35,27 @@ public class MyEnemy :MyActor  {
 	public float enmeyUnAttSpeed = 2;
 
 	protected Vector3 tempMove = Vector3.zero;
+
+	private float m_controllerHeight;
+	private float m_controllerRadius;
+	private Vector3 m_controllerCenter;
+
+	/// <summary>
+	/// Keeps the CharacterController's size, which Die shrinks, so that restoreControllerSize can give
+	/// a pooled clone its body back when it is used again.
+	/// </summary>
+	protected void saveControllerSize(){
+		CharacterController body = GetComponent<CharacterController>();
+		m_controllerHeight = body.height;
+		m_controllerRadius = body.radius;
+		m_controllerCenter = body.center;
+	}
+
+	protected void restoreControllerSize(){
+		controller.height = m_controllerHeight;
+		controller.radius = m_controllerRadius;
+		controller.center = m_controllerCenter;
+	}
 	/// <summary>
 	/// 被攻击，和速度
 	/// </summary>
