@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Mailbox row that always opens the mail at index 1 and shows the send time as raw text.
+/// Mailbox row that opens its own mail and shows the send time as raw text.
 /// </summary>
 public class EmialListItem : MonoBehaviour
 {
@@ -27,6 +27,6 @@ public class EmialListItem : MonoBehaviour
 
     public void OpenEmailDescription()
     {
-        About.s_about.OpenEmailDescription(1);
+        About.s_about.OpenEmailDescription(GameBean.player_emailList.IndexOf(m_email));
     }
 }

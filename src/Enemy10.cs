@@ -409,8 +409,9 @@ public class Enemy10: MyEnemy
             return;
         }
 
-        // While the enemy waits on the ground it cannot be hit by normal attacks.
-        if (state == StateName.IdleGround)
+        // While the enemy waits on the ground it cannot be hit by normal attacks; a roll (isDieFly)
+        // still kills it.
+        if (state == StateName.IdleGround && !isDieFly)
         {
             return;
         }

@@ -151,6 +151,7 @@ public class Enemy2 : MyEnemy {
 		base.tag = "Enemy";
 		gameObject.layer = TagLayerManager.Layer_Enemy;
 		controller = GetComponent<CharacterController>();
+		saveControllerSize();
 		initAnimationSpeed();
 		// The data key is prefix, chapter and level, e.g. "En2_" with 3 and 2 gives "En2_3_2".
 		DataEnemy de = GameData.getEnemyData(enemyname + GameBean.zhangIndex + "_" + GameBean.guanIndex);
@@ -461,7 +462,6 @@ public class Enemy2 : MyEnemy {
 	}
 
 	public override void UnderAttack(int bearAtk, float dis, Vector2 attPower, bool isDir) {
-        setState(StateName.Idle);
 		if (hp <= 0) return;
 		if (m_playerController == null || Vector3.Distance(transform.position, m_playerController.transform.position) > dis) return;
         playerDir = BearMainController.s_bearMainController.GameingControllerMemory.PlayerControllerMemory.dir;
@@ -649,6 +649,16 @@ public class Enemy2 : MyEnemy {
         // both cases the parent object goes, not just this component.
         if (isClone)
         {
+            // A reused clone starts alive again and subscribes anew on its first frame.
+            state = StateName.Idle;
+            setState(StateName.Idle);
+            hp = (int)hpMax;
+            sliderHp.value = hp / hpMax;
+            sliderHp2.value = hp / hpMax;
+            isDieFly = false;
+            controller.enabled = true;
+            restoreControllerSize();
+            m_playerController = null;
             GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);
             BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(transform.parent.gameObject);
             Debug.Log(GameingController.Instance.GoldPooList.Count);

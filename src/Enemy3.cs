@@ -72,6 +72,7 @@ public class Enemy3 : MyEnemy
         tag = "Enemy";
         gameObject.layer = TagLayerManager.Layer_Enemy;
         controller = GetComponent<CharacterController>();
+        saveControllerSize();
         initAnimationSpeed();
         // The data key is built from enemyname and two GameBean indices. For example, "En3_", 2
         // and 5 give "En3_2_5".
@@ -575,6 +576,16 @@ public class Enemy3 : MyEnemy
         flashCount = 0;
         if (isClone) 
         { 
+            // A reused clone starts alive again and subscribes anew on its first frame.
+            state = StateName.IdleGround;
+            setState(StateName.IdleGround);
+            hp = (int)hpMax;
+            sliderHp.value = hp / hpMax;
+            sliderHp2.value = hp / hpMax;
+            isDieFly = false;
+            controller.enabled = true;
+            restoreControllerSize();
+            m_playerController = null;
             GameingController.Instance.EnemyCloneList.Remove(this.transform.parent.gameObject);
             BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(this.transform.parent.gameObject);
             Debug.Log(GameingController.Instance.GoldPooList.Count);

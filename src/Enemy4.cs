@@ -88,6 +88,7 @@ public class Enemy4 : MyEnemy
         gameObject.layer = TagLayerManager.Layer_Enemy;
         m_mesh = transform.GetChild(1).gameObject;
         controller = GetComponent<CharacterController>();
+        saveControllerSize();
 
         resetIdleTime();
         resetRunTime();
@@ -868,6 +869,16 @@ public class Enemy4 : MyEnemy
         flashCount = 0;
 
         if (isClone) {
+            // A reused clone starts alive again and subscribes anew on its first frame.
+            state = StateName.Idle;
+            setState(StateName.Idle);
+            hp = (int)hpMax;
+            sliderHp.value = hp / hpMax;
+            sliderHp2.value = hp / hpMax;
+            isDieFly = false;
+            controller.enabled = true;
+            restoreControllerSize();
+            m_playerController = null;
             GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);
             BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(transform.parent.gameObject);
             Debug.Log(GameingController.Instance.GoldPooList.Count);

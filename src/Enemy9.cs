@@ -72,6 +72,7 @@ public class Enemy9 : MyEnemy
         tag = "Enemy";
         gameObject.layer = TagLayerManager.Layer_Enemy;
         controller = GetComponent<CharacterController>();
+        saveControllerSize();
         resetIdleTime();
         resetRunTime();
         initAnimationSpeed();
@@ -731,6 +732,16 @@ public class Enemy9 : MyEnemy
         flashCount = 0;
         if (isClone)
         {
+            // A reused clone starts alive again and subscribes anew on its first frame.
+            state = StateName.Idle;
+            setState(StateName.Idle);
+            hp = (int)hpMax;
+            sliderHp.value = hp / hpMax;
+            sliderHp2.value = hp / hpMax;
+            isDieFly = false;
+            controller.enabled = true;
+            restoreControllerSize();
+            m_playerController = null;
             // Clones go back to the spawn pool through their parent. Other enemies destroy their
             // parent object.
             GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);

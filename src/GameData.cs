@@ -252,7 +252,7 @@ public class GameData {
 			item.buyPowerNum=int.Parse( cur[7] );
 			item.buyPowerPriceType=int.Parse( cur[8] );
 			item.buyPowerPriceNum=int.Parse( cur[9] );
-			item.infor=cur[4];
+			item.infor=cur[2];
 			DATA_ShopGold.Add(item);
 		}
 	}

@@ -132,7 +132,7 @@ public class TalkingDataControl : MonoBehaviour
     {
         if (!isActive) return;
         Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add(EVENT_NAME[12], str);
+        dic.Add(EVENT_NAME[13], str);
         TalkingDataGA.OnEvent(EVNETS[9], dic);
     }
 
@@ -140,7 +140,7 @@ public class TalkingDataControl : MonoBehaviour
     {
         if (!isActive) return;
         Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add(EVENT_NAME[13], str);
+        dic.Add(EVENT_NAME[14], str);
         TalkingDataGA.OnEvent(EVNETS[10], dic);
     }
 
@@ -148,7 +148,7 @@ public class TalkingDataControl : MonoBehaviour
     {
         if (!isActive) return;
         Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add(EVENT_NAME[22], missionName);
+        dic.Add(EVENT_NAME[23], missionName);
         TalkingDataGA.OnEvent(EVNETS[1], dic);
     }
 
@@ -156,7 +156,7 @@ public class TalkingDataControl : MonoBehaviour
     {
         if (!isActive) return;
         Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add(EVENT_NAME[23], missionName);
+        dic.Add(EVENT_NAME[24], missionName);
         TalkingDataGA.OnEvent(EVNETS[2], dic);
     }
 
@@ -164,7 +164,7 @@ public class TalkingDataControl : MonoBehaviour
     {
         if (!isActive) return;
         Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add(EVENT_NAME[24], missionName);
+        dic.Add(EVENT_NAME[25], missionName);
         TalkingDataGA.OnEvent(EVNETS[3], dic);
     }
 

@@ -54,6 +54,48 @@ public partial class LevelTests : GameTest
         Assert.Equal(chengjiu + 1, GameBean.beanChengjiu[0].progress);
         int gold = GameingController.Instance.GoldPooList.Count; // DropItem1: ordinary enemies drop 2-4 gold
         Assert.InRange(gold, 2, 4);
+
+        // A bear rolling (Hua, on a slope of the scene) into an enemy waiting on the ground kills it.
+        Enemy10 waiting = PlaceEnemy<Enemy10>("Enemy10", bear.transform.position);
+        bear.setPlayerState(MyBear.ActionState.Hua);
+        EngineLoop.Step();
+        Assert.True(waiting.hp <= 0);
+        Assert.Equal(2, Data.CurKillEnemyNum);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void J39_AnEnemyThatADropSpawnsComesBackAliveWhenThePoolHandsItOutAgain()
+    {
+        MyBear bear = EnterLevel(0, 0, 1);
+        // DropItem1's boss row, set to drop one Enemy4 (EnmeyTypeID 3) instead of gold.
+        DataDropItem row = GameData.Data_DropItemZhang[0].FindLast(r => r.Type == 3);
+        row.GoldProbability = 0;
+        row.EnmeyTypeID = 3;
+        row.EnemyNum = 1;
+        row.EnemyProbability = 101;
+        Vector3 at = bear.transform.position + Vector3.right * 2;
+        GameingController.Instance.dropItem("Enemy", at, MyActor.enemyType.Boss);
+        GameObject clone = GameingController.Instance.EnemyCloneList[0];
+        Enemy4 enemy = clone.GetComponentInChildren<Enemy4>();
+        EngineLoop.Step();
+        for (int i = 0; i < 10 && enemy.hp > 0; i++)
+        {
+            bear.addAtcEvent(bear.getDamage(), 5f, Vector2.zero, false);
+        }
+        Assert.True(EngineLoop.RunUntil(() => !clone.activeSelf, 500), "the dead clone did not go back to the pool");
+
+        GameingController.Instance.dropItem("Enemy", at, MyActor.enemyType.Boss);
+        Assert.Same(clone, GameingController.Instance.EnemyCloneList[0]);
+        Assert.Equal((int)enemy.hpMax, enemy.hp);
+        EngineLoop.Run(100);
+        Assert.True(clone.activeSelf, "the reused clone blinked out again");
+        enemy.transform.position = at;
+        for (int i = 0; i < 10 && enemy.hp > 0; i++)
+        {
+            bear.addAtcEvent(bear.getDamage(), 5f, Vector2.zero, false);
+        }
+        Assert.Equal(2, Data.CurKillEnemyNum);
         Assert.Empty(EngineLoop.Exceptions);
     }
 

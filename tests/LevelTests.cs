@@ -82,6 +82,8 @@ public partial class LevelTests : GameTest
         Assert.True(EngineLoop.RunUntil(() => bear.state == MyBear.ActionState.Idle, 200));
         Enemy1 behind = PlaceEnemy<Enemy1>("Enemy1", bear.transform.position + new Vector3(-2, 0, 0));
         Enemy1 far = PlaceEnemy<Enemy1>("Enemy1", bear.transform.position + new Vector3(8, 0, 0));
+        Enemy2 shooter = PlaceEnemy<Enemy2>("Enemy2", bear.transform.position + new Vector3(10, 0, 0));
+        Assert.True(EngineLoop.RunUntil(() => shooter.state == Enemy2.StateName.Attack, 200));
 
         Hold(LevelRoot, "TouchController/Attack");
         EngineLoop.Step();
@@ -91,6 +93,7 @@ public partial class LevelTests : GameTest
         Assert.Equal(1, bear.dir);
         Assert.Equal(30, behind.hp);
         Assert.Equal(30, far.hp);
+        Assert.Equal(Enemy2.StateName.Attack, shooter.state); // a blow out of reach does not stop its shot
         Assert.Empty(EngineLoop.Exceptions);
     }
 
