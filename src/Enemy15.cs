@@ -685,20 +685,13 @@ public class Enemy15 : MyEnemy
 		// object.
 		if (this.isClone)
 		{
-			this.hp = (int)this.hpMax;
-			this.sliderHp.value = 1f;
-			this.sliderHp2.value = 1f;
-			this.isDieFly = false;
 			this.isAtt = false;
 			this.isMoveToPlayer = false;
 			this.readyAttTime = 0f;
 			this.m_mesh.SetActive(true);
-			this.restoreControllerSize();
-			this.controller.enabled = true;
 			this.state = Enemy15.StateName.Idle;
 			this.setState(Enemy15.StateName.Idle);
-			// Cleared so the next Update fetches the player again and resubscribes to hits.
-			this.m_playerController = null;
+			this.reviveClone(this.sliderHp, this.sliderHp2);
 			GameingController.Instance.EnemyCloneList.Remove(base.transform.parent.gameObject);
 			BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(base.transform.parent.gameObject);
 			Debug.Log(GameingController.Instance.GoldPooList.Count);

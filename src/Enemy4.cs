@@ -869,16 +869,10 @@ public class Enemy4 : MyEnemy
         flashCount = 0;
 
         if (isClone) {
-            // A reused clone starts alive again and subscribes anew on its first frame.
+            // A reused clone starts alive again; state is set first to pass setState's Die guard.
             state = StateName.Idle;
             setState(StateName.Idle);
-            hp = (int)hpMax;
-            sliderHp.value = hp / hpMax;
-            sliderHp2.value = hp / hpMax;
-            isDieFly = false;
-            controller.enabled = true;
-            restoreControllerSize();
-            m_playerController = null;
+            reviveClone(sliderHp, sliderHp2);
             GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);
             BearMainController.s_bearMainController.SpawnPoolManagerControllerMemory.DespawnObject(transform.parent.gameObject);
             Debug.Log(GameingController.Instance.GoldPooList.Count);

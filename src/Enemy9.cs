@@ -732,16 +732,10 @@ public class Enemy9 : MyEnemy
         flashCount = 0;
         if (isClone)
         {
-            // A reused clone starts alive again and subscribes anew on its first frame.
+            // A reused clone starts alive again; state is set first to pass setState's Die guard.
             state = StateName.Idle;
             setState(StateName.Idle);
-            hp = (int)hpMax;
-            sliderHp.value = hp / hpMax;
-            sliderHp2.value = hp / hpMax;
-            isDieFly = false;
-            controller.enabled = true;
-            restoreControllerSize();
-            m_playerController = null;
+            reviveClone(sliderHp, sliderHp2);
             // Clones go back to the spawn pool through their parent. Other enemies destroy their
             // parent object.
             GameingController.Instance.EnemyCloneList.Remove(transform.parent.gameObject);

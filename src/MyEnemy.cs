@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 /// <summary>
 /// Shared movement, knockback, death fall and marker display for enemies; the controller and player
 /// reference are expected to be set by subclasses.
@@ -55,6 +56,20 @@ public class MyEnemy :MyActor  {
 		controller.height = m_controllerHeight;
 		controller.radius = m_controllerRadius;
 		controller.center = m_controllerCenter;
+	}
+
+	/// <summary>
+	/// Gives a dead pooled clone its life, bars and body back before it goes to the pool; clearing
+	/// the player makes its next Update fetch the player and subscribe to hits again.
+	/// </summary>
+	protected void reviveClone(Slider hpBar, Slider hpBar2){
+		hp = (int)hpMax;
+		hpBar.value = hp / hpMax;
+		hpBar2.value = hp / hpMax;
+		isDieFly = false;
+		controller.enabled = true;
+		restoreControllerSize();
+		m_playerController = null;
 	}
 	/// <summary>
 	/// 被攻击，和速度
